@@ -1,0 +1,11 @@
+public class PurchaseMoney : ShopPurchaseController
+{
+    public override void OnPurchaseSucc()
+    {
+        VSWorldData.account.money += this.param.GetInt("amount", 0);
+        VSWorldData.account.Save();
+    }
+    public override void OnPurchaseFail()
+    {
+    }
+}

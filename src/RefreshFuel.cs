@@ -1,0 +1,13 @@
+public class RefreshFuel : ShopRefreshController
+{
+    public override bool IsReady(out string errorMsg)
+    {
+        if (VSWorldData.info.fuel >= VSWorldData.info.maxFuel)
+        {
+            errorMsg = CibaLocalization.Get(CibaLocalization.LocateType.Out2, "Default", "FuelLimit");
+            return false;
+        }
+        errorMsg = string.Empty;
+        return true;
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using UnityEngine;
+
+public class RefreshVip : ShopRefreshController
+{
+    public override string GetStateDesc()
+    {
+        if (VSWorldData.info.isVip)
+        {
+            return CibaLocalization.Get(CibaLocalization.LocateType.Out2, "Default", "Bought");
+        }
+        return string.Empty;
+    }
+    public override bool IsShow()
+    {
+        return true;
+    }
+    public override bool IsEnable()
+    {
+        return !VSWorldData.info.isVip;
+    }
+    public override bool IsReady(out string errorMsg)
+    {
+        if (VSWorldData.info.isVip)
+        {
+            errorMsg = CibaLocalization.Get(CibaLocalization.LocateType.Out2, "Default", "Bought");
+            return false;
+        }
+        errorMsg = string.Empty;
+        return true;
+    }
+    public override void OnTimeUpdate(DateTime time)
+    {
+    }
+    public override void OnPurchaseSucc()
+    {
+        base.OnPurchaseSucc();
+    }
+}

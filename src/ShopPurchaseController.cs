@@ -1,0 +1,14 @@
+public abstract class ShopPurchaseController
+{
+    public void Init(InfoControllerParam p, InfoShop infoShop, DataShopRecord dataShop)
+    {
+        this.param = p;
+    }
+    public abstract void OnPurchaseSucc();
+    public virtual void OnPurchaseFail()
+    {
+    }
+    protected InfoControllerParam param;
+    protected InfoShop infoShop;
+    protected DataShopRecord dataShop;
+}

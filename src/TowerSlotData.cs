@@ -1,0 +1,47 @@
+using System.Xml.Serialization;
+using UnityEngine;
+
+public enum VSTechFuncTarget
+{
+    DefenceType, 
+    Name, 
+}
+
+public enum PartSub
+{
+    _Error,
+    MainFrame,
+    WeaponHeavy,
+    WeaponLight,
+    ModuleSkill,
+    ShieldGen,
+    ArmorLeft, ArmorRight, ArmorBack,
+    ModuleNormal,
+    /// <summary>
+    /// __Count is 10 and counts every entry before it, including _Error at 0.
+    /// </summary>
+    __Count,
+}
+
+public enum PartFragmentType
+{
+	WeaponHeavy,
+	WeaponLight,
+	ModuleSkill,
+	ShieldGen,
+	Armor,
+	ModuleNormal,
+	/// <summary>
+	/// __Count is 6. _MainFrame and _Error sit after it, so counting loops skip them.
+	/// </summary>
+	__Count = ModuleNormal + 1,
+	_MainFrame,
+	_Error,
+}
+
+public enum PartProductState
+{
+	NoStart,
+	Progressing,
+	Complete,
+}
