@@ -27,9 +27,9 @@ public class VSDataTransfer_1_5
 		// Stays null when VSResearch2 is missing, which also skips the VSDriverData conversion
 		// below, since its blueprint refunds need that document.
 		XmlDocument xmlDocument = null;
-		if (AlralioXmlFile.ExistsInDataPath("VSResearch2"))
+		if (CibaXmlFile.ExistsInSavePath("VSResearch2"))
 		{
-			xmlDocument = AlralioXmlLoad.LoadFromDataPath("VSResearch2", string.Empty);
+			xmlDocument = CibaXmlLoad.LoadFromSavePath("VSResearch2");
 			for (int i = 0; i < array.GetLength(0); i++)
 			{
 				XmlElement xmlElement = (XmlElement)xmlDocument.SelectSingleNode("//Item[@name='" + array[i, 0] + "']");
@@ -38,11 +38,11 @@ public class VSDataTransfer_1_5
 					xmlElement.SetAttribute("name", array[i, 1]);
 				}
 			}
-			AlralioXmlLoad.SaveToDataPath(xmlDocument, "VSResearch2");
+			CibaXmlLoad.SaveToSavePath(xmlDocument, "VSResearch2");
 		}
-		if (AlralioXmlFile.ExistsInDataPath("VSDriverData") && xmlDocument != null)
+		if (CibaXmlFile.ExistsInSavePath("VSDriverData") && xmlDocument != null)
 		{
-			XmlDocument xmlDocument2 = AlralioXmlLoad.LoadFromDataPath("VSDriverData", string.Empty);
+			XmlDocument xmlDocument2 = CibaXmlLoad.LoadFromSavePath("VSDriverData");
 			// Indexed by the last digit of the slot's level text, for example a level ending in 3
 			// gives 200.
 			int[] array2 = new int[]
@@ -72,9 +72,9 @@ public class VSDataTransfer_1_5
 				{
 					foreach (XmlElement xmlElement3 in xmlElement2.ChildNodes)
 					{
-						string a = AlralioXmlUtils.ReadAttrStr(xmlElement3, "state");
-						string a2 = AlralioXmlUtils.ReadAttrStr(xmlElement3, "level");
-						int num10 = AlralioXmlUtils.ReadAttrInt(xmlElement3, "level");
+						string a = CibaXmlUtils.ReadAttrStr(xmlElement3, "state");
+						string a2 = CibaXmlUtils.ReadAttrStr(xmlElement3, "level");
+						int num10 = CibaXmlUtils.ReadAttrInt(xmlElement3, "level");
 						if (a == "Installed" && a2 != string.Empty)
 						{
 							// Only the final character is parsed, so a level value must end in a
@@ -83,7 +83,7 @@ public class VSDataTransfer_1_5
 							int num11 = int.Parse(s);
 							int num12 = array2[num11] + array3[num10] * num10;
 							XmlElement xmlElement4 = (XmlElement)xmlDocument.SelectSingleNode("//Item[@name='" + array[j, 1] + "']");
-							int num13 = AlralioXmlUtils.ReadAttrInt(xmlElement4, "blueprintCount");
+							int num13 = CibaXmlUtils.ReadAttrInt(xmlElement4, "blueprintCount");
 							num13 += num12;
 							xmlElement4.SetAttribute("blueprintCount", num13.ToString());
 						}
@@ -93,8 +93,8 @@ public class VSDataTransfer_1_5
 					xmlElement2.ParentNode.RemoveChild(xmlElement2);
 				}
 			}
-			AlralioXmlLoad.SaveToDataPath(xmlDocument, "VSResearch2");
-			AlralioXmlLoad.SaveToDataPath(xmlDocument2, "VSDriverData");
+			CibaXmlLoad.SaveToSavePath(xmlDocument, "VSResearch2");
+			CibaXmlLoad.SaveToSavePath(xmlDocument2, "VSDriverData");
 		}
 	}
 }

@@ -24,8 +24,8 @@ public class VSFirstLoading : MonoBehaviour {
     private int preloadMapState = 0;
 
     void Awake() {
-        AlralioNetworkTime.Init();
-        AlralioLocalization.sceneName = SceneManager.GetActiveScene().name;
+        CibaNetworkTime.Init();
+        CibaLocalization.sceneName = SceneManager.GetActiveScene().name;
         Common.gameState = GameState.FleetPrepare;
         Common.Init();
         VSAudioPlayer.Init();
@@ -41,11 +41,11 @@ public class VSFirstLoading : MonoBehaviour {
         if (VSGameSetting.instance.firstPlay) {
             //第一次进入游戏，播放剧情
             VSAudioPlayer.StopBGM();
-            Dictionary<MB, MBCallback> buttonList = new Dictionary<MB, MBCallback>();
-            buttonList.Add(MB.Ok, () => {
+            Dictionary<ModalDialogExitCode, ModalDialogExitCallback> buttonList = new Dictionary<ModalDialogExitCode, ModalDialogExitCallback>();
+            buttonList.Add(ModalDialogExitCode.OK, () => {
                 StartCoroutine(LoadSceneBattle());
             });
-            GameObject go=ModalDialogCtrl.instance.Show("MessageBoxStory", buttonList, true);
+            GameObject go=CibaModalDialogManager.ShowOld("MessageBoxStory", buttonList);
             VSMsgBoxStory msg=go.GetComponent<VSMsgBoxStory>();
             msg.Init("S0");
 
@@ -61,9 +61,9 @@ public class VSFirstLoading : MonoBehaviour {
         // because the battle scene reads them when it opens.
         VSMissionDefine.missionData.CreateTutorial();
 
-        VSConfig.isHard = false;
-        VSConfig.tutorialBattle = true;
-        VSConfig.missionSelect = 0;
+        VSSetting.isHard = false;
+        VSSetting.tutorialBattle = true;
+        VSSetting.missionSelect = 0;
 
         //加载场景
         m_Async = SceneManager.LoadSceneAsync("VSBattle");

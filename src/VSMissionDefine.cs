@@ -1,0 +1,4 @@
+public class VSMissionDefine
+{
+    public static VSMissionData missionData = new VSMissionData();
+}

@@ -1,0 +1,178 @@
+// Stand-in for UnityEngine.UI, UnityEngine.Events and UnityEngine.EventSystems: the UI pieces hold
+// what is set on them (the host's show prints it), Button runs its onClick on a click, and the
+// pointer interfaces are what the host's click, down, up and drag lines call.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    /// <summary>
+    /// Listeners set in the inspector (target and method name) are copied with the object, as
+    /// Unity's persistent calls are; listeners added from code are not.
+    /// </summary>
+    public abstract class UnityEventBase
+    {
+        internal readonly List<Persistent> persistent = new List<Persistent>();
+
+        internal class Persistent
+        {
+            public Object target;
+            public string method;
+            public object argument;
+        }
+
+        /// <summary>
+        /// The host's inspector wiring: the event calls method on target, with the fixed argument
+        /// when one is given and else with the event's own.
+        /// </summary>
+        public void AddPersistentListener(Object target, string method, object argument = null)
+        {
+            persistent.Add(new Persistent { target = target, method = method, argument = argument });
+        }
+
+        protected void InvokePersistent(object arg)
+        {
+            foreach (Persistent p in persistent.ToList())
+            {
+                if (p.target) Runtime.Call(p.target, p.method, p.argument ?? arg);
+            }
+        }
+
+        internal UnityEventBase CloneFor(Func<Object, Object> remap)
+        {
+            UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType());
+            foreach (Persistent p in persistent) copy.persistent.Add(new Persistent { target = remap(p.target), method = p.method, argument = p.argument });
+            return copy;
+        }
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        UnityAction calls;
+
+        public void AddListener(UnityAction call) { calls += call; }
+
+        public void RemoveAllListeners() { calls = null; }
+
+        public void Invoke()
+        {
+            InvokePersistent(null);
+            calls?.Invoke();
+        }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        UnityAction<T0> calls;
+
+        public void AddListener(UnityAction<T0> call) { calls += call; }
+
+        public void RemoveAllListeners() { calls = null; }
+
+        public void Invoke(T0 arg)
+        {
+            InvokePersistent(arg);
+            calls?.Invoke(arg);
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData { }
+
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position;
+        public Vector2 pressPosition;
+        public GameObject pointerDrag;
+        public GameObject pointerPress;
+        public bool dragging;
+        public Camera pressEventCamera;
+    }
+
+    public interface IEventSystemHandler { }
+
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+
+    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
+
+    public static class ExecuteEvents
+    {
+        /// <summary>
+        /// Runs the handlers of the nearest object, from target up through its parents, that has any
+        /// active and enabled handler of type T; returns that object, or null.
+        /// </summary>
+        public static GameObject ExecuteHierarchy<T>(GameObject target, PointerEventData data, Action<T, PointerEventData> call) where T : IEventSystemHandler
+        {
+            for (Transform t = target.transform; t != null; t = t.parent)
+            {
+                List<T> handlers = t.gameObject.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToList();
+                if (handlers.Count == 0) continue;
+                foreach (T h in handlers) call(h, data);
+                return t.gameObject;
+            }
+            return null;
+        }
+    }
+}
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour { }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+    using UnityEngine.EventSystems;
+
+    public class Graphic : MonoBehaviour
+    {
+        public Color color = Color.white;
+        public bool raycastTarget = true;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = string.Empty;
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1f;
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            if (interactable) onClick.Invoke();
+        }
+    }
+}
