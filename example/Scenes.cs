@@ -1,58 +1,49 @@
 // The scenes and prefabs of the game, built in code: each scene holds the objects that the game's
-// components sit on, with their inspector fields set.
+// components sit on, with their inspector fields set. A scene is a method marked [Scene], and a
+// prefab a method marked [Prefab] with its Resources path; each sits in the file of its screen.
 using System;
-using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 
-static class Scenes
+[AttributeUsage(AttributeTargets.Method)]
+sealed class SceneAttribute : Attribute
+{
+    public readonly string name;
+
+    public SceneAttribute(string name) { this.name = name; }
+}
+
+[AttributeUsage(AttributeTargets.Method)]
+sealed class PrefabAttribute : Attribute
+{
+    public readonly string path;
+
+    public PrefabAttribute(string path) { this.path = path; }
+}
+
+static partial class Scenes
 {
     public const string Startup = "VSFirstLoading";
 
-    static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
+    static MethodInfo[] Methods()
     {
-        { "VSFirstLoading", FirstLoading },
-        { "VSMainMenu", MainMenu },
-        { "VSBattle", Battle },
-    };
+        return typeof(Scenes).GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+    }
 
     public static void Build(string name)
     {
-        Action build;
-        if (!scenes.TryGetValue(name, out build)) throw new ArgumentException("no scene " + name);
-        build();
+        MethodInfo m = Methods().FirstOrDefault(x => x.GetCustomAttribute<SceneAttribute>()?.name == name);
+        if (m == null) throw new ArgumentException("no scene " + name);
+        m.Invoke(null, null);
     }
 
     public static void RegisterPrefabs()
     {
-        Resources.RegisterPrefab("ModalDialog/MessageBoxStory", MessageBoxStory);
-    }
-
-    static void FirstLoading()
-    {
-        Transform canvas = Ui.Obj("Canvas", null).transform;
-        VSFirstLoading loading = Ui.Add<VSFirstLoading>("FirstLoading", null);
-        loading.imageBG = Ui.Image("ImageBG", canvas);
-        loading.imageProgressBar = Ui.Image("ImageProgressBar", canvas);
-        loading.textProgress = Ui.Text("TextProgress", canvas);
-    }
-
-    static void MainMenu()
-    {
-        Ui.Obj("Canvas", null);
-    }
-
-    static void Battle()
-    {
-        Ui.Obj("Canvas", null);
-    }
-
-    static GameObject MessageBoxStory()
-    {
-        GameObject box = Ui.Obj("MessageBoxStory", null);
-        CibaModalDialog dialog = box.AddComponent<CibaModalDialog>();
-        box.AddComponent<VSMsgBoxStory>().textStory = Ui.Text("TextStory", box.transform);
-        Ui.Button("ButtonOk", box.transform, dialog, "Exit", ModalDialogExitCode.OK);
-        return box;
+        foreach (MethodInfo m in Methods())
+        {
+            PrefabAttribute p = m.GetCustomAttribute<PrefabAttribute>();
+            if (p != null) Resources.RegisterPrefab(p.path, () => (GameObject)m.Invoke(null, null));
+        }
     }
 }

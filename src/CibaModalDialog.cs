@@ -11,12 +11,14 @@ public enum ModalDialogExitCode
 public delegate void ModalDialogExitCallback();
 
 /// <summary>
-/// A dialog shown by CibaModalDialogManager. Its buttons call Exit with their code, which runs the
-/// callback given for that code and closes the dialog.
+/// A dialog shown by CibaModalDialogManager. Its buttons call Exit with their code, which closes
+/// the dialog and runs the callback given for that code.
 /// </summary>
 public class CibaModalDialog : MonoBehaviour
 {
     public string dialogName;
+
+    public object id;
 
     Dictionary<ModalDialogExitCode, ModalDialogExitCallback> _exitCallbacks = new Dictionary<ModalDialogExitCode, ModalDialogExitCallback>();
 
@@ -24,6 +26,20 @@ public class CibaModalDialog : MonoBehaviour
     {
         _exitCallbacks[code] = callback;
         return this;
+    }
+
+    /// <summary>
+    /// Ties the dialog to an owner, so CibaModalDialogManager.Exit(owner) can close it.
+    /// </summary>
+    public CibaModalDialog SetId(object id)
+    {
+        this.id = id;
+        return this;
+    }
+
+    public T Get<T>()
+    {
+        return GetComponentInChildren<T>(true);
     }
 
     public void Exit(ModalDialogExitCode code)

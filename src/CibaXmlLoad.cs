@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Xml;
+using UnityEngine;
 
 public class CibaXmlLoad
 {
@@ -12,5 +14,20 @@ public class CibaXmlLoad
     public static void SaveToSavePath(XmlDocument doc, string filename)
     {
         doc.Save(CibaXmlFile.GetPathInSavePath(filename));
+    }
+
+    /// <summary>
+    /// Every XML asset in a Resources folder, by file name.
+    /// </summary>
+    public static Dictionary<string, XmlDocument> LoadAllFromAsset(string path)
+    {
+        var dict = new Dictionary<string, XmlDocument>();
+        foreach (TextAsset asset in Resources.LoadAll<TextAsset>(path))
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(asset.text);
+            dict[asset.name] = doc;
+        }
+        return dict;
     }
 }

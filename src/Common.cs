@@ -29,5 +29,6 @@ public class Common
 
         // Old save files are converted before any other save data is read.
         VSDataVersion.Transfer();
+        VSWorldData.Load();
     }
 }

@@ -1,13 +1,34 @@
 using UnityEngine;
 
+public enum VSAudio
+{
+    StationBGM,
+    UIButtonClick,
+    UICancel,
+    UIError,
+    UILevelUp,
+    UIUnlock,
+    UISell,
+    UIChestGet,
+    UIDriverBuild,
+    UIPartInstall,
+    UIUnitAdd,
+    UIUnitUse,
+    FireNormal,
+    FireIon,
+    FireLance,
+}
+
 /// <summary>
-/// Plays the background music and the sounds; it lives on one object kept across scenes.
+/// Plays the background music and the sounds; it lives on one object kept across scenes. Each
+/// sound is the clip Audio/&lt;name&gt; in Resources.
 /// </summary>
 public class VSAudioPlayer : MonoBehaviour
 {
     static VSAudioPlayer _instance;
 
     AudioSource _bgm;
+    AudioSource _sound;
 
     public static void Init()
     {
@@ -18,11 +39,27 @@ public class VSAudioPlayer : MonoBehaviour
         DontDestroyOnLoad(go);
         _instance = go.AddComponent<VSAudioPlayer>();
         _instance._bgm = go.AddComponent<AudioSource>();
+        _instance._sound = go.AddComponent<AudioSource>();
+    }
+
+    static AudioClip _Clip(VSAudio audio)
+    {
+        return Resources.Load<AudioClip>("Audio/" + audio.ToString());
     }
 
     public static void PlayBGM(int index, bool loop)
     {
-        _instance._bgm.clip = Resources.Load<AudioClip>("Audio/BGM" + index);
+        _PlayBGM(Resources.Load<AudioClip>("Audio/BGM" + index), loop);
+    }
+
+    public static void PlayBGM(VSAudio audio)
+    {
+        _PlayBGM(_Clip(audio), true);
+    }
+
+    static void _PlayBGM(AudioClip clip, bool loop)
+    {
+        _instance._bgm.clip = clip;
         _instance._bgm.loop = loop;
         _instance._bgm.Play();
     }
@@ -30,5 +67,23 @@ public class VSAudioPlayer : MonoBehaviour
     public static void StopBGM()
     {
         _instance._bgm.Stop();
+    }
+
+    /// <summary>
+    /// Plays the sound on its own source, cutting the one that played there before.
+    /// </summary>
+    public static void Play(VSAudio audio, float volume = 1f)
+    {
+        _instance._sound.clip = _Clip(audio);
+        _instance._sound.volume = volume;
+        _instance._sound.Play();
+    }
+
+    /// <summary>
+    /// Plays the sound over whatever else is playing.
+    /// </summary>
+    public static void PlayOneShot(VSAudio audio, float volume = 1f)
+    {
+        _instance._sound.PlayOneShot(_Clip(audio), volume);
     }
 }

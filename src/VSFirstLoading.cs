@@ -103,7 +103,7 @@ public class VSFirstLoading : MonoBehaviour {
                 float team=m_AsyncMap.progress/0.89f;
                 textProgress.text = (team*100f).ToString("f0") + "%";
                 imageProgressBar.fillAmount = (team);
-                imageBG.color = VSUtils.Alpha(imageBG.color, team);
+                imageBG.color = CibaColor.Alpha(imageBG.color, team);
             }
         } else if(preloadMapState == 2){
             if (m_Async.progress > 0.89f) {
@@ -119,7 +119,7 @@ public class VSFirstLoading : MonoBehaviour {
                 }
                 textProgress.text = (team*100f).ToString("f0") + "%";
                 imageProgressBar.fillAmount = (team);
-                imageBG.color = VSUtils.Alpha(imageBG.color, team);
+                imageBG.color = CibaColor.Alpha(imageBG.color, team);
 
             }
         }

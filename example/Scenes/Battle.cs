@@ -1,0 +1,9 @@
+// The battle scene.
+static partial class Scenes
+{
+    [Scene("VSBattle")]
+    static void Battle()
+    {
+        Ui.Obj("Canvas", null);
+    }
+}

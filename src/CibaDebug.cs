@@ -1,0 +1,7 @@
+public class CibaDebug
+{
+    public static void Log(string message)
+    {
+        UnityEngine.Debug.Log(message);
+    }
+}
