@@ -1,6 +1,7 @@
 // The scenes and prefabs of the game, built in code: each scene holds the objects that the game's
-// components sit on, with their inspector fields set. A scene is a method marked [Scene], and a
-// prefab a method marked [Prefab] with its Resources path; each sits in the file of its screen.
+// components sit on, with their inspector fields set. A scene is built by the methods marked
+// [Scene] with its name (a screen inside a scene may add its own), and a prefab by a method marked
+// [Prefab] with its Resources path; each sits in the file of its screen.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -33,9 +34,9 @@ static partial class Scenes
 
     public static void Build(string name)
     {
-        MethodInfo m = Methods().FirstOrDefault(x => x.GetCustomAttribute<SceneAttribute>()?.name == name);
-        if (m == null) throw new ArgumentException("no scene " + name);
-        m.Invoke(null, null);
+        MethodInfo[] parts = Methods().Where(x => x.GetCustomAttribute<SceneAttribute>()?.name == name).OrderBy(x => x.MetadataToken).ToArray();
+        if (parts.Length == 0) throw new ArgumentException("no scene " + name);
+        foreach (MethodInfo m in parts) m.Invoke(null, null);
     }
 
     public static void RegisterPrefabs()
