@@ -30,5 +30,7 @@ public class Common
         // Old save files are converted before any other save data is read.
         VSDataVersion.Transfer();
         VSWorldData.Load();
+        VSOption.Load();
+        VSSetting.Load();
     }
 }

@@ -21,7 +21,7 @@ public enum VSAudio
 
 /// <summary>
 /// Plays the background music and the sounds; it lives on one object kept across scenes. Each
-/// sound is the clip Audio/&lt;name&gt; in Resources.
+/// sound is the clip Audio/&lt;name&gt; in Resources. Nothing plays while the sound option is off.
 /// </summary>
 public class VSAudioPlayer : MonoBehaviour
 {
@@ -59,6 +59,8 @@ public class VSAudioPlayer : MonoBehaviour
 
     static void _PlayBGM(AudioClip clip, bool loop)
     {
+        if (!VSOption.soundEnable)
+            return;
         _instance._bgm.clip = clip;
         _instance._bgm.loop = loop;
         _instance._bgm.Play();
@@ -74,6 +76,8 @@ public class VSAudioPlayer : MonoBehaviour
     /// </summary>
     public static void Play(VSAudio audio, float volume = 1f)
     {
+        if (!VSOption.soundEnable)
+            return;
         _instance._sound.clip = _Clip(audio);
         _instance._sound.volume = volume;
         _instance._sound.Play();
@@ -84,6 +88,8 @@ public class VSAudioPlayer : MonoBehaviour
     /// </summary>
     public static void PlayOneShot(VSAudio audio, float volume = 1f)
     {
+        if (!VSOption.soundEnable)
+            return;
         _instance._sound.PlayOneShot(_Clip(audio), volume);
     }
 }

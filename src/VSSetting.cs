@@ -72,13 +72,12 @@ class VSSetting
 
 
     /// <summary>
-    /// These keys differ from the ones the setters write, so the values saved by isHard and
-    /// missionSelect are not the ones read back here. The mission defaults to 1.
+    /// Reads back what isHard and missionSelect saved. The mission defaults to 1.
     /// </summary>
     public static void Load()
     {
-        _isHard = PlayerPrefs.GetInt("VSGobal_isHard", 0) == 1;
-        _missionSelect = PlayerPrefs.GetInt("VSGobal_missionSelect", 1);
+        _isHard = PlayerPrefs.GetInt("VSSetting_isHard", 0) == 1;
+        _missionSelect = PlayerPrefs.GetInt("VSSetting_missionSelect", 1);
     }
 
     public static bool loadingDirectToMainMenu = true;          // 可能意味着战斗结束后回到主界面加载

@@ -4,11 +4,15 @@
 /// </summary>
 public class VSWorldData
 {
+    public static VSMissionPassData missionPass;
+
     public static void Load()
     {
+        missionPass = VSMissionPassData.Load();
     }
 
     public static void SaveAll()
     {
+        missionPass.Save();
     }
 }

@@ -60,4 +60,52 @@ sealed class App
     {
         return System.IO.File.ReadAllText(Path.Combine(dataPath, name));
     }
+
+    const BindingFlags any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+
+    Assembly Loaded(string name)
+    {
+        return loader.Assemblies.First(a => a.GetName().Name == name);
+    }
+
+    /// <summary>Reads a field or property of the game by a dotted path from a type, such as
+    /// "VSOption.soundEnable.val".</summary>
+    public object Get(string path)
+    {
+        return Walk(path, false, null);
+    }
+
+    public void Set(string path, object value)
+    {
+        Walk(path, true, value);
+    }
+
+    object Walk(string path, bool set, object value)
+    {
+        string[] names = path.Split('.');
+        Type type = Loaded("Game").GetType(names[0]);
+        object o = null;
+        for (int i = 1; i < names.Length; i++)
+        {
+            FieldInfo f = type.GetField(names[i], any);
+            PropertyInfo p = f == null ? type.GetProperty(names[i], any) : null;
+            if (set && i == names.Length - 1)
+            {
+                if (f != null) f.SetValue(o, value); else p.SetValue(o, value);
+                return null;
+            }
+            o = f != null ? f.GetValue(o) : p.GetValue(o);
+            type = o.GetType();
+        }
+        return o;
+    }
+
+    /// <summary>The components of a game type on the scene's active objects.</summary>
+    public object[] All(string type)
+    {
+        MethodInfo inChildren = Loaded("Stubs").GetType("UnityEngine.GameObject").GetMethod("GetComponentsInChildren")
+            .MakeGenericMethod(Loaded("Game").GetType(type));
+        var roots = (System.Collections.IEnumerable)Loaded("Stubs").GetType("UnityEngine.Runtime").GetMethod("Roots").Invoke(null, null);
+        return roots.Cast<object>().SelectMany(r => ((Array)inChildren.Invoke(r, new object[] { false })).Cast<object>()).ToArray();
+    }
 }

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+/// <summary>
+/// The player's record of each mission: passed, and whether its chest was opened. Kept in the save
+/// file VSMissionPass as &lt;Mission id="3" pass="true" chestOpened="false" /&gt; items.
+/// </summary>
+[XmlRoot("VSMissionPass")]
+public class VSMissionPassData
+{
+    public class Mission
+    {
+        [XmlAttribute("id")]
+        public int id;
+
+        [XmlAttribute("pass")]
+        public bool pass;
+
+        [XmlAttribute("chestOpened")]
+        public bool chestOpened;
+    }
+
+    [XmlElement("Mission")]
+    public List<Mission> missions = new List<Mission>();
+
+    public const string filename = "VSMissionPass";
+
+    public static VSMissionPassData Load()
+    {
+        if (CibaXmlFile.ExistsInSavePath(VSMissionPassData.filename) == false)
+        {
+            return new VSMissionPassData();
+        }
+        return CibaXmlSerialize.LoadFromSavePath<VSMissionPassData>(VSMissionPassData.filename);
+    }
+
+    public void Save()
+    {
+        CibaXmlSerialize.SaveToSavePath(this, VSMissionPassData.filename);
+    }
+
+    public bool IsPass(int id)
+    {
+        Mission mission = missions.Find(m => m.id == id);
+        return mission != null && mission.pass;
+    }
+
+    public void SetChestOpened(int id)
+    {
+        Mission mission = missions.Find(m => m.id == id);
+        if (mission == null)
+        {
+            mission = new Mission { id = id };
+            missions.Add(mission);
+        }
+        mission.chestOpened = true;
+    }
+}
