@@ -145,7 +145,7 @@ public class IAPAiBei : CibaIAPBase
 		string gcmsID = MapGameToChannel(productID);
 		CibaDebug.Log("IAPAiBei - Purchase " + productID + ":" + gcmsID);
 
-		_curBuyId = gcmsID;
+		_curBuyId = productID;
 
 		if (!items.Contains(productID)) {
 			return;

@@ -26,7 +26,7 @@ public class Shop
                 Debug.LogError("Shop: create ShopRefreshController fail: " + infoShop.name + "\n" + ex.Message);
             }
         }
-        if (infoShop.infoPurchaseControllers.Length > 0)
+        if (infoShop.infoPurchaseControllers != null && infoShop.infoPurchaseControllers.Length > 0)
         {
             this.purchaseControllers = new ShopPurchaseController[infoShop.infoPurchaseControllers.Length];
             for (int i = 0; i < infoShop.infoPurchaseControllers.Length; i++)
@@ -150,7 +150,7 @@ public class Shop
             {
                 this.inPurchase = true;
                 this.inPurchaseTimer = 10f;
-                CibaAppTool.AutoAdsInit(new AdsCallback_VideoReward(this.OnVideoReward), null, null, null);
+                CibaAppTool.AutoAdsInit(new AdsVideoRewarded(this.OnVideoReward), null, null, null);
                 CibaAppTool.AutoAdsShowVideo();
             }
             else

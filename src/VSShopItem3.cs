@@ -89,7 +89,7 @@ public class VSShopItem3 : MonoBehaviour
         {
             this.textPrice.gameObject.SetActive(false);
         }
-        this.textPrice.gameObject.SetActive(shop.IsEnable());
+        this.textPrice.gameObject.SetActive(shop.infoShop.price > 0 && shop.IsEnable());
         this.buttonBuy.textTitle.text = shop.GetButtonTitle();
         this.buttonBuy.UpdateState();
     }
@@ -116,7 +116,7 @@ public class VSShopItem3 : MonoBehaviour
         }
         if (this.shop.IsEnable())
         {
-            if (!this.textPrice.gameObject.activeSelf)
+            if (!this.textPrice.gameObject.activeSelf && this.shop.infoShop.price > 0)
             {
                 this.textPrice.gameObject.SetActive(true);
             }

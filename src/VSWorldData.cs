@@ -4,11 +4,37 @@
 /// </summary>
 public class VSWorldData
 {
+    public static DataAccount account;
+    public static DataInfo info;
+    public static DataShopList shopList;
+    public static VSResearch reserach;
+
     public static void Load()
     {
+        account = _Load<DataAccount>(DataAccount.filename);
+        info = _Load<DataInfo>(DataInfo.filename);
+        shopList = _Load<DataShopList>(DataShopList.filename);
+        reserach = VSResearch.Load();
     }
 
     public static void SaveAll()
     {
+        account.Save();
+        info.Save();
+        shopList.Save();
+        reserach.Save();
+    }
+
+    /// <summary>
+    /// Brings on what runs by network time: the fuel's recovery.
+    /// </summary>
+    public static void TimeRefresh()
+    {
+        info.RefreshFuel();
+    }
+
+    static T _Load<T>(string filename) where T : new()
+    {
+        return CibaXmlFile.ExistsInSavePath(filename) ? CibaXmlSerialize.LoadFromSavePath<T>(filename) : new T();
     }
 }

@@ -56,6 +56,12 @@ sealed class App
         return Do("show " + path).Split('\n')[0].Trim();
     }
 
+    /// <summary>Sets a static field of a type in this start's own assemblies, as only a test may.</summary>
+    public void SetStatic(string type, string field, object value)
+    {
+        loader.Assemblies.Select(a => a.GetType(type)).First(t => t != null).GetField(field).SetValue(null, value);
+    }
+
     public string File(string name)
     {
         return System.IO.File.ReadAllText(Path.Combine(dataPath, name));

@@ -35,6 +35,8 @@ namespace UnityEngine
         }
     }
 
+    public class UnityException : Exception { }
+
     public static class Debug
     {
         /// <summary>Where log lines go; the host points it at its output or at nothing.</summary>
