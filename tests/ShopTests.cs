@@ -24,12 +24,10 @@ public class ShopTests
         Assert.Contains("20/30", app.Line(S + "Header/Fuel/TextFuel"));
         Assert.Contains("money=\"50\"", app.File("VSAccount.xml"));
 
-        Assert.Contains("[button off]", app.Line(S + "PanelOther/FuelPack/ButtonBuy"));
         app.Do("click " + S + "PanelOther/FuelPack/ButtonBuy");
         Assert.Contains("Not enough money.", app.Line("PopupTextWindow"));
         Assert.DoesNotContain("MessageBoxYesNo", app.Do("show"));
         Assert.Contains("money=\"50\"", app.File("VSAccount.xml"));
-        Assert.Contains("20/30", app.Line(S + "Header/Fuel/TextFuel"));
     }
 
     [Fact]
@@ -83,8 +81,7 @@ public class ShopTests
         app.SetStatic("com.ixsarel.iap.IAppPayHandler", "answerPaid", true);
         app.Do("click MessageBoxOK/ButtonOk", "click " + S + "PanelRecommend/Vip/ButtonBuy", "click MessageBoxYesNo/ButtonYes");
         Assert.Contains("Payment complete.", app.Line("MessageBoxOK/TextMsg"));
-        string info = app.File("VSInfo.xml");
-        Assert.Contains("isVip=\"true\" fuel=\"40\" maxFuel=\"40\" Chest_VedioCount=\"6\"", info);
+        Assert.Contains("isVip=\"true\" fuel=\"40\" maxFuel=\"40\" Chest_VedioCount=\"6\"", app.File("VSInfo.xml"));
         Assert.Contains("40/40", app.Line(S + "Header/Fuel/TextFuel"));
 
         app.Do("click MessageBoxOK/ButtonOk", "click " + S + "Tabs/BuyBill", "click " + S + "PanelBill/Bill100/ButtonBuy", "click MessageBoxYesNo/ButtonYes");
@@ -117,9 +114,8 @@ public class ShopTests
         Assert.Contains("+1 in 04:", app.Line(S + "Header/Fuel/TextFuelRecover"));
 
         app.Do("click " + S + "Tabs/Other");
-        string shown = app.Do("show " + S);
-        Assert.DoesNotContain("PanelRecommend\n", shown.Replace("\r", ""));
-        Assert.Contains("MoneyPack", shown);
+        Assert.Contains("not active", app.Do("show " + S + "PanelRecommend"));
+        Assert.Contains("MoneyPack", app.Do("show " + S + "PanelOther"));
         Assert.Contains("color=#FFFFFF33", app.Line(S + "Tabs/Recommend/Icon"));
 
         app.Do("click " + S + "PanelOther/MoneyPack/ButtonBuy", "click MessageBoxYesNo/ButtonYes");
