@@ -192,7 +192,7 @@ public class BulletIon : Bullet
             }
             else
             {
-                VSUtils.RotateToDir(toDir, ref m_Angle, rotateSpeed);
+                CibaDir2D.RotateToDir(toDir, ref m_Angle, rotateSpeed);
                 m_Direction = m_Angle.AngleToDir();
                 m_Direction.z = 0;
 

@@ -1,9 +1,9 @@
 using System.Globalization;
 using UnityEngine;
 
-public class CibaColor
+public static class CibaColor
 {
-    public static Color Alpha(Color color, float alpha)
+    public static Color Alpha(this Color color, float alpha)
     {
         return new Color(color.r, color.g, color.b, alpha);
     }

@@ -3,9 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Directions in the 2D plane, angles in degrees counted from the x axis.
 /// </summary>
-public class CibaDir2D
+public static class CibaDir2D
 {
-    public static Vector3 AngleToDir(float angle)
+    public static Vector3 AngleToDir(this float angle)
     {
         float r = angle * Mathf.Deg2Rad;
         return new Vector3(Mathf.Cos(r), Mathf.Sin(r), 0f);
@@ -24,5 +24,38 @@ public class CibaDir2D
     {
         float dx = a.x - b.x, dy = a.y - b.y;
         return dx * dx + dy * dy < distance * distance;
+    }
+
+    public static float DirToAngle(this Vector3 dir)
+    {
+        return Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
+    }
+
+    /// <summary>
+    /// How far a direction lies from an angle, in 0 to 180.
+    /// </summary>
+    public static float Angle(Vector3 dir, float angle)
+    {
+        return Mathf.Abs(Angle(AngleToDir(angle), dir));
+    }
+
+    /// <summary>
+    /// Turns the angle toward the direction by at most speed degrees a second.
+    /// </summary>
+    public static void RotateToDir(Vector3 dir, ref float angle, float speed)
+    {
+        float diff = Angle(AngleToDir(angle), dir);
+        float step = speed * Time.deltaTime;
+        angle += Mathf.Clamp(diff, -step, step);
+    }
+
+    /// <summary>
+    /// Turns the transform's up toward the direction by at most speed degrees a second.
+    /// </summary>
+    public static void RotateToDir(Vector3 dir, Transform transform, float speed)
+    {
+        float angle = transform.up.DirToAngle();
+        RotateToDir(dir, ref angle, speed);
+        transform.up = AngleToDir(angle);
     }
 }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 public enum GameState
 {
     FleetPrepare,
@@ -12,6 +14,23 @@ public enum GameState
 public class Common
 {
     public static GameState gameState;
+
+    /// <summary>
+    /// By faction id: 1 is the player's, 2 the raiders'.
+    /// </summary>
+    public static FactionData[] factions =
+    {
+        new FactionData { style = Style.Human, mainColor = Color.gray, focusColor = Color.white },
+        new FactionData { style = Style.Human, mainColor = new Color(0.3f, 0.6f, 1f), focusColor = Color.white },
+        new FactionData { style = Style.Alien, mainColor = new Color(1f, 0.35f, 0.3f), focusColor = Color.yellow },
+    };
+
+    /// <summary>
+    /// Battle objects hold still while it is set.
+    /// </summary>
+    public static bool pause;
+
+    public static bool isInBattle;
 
     static bool _inited;
 
@@ -30,5 +49,13 @@ public class Common
         // Old save files are converted before any other save data is read.
         VSDataVersion.Transfer();
         VSWorldData.Load();
+
+        // The definitions the fleet and the battle build units from.
+        InfoModel.Init();
+        InfoBullet.Init();
+        DefineModelStyle.Init();
+        SimpleUnitDefine.Init();
+        VSUnitConfigDefine.Init();
+        VSMissionDefine.Init();
     }
 }

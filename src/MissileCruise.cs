@@ -75,7 +75,7 @@ public class MissileCruise : MissileAOE
             {
                 if (m_Dest != null && m_Dest.isValid)
                 {
-                    if (AlralioDir2D.DistanceLessThan(m_Dest.position, transform.position, 500f))
+                    if (CibaDir2D.DistanceLessThan(m_Dest.position, transform.position, 500f))
                     {
                         attackState = true;
                         effect.SetDurationFast();
@@ -96,7 +96,7 @@ public class MissileCruise : MissileAOE
                 _SetNewRandomTarget();
             }
 
-            VSUtils.RotateToDir(toDir, transform, rotateSpeed);
+            CibaDir2D.RotateToDir(toDir, transform, rotateSpeed);
 
             m_Direction = transform.up;
             m_Direction.z = 0;
@@ -121,7 +121,7 @@ public class MissileCruise : MissileAOE
             }
             toDir.z = 0;
 
-            VSUtils.RotateToDir(toDir, transform, rotateSpeed * 4f);
+            CibaDir2D.RotateToDir(toDir, transform, rotateSpeed * 4f);
 
             m_Direction = transform.up;
             m_Direction.z = 0;

@@ -138,7 +138,7 @@ public class MissileSecondary : Missile {
 
             BulletManager.CreateBullet(
                 flyerTypeName,
-                VSUtils.AngleToDir(sepetateAngle * i),
+                CibaDir2D.AngleToDir(sepetateAngle * i),
                 transform.position,
                 m_myUnit,
                 newAttackInfo);
@@ -292,60 +292,60 @@ public class ResistanceListInfo
     public void LoadUnit(System.Xml.XmlElement e_base, System.Xml.XmlElement e_levelup, System.Xml.XmlElement e_starup, Part part)
     {
         //基础
-        this.resistanceListBase[0] = VSUtils.ReadAttrFloat(e_base, "resistanceKinetic", 0);
-        this.resistanceListBase[1] = VSUtils.ReadAttrFloat(e_base, "resistanceEnergy", 0);
-        this.resistanceListBase[2] = VSUtils.ReadAttrFloat(e_base, "resistanceExplosive", 0);
-        this.resistanceListBase[3] = VSUtils.ReadAttrFloat(e_base, "resistanceParticle", 0);
-        this.resistanceListBase[4] = VSUtils.ReadAttrFloat(e_base, "resistanceQuantum", 0);
+        this.resistanceListBase[0] = CibaXmlUtils.ReadAttrFloat(e_base, "resistanceKinetic", 0);
+        this.resistanceListBase[1] = CibaXmlUtils.ReadAttrFloat(e_base, "resistanceEnergy", 0);
+        this.resistanceListBase[2] = CibaXmlUtils.ReadAttrFloat(e_base, "resistanceExplosive", 0);
+        this.resistanceListBase[3] = CibaXmlUtils.ReadAttrFloat(e_base, "resistanceParticle", 0);
+        this.resistanceListBase[4] = CibaXmlUtils.ReadAttrFloat(e_base, "resistanceQuantum", 0);
 
         if (e_levelup != null && part != null)
         {
             //等级提升
-            this.resistanceListBase[0] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "resistanceKinetic", 0));
-            this.resistanceListBase[1] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "resistanceEnergy", 0));
-            this.resistanceListBase[2] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "resistanceExplosive", 0));
-            this.resistanceListBase[3] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "resistanceParticle", 0));
-            this.resistanceListBase[4] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "resistanceQuantum", 0));
+            this.resistanceListBase[0] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "resistanceKinetic", 0));
+            this.resistanceListBase[1] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "resistanceEnergy", 0));
+            this.resistanceListBase[2] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "resistanceExplosive", 0));
+            this.resistanceListBase[3] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "resistanceParticle", 0));
+            this.resistanceListBase[4] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "resistanceQuantum", 0));
         }
     }
 
     public void LoadShield(System.Xml.XmlElement e_base, System.Xml.XmlElement e_levelup, System.Xml.XmlElement e_starup, Part part)
     {
         //基础
-        this.resistanceListBase[0] = VSUtils.ReadAttrFloat(e_base, "shieldResistanceKinetic", 0);
-        this.resistanceListBase[1] = VSUtils.ReadAttrFloat(e_base, "shieldResistanceEnergy", 0);
-        this.resistanceListBase[2] = VSUtils.ReadAttrFloat(e_base, "shieldResistanceExplosive", 0);
-        this.resistanceListBase[3] = VSUtils.ReadAttrFloat(e_base, "shieldResistanceParticle", 0);
-        this.resistanceListBase[4] = VSUtils.ReadAttrFloat(e_base, "shieldResistanceQuantum", 0);
+        this.resistanceListBase[0] = CibaXmlUtils.ReadAttrFloat(e_base, "shieldResistanceKinetic", 0);
+        this.resistanceListBase[1] = CibaXmlUtils.ReadAttrFloat(e_base, "shieldResistanceEnergy", 0);
+        this.resistanceListBase[2] = CibaXmlUtils.ReadAttrFloat(e_base, "shieldResistanceExplosive", 0);
+        this.resistanceListBase[3] = CibaXmlUtils.ReadAttrFloat(e_base, "shieldResistanceParticle", 0);
+        this.resistanceListBase[4] = CibaXmlUtils.ReadAttrFloat(e_base, "shieldResistanceQuantum", 0);
 
         if (e_levelup != null && part != null)
         {
             //等级提升
-            this.resistanceListBase[0] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "shieldResistanceKinetic", 0));
-            this.resistanceListBase[1] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "shieldResistanceEnergy", 0));
-            this.resistanceListBase[2] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "shieldResistanceExplosive", 0));
-            this.resistanceListBase[3] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "shieldResistanceParticle", 0));
-            this.resistanceListBase[4] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "shieldResistanceQuantum", 0));
+            this.resistanceListBase[0] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "shieldResistanceKinetic", 0));
+            this.resistanceListBase[1] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "shieldResistanceEnergy", 0));
+            this.resistanceListBase[2] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "shieldResistanceExplosive", 0));
+            this.resistanceListBase[3] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "shieldResistanceParticle", 0));
+            this.resistanceListBase[4] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "shieldResistanceQuantum", 0));
         }
     }
 
     public void LoadArmor(System.Xml.XmlElement e_base, System.Xml.XmlElement e_levelup, System.Xml.XmlElement e_starup, Part part)
     {
         //基础
-        this.resistanceListBase[0] = VSUtils.ReadAttrFloat(e_base, "ArmorResistanceKinetic", 0);
-        this.resistanceListBase[1] = VSUtils.ReadAttrFloat(e_base, "ArmorResistanceEnergy", 0);
-        this.resistanceListBase[2] = VSUtils.ReadAttrFloat(e_base, "ArmorResistanceExplosive", 0);
-        this.resistanceListBase[3] = VSUtils.ReadAttrFloat(e_base, "ArmorResistanceParticle", 0);
-        this.resistanceListBase[4] = VSUtils.ReadAttrFloat(e_base, "ArmorResistanceQuantum", 0);
+        this.resistanceListBase[0] = CibaXmlUtils.ReadAttrFloat(e_base, "ArmorResistanceKinetic", 0);
+        this.resistanceListBase[1] = CibaXmlUtils.ReadAttrFloat(e_base, "ArmorResistanceEnergy", 0);
+        this.resistanceListBase[2] = CibaXmlUtils.ReadAttrFloat(e_base, "ArmorResistanceExplosive", 0);
+        this.resistanceListBase[3] = CibaXmlUtils.ReadAttrFloat(e_base, "ArmorResistanceParticle", 0);
+        this.resistanceListBase[4] = CibaXmlUtils.ReadAttrFloat(e_base, "ArmorResistanceQuantum", 0);
 
         if (e_levelup != null && part != null)
         {
             //等级提升
-            this.resistanceListBase[0] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "ArmorResistanceKinetic", 0));
-            this.resistanceListBase[1] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "ArmorResistanceEnergy", 0));
-            this.resistanceListBase[2] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "ArmorResistanceExplosive", 0));
-            this.resistanceListBase[3] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "ArmorResistanceParticle", 0));
-            this.resistanceListBase[4] += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "ArmorResistanceQuantum", 0));
+            this.resistanceListBase[0] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "ArmorResistanceKinetic", 0));
+            this.resistanceListBase[1] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "ArmorResistanceEnergy", 0));
+            this.resistanceListBase[2] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "ArmorResistanceExplosive", 0));
+            this.resistanceListBase[3] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "ArmorResistanceParticle", 0));
+            this.resistanceListBase[4] += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "ArmorResistanceQuantum", 0));
         }
     }
 

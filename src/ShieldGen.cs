@@ -36,19 +36,19 @@ public class ShieldInfo {
 	private float sizeScale = 1.0f;
 
 	public void LoadInfo(XmlElement e) {
-		shieldRadiusX = VSUtils.ReadAttrFloat(e, "shieldRadiusX", 0);
-		shieldRadiusY = VSUtils.ReadAttrFloat(e, "shieldRadiusY", 0);
+		shieldRadiusX = CibaXmlUtils.ReadAttrFloat(e, "shieldRadiusX", 0);
+		shieldRadiusY = CibaXmlUtils.ReadAttrFloat(e, "shieldRadiusY", 0);
 
-		shieldOffsetX = VSUtils.ReadAttrFloat(e, "shieldOffsetX", 0);
-		shieldOffsetY = VSUtils.ReadAttrFloat(e, "shieldOffsetY", 0);
+		shieldOffsetX = CibaXmlUtils.ReadAttrFloat(e, "shieldOffsetX", 0);
+		shieldOffsetY = CibaXmlUtils.ReadAttrFloat(e, "shieldOffsetY", 0);
 	}
 
 	public void LoadInfoForSimpleUnit(XmlElement mf) {
-		shieldRadiusX = VSUtils.ReadAttrFloat(mf, "shieldRadiusX", 0);
-		shieldRadiusY = VSUtils.ReadAttrFloat(mf, "shieldRadiusY", 0);
+		shieldRadiusX = CibaXmlUtils.ReadAttrFloat(mf, "shieldRadiusX", 0);
+		shieldRadiusY = CibaXmlUtils.ReadAttrFloat(mf, "shieldRadiusY", 0);
 
-		shieldOffsetX = VSUtils.ReadAttrFloat(mf, "shieldOffsetX", 0);
-		shieldOffsetY = VSUtils.ReadAttrFloat(mf, "shieldOffsetY", 0);
+		shieldOffsetX = CibaXmlUtils.ReadAttrFloat(mf, "shieldOffsetX", 0);
+		shieldOffsetY = CibaXmlUtils.ReadAttrFloat(mf, "shieldOffsetY", 0);
 	}
 
 	/// <summary>
@@ -243,20 +243,20 @@ public class ShieldGainInfo {
 	public void Load(XmlElement e_base, XmlElement e_levelup, XmlElement e_starup, Part part) {
 		// Missing attributes count as zero. Level 1 and star 0 add nothing; level 3 with 5 per
 		// level adds 10.
-		hpBase = VSUtils.ReadAttrInt(e_base, "shieldHp", 0);
-		defenceBase = VSUtils.ReadAttrInt(e_base, "shieldDefence", 0);
-		rpsBase = VSUtils.ReadAttrFloat(e_base, "shieldRps", 0);
+		hpBase = CibaXmlUtils.ReadAttrInt(e_base, "shieldHp", 0);
+		defenceBase = CibaXmlUtils.ReadAttrInt(e_base, "shieldDefence", 0);
+		rpsBase = CibaXmlUtils.ReadAttrFloat(e_base, "shieldRps", 0);
 		if (e_levelup != null && part != null) {
-			hpBase += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "shieldHp", 0));
-			defenceBase += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "shieldDefence", 0));
+			hpBase += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "shieldHp", 0));
+			defenceBase += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "shieldDefence", 0));
 			// The rps growth is cast to int, so a fractional growth per level is dropped.
-			rpsBase += (int)((part.level - 1) * VSUtils.ReadAttrFloat(e_levelup, "shieldRps", 0));
+			rpsBase += (int)((part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "shieldRps", 0));
 
 			// The star growth is applied only together with the level growth, when e_levelup and
 			// part are both set.
-			hpBase += (int)(part.star * VSUtils.ReadAttrFloat(e_starup, "shieldHp", 0));
-			defenceBase += (int)(part.star * VSUtils.ReadAttrFloat(e_starup, "shieldDefence", 0));
-			rpsBase += (int)(part.star * VSUtils.ReadAttrFloat(e_starup, "shieldRps", 0));
+			hpBase += (int)(part.star * CibaXmlUtils.ReadAttrFloat(e_starup, "shieldHp", 0));
+			defenceBase += (int)(part.star * CibaXmlUtils.ReadAttrFloat(e_starup, "shieldDefence", 0));
+			rpsBase += (int)(part.star * CibaXmlUtils.ReadAttrFloat(e_starup, "shieldRps", 0));
 		}
 	}
 

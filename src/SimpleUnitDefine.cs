@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Static lookup over the unit definition XML documents, keyed by the names returned from
-/// VSUtils.LoadAllFromAsset. Every getter takes an XmlDocument and uses an absolute XPath from the
+/// CibaXmlLoad.LoadAllFromAsset. Every getter takes an XmlDocument and uses an absolute XPath from the
 /// SimpleUnit root.
 /// </summary>
 public class SimpleUnitDefine
@@ -17,7 +17,7 @@ public class SimpleUnitDefine
 	/// </summary>
 	public static void Init()
 	{
-		m_DocDict = VSUtils.LoadAllFromAsset("Data/Define/SimpleUnit");
+		m_DocDict = CibaXmlLoad.LoadAllFromAsset("Data/Define/SimpleUnit");
 	}
 
 	public static Dictionary<string, XmlDocument> GetAllUnitDoc()
@@ -47,27 +47,27 @@ public class SimpleUnitDefine
 
 	/// <summary>
 	/// Falls back to DefenceType.Light when the attribute is absent; the same default applies
-	/// whenever VSUtils.ReadAttrEnum falls back.
+	/// whenever CibaXmlUtils.ReadAttrEnum falls back.
 	/// </summary>
 	public static DefenceType GetDefenceType(XmlDocument doc)
 	{
 		string text = "/SimpleUnit/MainFrame";
 		XmlElement xmlElement = (XmlElement)doc.SelectSingleNode(text);
-		return VSUtils.ReadAttrEnum<DefenceType>(xmlElement, "defenceType", DefenceType.Light);
+		return CibaXmlUtils.ReadAttrEnum<DefenceType>(xmlElement, "defenceType", DefenceType.Light);
 	}
 
 	public static float GetPathSize(XmlDocument doc)
 	{
 		string text = "/SimpleUnit/MainFrame";
 		XmlElement xmlElement = (XmlElement)doc.SelectSingleNode(text);
-		return VSUtils.ReadAttrFloat(xmlElement, "pathSize");
+		return CibaXmlUtils.ReadAttrFloat(xmlElement, "pathSize");
 	}
 
 	public static DamageType GetDamageType(XmlDocument doc)
 	{
 		string text = "/SimpleUnit/Weapon";
 		XmlElement xmlElement = (XmlElement)doc.SelectSingleNode(text);
-		return VSUtils.ReadAttrEnum<DamageType>(xmlElement, "damageType", DamageType.Normal);
+		return CibaXmlUtils.ReadAttrEnum<DamageType>(xmlElement, "damageType", DamageType.Normal);
 	}
 
 	public static XmlElement GetWeaponInfo(XmlDocument doc)
@@ -106,14 +106,14 @@ public class SimpleUnitDefine
 	{
 		string text = "/SimpleUnit/StarUpCharGainPercent";
 		XmlElement xmlElement = (XmlElement)doc.SelectSingleNode(text);
-		return VSUtils.ReadAttrFloat(xmlElement, "value");
+		return CibaXmlUtils.ReadAttrFloat(xmlElement, "value");
 	}
 
 	public static float GetLevelCharGainPercent(XmlDocument doc)
 	{
 		string text = "/SimpleUnit/LevelUpCharGainPercent";
 		XmlElement xmlElement = (XmlElement)doc.SelectSingleNode(text);
-		return VSUtils.ReadAttrFloat(xmlElement, "value");
+		return CibaXmlUtils.ReadAttrFloat(xmlElement, "value");
 	}
 
 	public static XmlElement GetSkillsInfo(XmlDocument doc)

@@ -27,10 +27,21 @@ public enum AttackMode
 	Normal,
 	DPC,
 	Cooldown,
+	Continue,
 }
 
 public enum DamageMode
 {
 	Normal,
 	DPC,
+}
+
+/// <summary>
+/// A skill that a unit carries. Each kind reads its values from its definition nodes in OnInit.
+/// </summary>
+public class Skill : BaseSkill
+{
+	protected virtual void OnInit (System.Xml.XmlElement skillNode, System.Xml.XmlElement skillBaseAttrNode, System.Xml.XmlElement skillLevelUpAddNode, System.Xml.XmlElement skillStarUpAddNode, SkillAttrCharGain attrCharGain)
+	{
+	}
 }

@@ -19,7 +19,7 @@ public class SpriteColor : MonoBehaviour {
 		if (useFactionColor) {
 			// Lerps toward white by whiteLerpWhenUseFactionColor and keeps the renderer's current
 			// alpha.
-			_color = _renderer.color = VSUtils.Alpha(Color.Lerp(color, Color.white, whiteLerpWhenUseFactionColor), _renderer.color.a);
+			_color = _renderer.color = CibaColor.Alpha(Color.Lerp(color, Color.white, whiteLerpWhenUseFactionColor), _renderer.color.a);
 		}
 	}
 

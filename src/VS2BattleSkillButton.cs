@@ -90,7 +90,7 @@ class VS2BattleSkillButton : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
                 // cover it. The same offset is used when beginning, dragging and ending a drag,
                 // and for castPosition.
                 Vector2 point = new Vector2(pos.x, pos.y + 400.0f);
-                skillCastShow.transform.position = AlralioMath.Z(new Vector3(point.x, point.y), -9);
+                skillCastShow.transform.position = CibaMath.Z(new Vector3(point.x, point.y), -9);
 
                 VS2BattleMain.instance.uiPlay.ShowChannelAreas();
                 _curSelectWay = -1;
@@ -127,7 +127,7 @@ class VS2BattleSkillButton : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
             {
                 Vector3 pos = tk2dCamera.Instance.ScreenCamera.ScreenToWorldPoint(data.position);
                 Vector2 point = new Vector2(pos.x, pos.y + 400.0f);
-                skillCastShow.transform.position = AlralioMath.Z(new Vector3(point.x, point.y), -9);
+                skillCastShow.transform.position = CibaMath.Z(new Vector3(point.x, point.y), -9);
 
                 if (skill.skillPoint <= building.skillPoint)
                 {
@@ -178,7 +178,7 @@ class VS2BattleSkillButton : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
                 skillCastShow.gameObject.SetActive(true);
                 Vector3 pos = tk2dCamera.Instance.ScreenCamera.ScreenToWorldPoint(data.position);
                 Vector2 point = new Vector2(pos.x, pos.y + 400.0f);
-                skillCastShow.transform.position = AlralioMath.Z(new Vector3(point.x, point.y), -9);
+                skillCastShow.transform.position = CibaMath.Z(new Vector3(point.x, point.y), -9);
                 _curSelectWay = -1;
             }
             // beginDrag is set for any ready skill, even Click-type ones, but only Unit and

@@ -101,7 +101,7 @@ class VS2BattleUnitButton : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
         go.transform.SetParent(unitShow.transform);
         // The count label sits past the unit's bound corner. For example, a max of (20,30) places
         // it at (30,45).
-        go.transform.localPosition = AlralioMath.Z(unitShow.bound.max * 1.5f, -9);
+        go.transform.localPosition = CibaMath.Z(unitShow.bound.max * 1.5f, -9);
     }
 
     void Start()
@@ -114,7 +114,7 @@ class VS2BattleUnitButton : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
         {
             Vector3 pos = tk2dCamera.Instance.ScreenCamera.ScreenToWorldPoint(data.position);
             Vector2 point = new Vector2(pos.x, pos.y + 400.0f);
-            unitShow.transform.position = AlralioMath.Z(new Vector3(point.x, point.y), -9);
+            unitShow.transform.position = CibaMath.Z(new Vector3(point.x, point.y), -9);
 
             VS2BattleMain.instance.uiPlay.ShowChannelAreas();
             _curSelectWay = -1;
@@ -153,7 +153,7 @@ class VS2BattleUnitButton : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
             textBuildCountOnUnit.text = _buildCount.ToString();
             Vector3 pos = tk2dCamera.Instance.ScreenCamera.ScreenToWorldPoint(data.position);
             Vector2 point = new Vector2(pos.x, pos.y + 400.0f);
-            unitShow.transform.position = AlralioMath.Z(new Vector3(point.x, point.y), -9);
+            unitShow.transform.position = CibaMath.Z(new Vector3(point.x, point.y), -9);
             _curSelectWay = -1;
         }
     }

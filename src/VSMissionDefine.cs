@@ -1,4 +1,9 @@
 public class VSMissionDefine
 {
     public static VSMissionData missionData = new VSMissionData();
+
+    public static void Init()
+    {
+        missionData.Load();
+    }
 }

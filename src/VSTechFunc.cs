@@ -22,6 +22,7 @@ public enum VSTechType
     HeavyShield                ,
     
     CommonBasePowerUp          ,
+    CommonAntiDamageAdd        ,
 }
 
 /// <summary>

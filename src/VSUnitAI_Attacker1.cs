@@ -8,12 +8,12 @@ public class VSUnitAI_Attacker1 : VSUnitAI_Summoned
 
 	void _OnUpdateAlpha(float v) {
 		if (sprite != null) {
-			sprite.color = VSUtils.Alpha(sprite.color, v);
+			sprite.color = CibaColor.Alpha(sprite.color, v);
 		}
 	}
 	
 	void _OnCompleteAlpha() {
-		sprite.color = VSUtils.Alpha(sprite.color, 1f);
+		sprite.color = CibaColor.Alpha(sprite.color, 1f);
 		unit.defenceBuffAdd -= 999999;
 	}
 	

@@ -4,11 +4,20 @@
 /// </summary>
 public class VSWorldData
 {
+    public static VSPlayerFleet fleet;
+    public static VSFleetInUse fleetInUse;
+    public static VSTechData tech = new VSTechData();
+
     public static void Load()
     {
+        fleet = VSPlayerFleet.Load();
+        fleetInUse = VSFleetInUse.Load();
+        PlayerData.player[0] = new PlayerData { playerId = 0, faction = 1, fleet = fleet, fleetInUse = fleetInUse };
     }
 
     public static void SaveAll()
     {
+        fleet.Save();
+        fleetInUse.Save();
     }
 }

@@ -112,6 +112,8 @@ namespace UnityEngine
 
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
+        public Vector3 TransformVector(Vector3 v) { return rotation * Vector3.Scale(v, lossyScale); }
+
         public void Translate(Vector3 v) { Translate(v, Space.Self); }
 
         public void Translate(Vector3 v, Space space) { position += space == Space.Self ? rotation * v : v; }

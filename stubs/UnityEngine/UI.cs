@@ -134,7 +134,11 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-    public class Camera : Behaviour { }
+    public class Camera : Behaviour
+    {
+        /// <summary>The host's pointer points are world points already.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
+    }
 }
 
 namespace UnityEngine.UI

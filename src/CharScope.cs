@@ -1,0 +1,5 @@
+public enum CharScope
+{
+    Self,
+    Global,
+}

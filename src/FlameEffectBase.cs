@@ -1,0 +1,7 @@
+/// <summary>
+/// An engine flame on a model.
+/// </summary>
+public abstract class FlameEffectBase : Effect
+{
+    public abstract void StartFlame();
+}

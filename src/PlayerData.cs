@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A side of a battle: its id, faction and fleet. player[0] is the player, from the save;
+/// player[1] is the enemy of the mission being fought.
+/// </summary>
+public class PlayerData
+{
+    public static PlayerData[] player = new PlayerData[2];
+
+    public int playerId;
+    public int faction;
+    public VSPlayerFleet fleet;
+    public VSFleetInUse fleetInUse;
+
+    /// <summary>
+    /// The units in use, in slot order, at the levels the fleet owns them.
+    /// </summary>
+    public List<VSPlayerUnitInfo> GetUnitInfosInUse()
+    {
+        List<VSPlayerUnitInfo> infos = new List<VSPlayerUnitInfo>();
+        foreach (string name in fleetInUse.unitInUse)
+        {
+            VSPlayerUnitInfo info = fleet.GetUnitInfo(name);
+            if (info != null)
+            {
+                infos.Add(info);
+            }
+        }
+        return infos;
+    }
+}

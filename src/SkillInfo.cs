@@ -1,0 +1,8 @@
+/// <summary>
+/// A skill a part carries, by name.
+/// </summary>
+public class SkillInfo
+{
+    public string name = string.Empty;
+    public int level = 1;
+}

@@ -1,0 +1,6 @@
+public enum SkillMode
+{
+    Click,
+    Passive,
+    TriggerCast,
+}

@@ -1,0 +1,7 @@
+public enum SkillState
+{
+    Ready,
+    Casting,
+    CastActivity,
+    Cooldown,
+}

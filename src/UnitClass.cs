@@ -1,0 +1,5 @@
+public enum UnitClass
+{
+    Simple,
+    Custom,
+}

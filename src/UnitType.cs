@@ -1,0 +1,5 @@
+public enum UnitType
+{
+    Normal,
+    Drone1,
+}

@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The battle: two bases facing each other across three lanes, each side's yard of units paid
+/// from recovering points, the units of each lane, and the clock. A side wins when the other's
+/// base is destroyed; when time runs out, the side whose base holds more of its hp wins. The enemy
+/// builds through its commander; the mission's events run alongside.
+/// </summary>
+class VS2BattleMain : MonoBehaviour
+{
+    public static VS2BattleMain instance;
+
+    /// <summary>
+    /// Set when the battle could not be set up.
+    /// </summary>
+    public static bool initFail;
+
+    public VS2BattlePlayUI uiPlay;
+
+    /// <summary>
+    /// Each side's base, player 0's first.
+    /// </summary>
+    public BaseHull[] unitBase = new BaseHull[2];
+
+    /// <summary>
+    /// The battle's length in seconds.
+    /// </summary>
+    public int gameTime = 300;
+
+    [HideInInspector]
+    public float gameTimer;
+
+    [HideInInspector]
+    public bool isGameStop;
+
+    [HideInInspector]
+    public int moneyBattleGet;
+
+    /// <summary>
+    /// Set by a mission event that wants the turrets' shields free.
+    /// </summary>
+    [HideInInspector]
+    public bool eventTurretShieldUnlock;
+
+    public CibaLinkedList<VSUnitAI>[][] chlUnits;
+    public VS2ChannelCapture[] channelCaptures;
+    public VS2PlayerBuilding player0Building;
+    public VS2PlayerBuilding player1Building;
+    public VS3PlayerAI enemyAi;
+
+    VSMissionData.Mission _mission;
+    List<MissionEvent> _events = new List<MissionEvent>();
+
+    void Awake()
+    {
+        instance = this;
+        initFail = false;
+        Common.Init();
+    }
+
+    void OnDestroy()
+    {
+        if (instance == this)
+        {
+            instance = null;
+            Common.isInBattle = false;
+        }
+    }
+
+    void Start()
+    {
+        initFail = true;
+        Common.isInBattle = true;
+        Common.pause = false;
+        BulletManager.Init();
+        UnitManager.Init();
+
+        _mission = VSMissionDefine.missionData.Get(VSSetting.missionSelect);
+        PlayerData.player[1] = _EnemyOf(_mission);
+
+        chlUnits = new CibaLinkedList<VSUnitAI>[2][];
+        for (int p = 0; p < 2; p++)
+        {
+            chlUnits[p] = new CibaLinkedList<VSUnitAI>[3];
+            for (int i = 0; i < 3; i++)
+            {
+                chlUnits[p][i] = new CibaLinkedList<VSUnitAI>();
+            }
+            PlayerData data = PlayerData.player[p];
+            VSPlayerUnitInfo turret = data.fleet.GetTurretInfo(data.fleetInUse.turretInUse) ?? new VSPlayerUnitInfo();
+            unitBase[p].Init(p, data.faction, data.fleet.baseInfo.unitName, data.fleet.baseInfo.level, data.fleet.baseInfo.star,
+                turret.name, turret.level, turret.star);
+        }
+
+        channelCaptures = new VS2ChannelCapture[3];
+        for (int i = 0; i < 3; i++)
+        {
+            channelCaptures[i] = new VS2ChannelCapture(i);
+        }
+
+        player0Building = new VS2PlayerBuilding(0, PlayerData.player[0].GetUnitInfosInUse());
+        player1Building = new VS2PlayerBuilding(1, PlayerData.player[1].GetUnitInfosInUse());
+        uiPlay.Init(player0Building, null);
+        enemyAi = new VS3PlayerAI(player1Building, null, _mission.aiPreference);
+
+        foreach (KeyValuePair<string, string> e in _mission.events)
+        {
+            MissionEvent me = (MissionEvent)Activator.CreateInstance(Type.GetType(e.Key));
+            me.OnStart(_mission, e.Value);
+            _events.Add(me);
+        }
+        initFail = false;
+    }
+
+    /// <summary>
+    /// The mission's enemy: its fleet at the mission's level and star.
+    /// </summary>
+    static PlayerData _EnemyOf(VSMissionData.Mission mission)
+    {
+        VSPlayerFleet fleet = new VSPlayerFleet();
+        fleet.baseInfo = new VSPlayerUnitInfo { name = mission.baseName, level = mission.level, star = mission.star };
+        fleet.turrets.Add(new VSPlayerUnitInfo { name = mission.turretName, level = mission.level, star = mission.star });
+        foreach (string name in mission.units)
+        {
+            fleet.units.Add(new VSPlayerUnitInfo { name = name, level = mission.level, star = mission.star });
+        }
+        VSFleetInUse inUse = new VSFleetInUse { unitInUse = mission.units, turretInUse = mission.turretName };
+        return new PlayerData { playerId = 1, faction = mission.faction, fleet = fleet, fleetInUse = inUse };
+    }
+
+    public Unit CreateUnitPlayer0(VSPlayerUnitInfo info, int chl, float yOffset)
+    {
+        return _CreateUnit(0, info, chl, 0f, yOffset).unit;
+    }
+
+    public Unit CreateUnitEnemy1(VSPlayerUnitInfo info, int chl, float yOffset)
+    {
+        return _CreateUnit(1, info, chl, 0f, yOffset).unit;
+    }
+
+    /// <summary>
+    /// A unit of the side entering its lane at the start line, yOffset further back and xOffset
+    /// aside, facing the enemy, with the controller its config names.
+    /// </summary>
+    VSUnitAI _CreateUnit(int player, VSPlayerUnitInfo info, int chl, float xOffset, float yOffset)
+    {
+        SimpleUnit unit = UnitManager.CreateSimpleUnit(player == 0, info.name, info.level, info.star, PlayerData.player[player].faction);
+        float side = player == 0 ? -1f : 1f;
+        unit.transform.position = new Vector3(VSConst.battleVSmoveChannelPosX[chl] + xOffset, side * (VSConst.battleVSStartPosY + yOffset), 0f);
+        unit.transform.up = Vector3.up * -side;
+        VSUnitAI ai = (VSUnitAI)unit.gameObject.AddComponent(Type.GetType(VSUnitConfigDefine.Get(info.name).ai));
+        ai.Init(unitBase[1 - player].unitBase[chl], player, chl);
+        chlUnits[player][chl].AddLast(ai);
+        return ai;
+    }
+
+    public void GameWin(int playerId)
+    {
+        if (isGameStop)
+        {
+            return;
+        }
+        isGameStop = true;
+        Common.pause = true;
+        uiPlay.battleEndUI.Show(playerId == 0);
+    }
+
+    public void BaseDestroy(int playerId)
+    {
+        GameWin(1 - playerId);
+    }
+
+    void Update()
+    {
+        if (initFail || isGameStop)
+        {
+            return;
+        }
+        float dt = Time.deltaTime;
+        gameTimer += dt;
+
+        for (int p = 0; p < 2; p++)
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                chlUnits[p][i].RemoveAll(ai => ai == null);
+            }
+        }
+        int[] captures = new int[2];
+        for (int i = 0; i < channelCaptures.Length; i++)
+        {
+            channelCaptures[i].Update(dt);
+            if (channelCaptures[i].curOwn != VS2ChannelCapture.Own.Neutral)
+            {
+                captures[channelCaptures[i].curOwn == VS2ChannelCapture.Own.Player ? 0 : 1]++;
+            }
+        }
+        player0Building.captureSkillRecoverSpeedAdd = captures[0] * 0.05f;
+        player1Building.captureSkillRecoverSpeedAdd = captures[1] * 0.05f;
+        player0Building.Update(dt);
+        player1Building.Update(dt);
+        enemyAi.Update();
+
+        uiPlay.textQuestInfo.text = string.Empty;
+        for (int i = 0; i < _events.Count; i++)
+        {
+            _events[i].OnUpdate();
+        }
+
+        if (gameTimer >= gameTime)
+        {
+            float rate0 = (float)unitBase[0].curHp / unitBase[0].hp;
+            float rate1 = (float)unitBase[1].curHp / unitBase[1].hp;
+            GameWin(rate0 > rate1 ? 0 : 1);
+        }
+    }
+}

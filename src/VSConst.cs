@@ -1,0 +1,20 @@
+/// <summary>
+/// The battle field's layout, in world units: three lanes side by side, player 0's base below and
+/// player 1's above the centre.
+/// </summary>
+public class VSConst
+{
+    public static readonly float[] battleVSmoveChannelPosX = { -500f, 0f, 500f };
+
+    public const float battleVSBasePosY = 1500f;
+
+    /// <summary>
+    /// Where new units enter the field, in front of their base.
+    /// </summary>
+    public const float battleVSStartPosY = 1250f;
+
+    /// <summary>
+    /// Units further from the centre than this are out of the field and ignored.
+    /// </summary>
+    public const float battleVSFaraway = 3000f;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// A research's bonus per level: value, and value2 for its second stat.
+/// </summary>
+public class VSTech
+{
+    public VSTechType type;
+    public float value;
+    public float value2;
+}
