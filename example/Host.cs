@@ -113,9 +113,11 @@ public class Host
         e.position = target.transform.position;
         ExecuteEvents.ExecuteHierarchy<IDragHandler>(e.pointerDrag, e, (h, d) => h.OnDrag(d));
         Runtime.Frame();
-        if (ExecuteEvents.ExecuteHierarchy<IDropHandler>(target, e, (h, d) => h.OnDrop(d)) == null) output.AppendLine("nothing at " + to + " takes the drop");
+        bool dropped = ExecuteEvents.ExecuteHierarchy<IDropHandler>(target, e, (h, d) => h.OnDrop(d)) != null;
         e.dragging = false;
-        ExecuteEvents.ExecuteHierarchy<IEndDragHandler>(e.pointerDrag, e, (h, d) => h.OnEndDrag(d));
+        // A drag that its source ends itself needs no drop handler where it lands.
+        bool ended = ExecuteEvents.ExecuteHierarchy<IEndDragHandler>(e.pointerDrag, e, (h, d) => h.OnEndDrag(d)) != null;
+        if (!dropped && !ended) output.AppendLine("nothing at " + to + " takes the drop");
         Runtime.Frame();
     }
 
@@ -146,7 +148,12 @@ public class Host
             line.Append(ColorOf(image));
         }
         else if (c is Button button) line.Append(button.interactable ? " [button]" : " [button off]");
+        else if (c is SpriteRenderer sprite)
+            line.Append(" sprite=" + (sprite.sprite != null ? sprite.sprite.name : "none") + ColorOf(sprite.color) + " at " + (Vector2)c.transform.position);
+        else if (c is TextMesh mesh) line.Append(" text=\"" + mesh.text + "\"");
     }
 
-    static string ColorOf(Graphic g) { return g.color == Color.white ? string.Empty : " color=" + g.color; }
+    static string ColorOf(Graphic g) { return ColorOf(g.color); }
+
+    static string ColorOf(Color color) { return color == Color.white ? string.Empty : " color=" + color; }
 }

@@ -26,6 +26,21 @@ static class Ui
         return Add<Image>(name, parent);
     }
 
+    /// <summary>Sets an inspector field of a component, private or not, as the inspector does.</summary>
+    public static void Set(object target, string field, object value)
+    {
+        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+            if (f != null)
+            {
+                f.SetValue(target, value);
+                return;
+            }
+        }
+        throw new System.ArgumentException("no field " + field);
+    }
+
     /// <summary>A button whose click calls method on target, as the inspector wires it.</summary>
     public static Button Button(string name, Transform parent, Object target, string method, object argument = null)
     {

@@ -202,14 +202,13 @@ public class NormalShooterAA : WeaponNormalAA
             if (this.firePointPingPong)
             {
                 // Ping-pong reverses at either end. Example: 3 barrels fire 0,1,2,1,0,1. Without
-                // ping-pong the index returns to 0 after each step, so only barrels 0 and 1
-                // alternate.
+                // ping-pong the barrels fire in order and start again from barrel 0.
                 if (_curFireIdx <= 0 || _curFireIdx >= _firePoints.Count - 1)
                 {
                     _curDir = -_curDir;
                 }
             }
-            else
+            else if (this._curFireIdx >= _firePoints.Count)
             {
                 this._curFireIdx = 0;
             }

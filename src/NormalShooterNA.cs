@@ -43,7 +43,7 @@ public class NormalShooterNA : WeaponNormalNA
         if (_firePoints.Count > 1)
         {
             // Same barrel cycling as the aimed shooter: ping-pong reverses at the ends, otherwise
-            // only barrels 0 and 1 alternate.
+            // the barrels fire in order and start again from barrel 0.
             _curFireIdx += _curDir;
             if (this.firePointPingPong)
             {
@@ -52,7 +52,7 @@ public class NormalShooterNA : WeaponNormalNA
                     _curDir = -_curDir;
                 }
             }
-            else
+            else if (this._curFireIdx >= _firePoints.Count)
             {
                 this._curFireIdx = 0;
             }

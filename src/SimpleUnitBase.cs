@@ -1,11 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// One lane's part of a player's base, carrying that lane's turret. Hits on it wear down the
-/// whole base's hull, which is destroyed as one.
+/// One lane's part of a player's base, with the turret that guards it standing in front. Hits on
+/// it wear down the whole base's hull, which is destroyed as one.
 /// </summary>
 public class SimpleUnitBase : SimpleUnit
 {
+    /// <summary>
+    /// How far in front of its base part a turret stands.
+    /// </summary>
+    const float turretOffset = 150f;
+
     [HideInInspector]
     public BaseHull baseHull;
 
@@ -23,7 +28,7 @@ public class SimpleUnitBase : SimpleUnit
         if (!string.IsNullOrEmpty(turretName))
         {
             turret = UnitManager.CreateSimpleUnit(playerId == 0, turretName, turretLevel, turretStar, faction);
-            turret.transform.position = transform.position;
+            turret.transform.position = transform.position + transform.up * turretOffset;
             turret.transform.rotation = transform.rotation;
             turret.Fire(FireControl.Hold);
         }

@@ -93,16 +93,14 @@ public class TargetFinder_Weapon2Enemy : TargetFinder
     {
         if (curTarget != null && curTarget.isValid)
         {
-            // Once the last check is more than 0.2s old the current target is kept without a range
-            // check; this branch returns before the range test below.
-            if (this._time + 0.2f < Time.time)
+            // Within 0.2s of the last check the current target is kept without a range check;
+            // after that it is kept only while it is still in range.
+            if (Time.time < this._time + 0.2f)
             {
                 return curTarget;
             }
             if (CibaDir2D.DistanceLessThan(curTarget.position, shooter.position, info.fireDistance))
             {
-                // Refreshing the timestamp only when in range means a target that has left range
-                // is dropped on the next call inside the 0.2s window.
                 this._time = Time.time;
                 return curTarget;
             }
@@ -167,7 +165,7 @@ public class TargetFinder_Weapon2Enemy : TargetFinder
     {
         if (curTarget != null && curTarget.isValid)
         {
-            if (this._time + 0.2f < Time.time)
+            if (Time.time < this._time + 0.2f)
             {
                 return curTarget;
             }
@@ -184,6 +182,8 @@ public class TargetFinder_Weapon2Enemy : TargetFinder
         float disRange2 = info.fireDistance * info.fireDistance;
         if (targetDir.sqrMagnitude < disRange2 && angle < rotateRange / 2)
         {
+            curTarget = target;
+            this._time = Time.time;
             TargetFinderHelper.CalcAimRadius(curTarget, out targetRadius, out targetAngleDiff);
             return target;
         }

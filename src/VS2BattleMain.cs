@@ -57,7 +57,9 @@ class VS2BattleMain : MonoBehaviour
     {
         instance = this;
         initFail = false;
+        CibaLocalization.sceneName = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
         Common.Init();
+        VSAudioPlayer.Init();
     }
 
     void OnDestroy()

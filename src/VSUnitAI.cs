@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The controller of a unit in a lane. It runs its command each frame; the lane move advances
-/// toward the enemy base, stops at the nearest enemy within reach in its lane (or the enemy base,
-/// or its turret), locks it and fires.
+/// toward the enemy base, stops at the nearest enemy within reach in its lane (or at the turret
+/// guarding the enemy base, or at the base once the turret is gone), locks it and fires.
 /// </summary>
 public class VSUnitAI : MonoBehaviour
 {
@@ -75,11 +75,11 @@ public class VSUnitAI : MonoBehaviour
         m_AttackTargetUnit = _DetectTarget(m_AttackTargetUnit, attackDistance);
         if (m_AttackTargetUnit == null)
         {
-            m_AttackTargetUnit = _CanAttckEnemyBase();
+            m_AttackTargetUnit = _InReach(_CanAttckEnemyBase());
         }
         if (m_AttackTargetUnit == null)
         {
-            m_AttackTargetUnit = _CanAttckEnemyTurret();
+            m_AttackTargetUnit = _InReach(_CanAttckEnemyTurret());
         }
         if (m_AttackTargetUnit != null)
         {
@@ -96,6 +96,11 @@ public class VSUnitAI : MonoBehaviour
         return true;
     }
 
+    Unit _InReach(Unit target)
+    {
+        return target != null && Mathf.Abs(target.position.y - unit.position.y) < attackDistance * searchDisFactor ? target : null;
+    }
+
     /// <summary>
     /// Keeps the current target while it lives within reach, else takes the enemy in the lane
     /// nearest along it within reach.
@@ -103,7 +108,7 @@ public class VSUnitAI : MonoBehaviour
     protected Unit _DetectTarget(Unit curTarget, float distance)
     {
         float reach = distance * searchDisFactor;
-        if (curTarget != null && curTarget.isValid && !curTarget.isBase && Mathf.Abs(curTarget.position.y - unit.position.y) < reach)
+        if (curTarget != null && curTarget.isValid && Mathf.Abs(curTarget.position.y - unit.position.y) < reach)
         {
             return curTarget;
         }
@@ -124,25 +129,26 @@ public class VSUnitAI : MonoBehaviour
         return result;
     }
 
+    /// <summary>
+    /// The enemy base of the lane, once the turret guarding it is gone.
+    /// </summary>
     protected Unit _CanAttckEnemyBase()
     {
-        if (_enemyBase != null && _enemyBase.isValid && Mathf.Abs(_enemyBase.position.y - unit.position.y) < attackDistance * searchDisFactor)
+        if (_enemyBase != null && _enemyBase.isValid && _CanAttckEnemyTurret() == null)
         {
             return _enemyBase;
         }
         return null;
     }
 
+    /// <summary>
+    /// The turret guarding the enemy base of the lane, while it stands.
+    /// </summary>
     protected Unit _CanAttckEnemyTurret()
     {
-        if (_enemyBase == null)
+        if (_enemyBase != null && _enemyBase.turret != null && _enemyBase.turret.isValid)
         {
-            return null;
-        }
-        Unit turret = _enemyBase.turret;
-        if (turret != null && turret.isValid && Mathf.Abs(turret.position.y - unit.position.y) < attackDistance * searchDisFactor)
-        {
-            return turret;
+            return _enemyBase.turret;
         }
         return null;
     }
