@@ -56,6 +56,48 @@ sealed class App
         return Do("show " + path).Split('\n')[0].Trim();
     }
 
+    const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+
+    /// <summary>A type of the loaded game or engine stand-in, by name.</summary>
+    public Type GameType(string name)
+    {
+        return loader.Assemblies.Select(a => a.GetType(name)).First(t => t != null);
+    }
+
+    public object New(string type, params object[] args) { return Activator.CreateInstance(GameType(type), args); }
+
+    /// <summary>A field or property of an object, or of a type when target is a type name.</summary>
+    public object Get(object target, string member)
+    {
+        Type t = target as Type ?? (target is string n ? GameType(n) : target.GetType());
+        object o = target is string || target is Type ? null : target;
+        for (; t != null; t = t.BaseType)
+        {
+            if (t.GetField(member, All | BindingFlags.DeclaredOnly) is FieldInfo f) return f.GetValue(o);
+            if (t.GetProperty(member, All | BindingFlags.DeclaredOnly) is PropertyInfo p) return p.GetValue(o);
+        }
+        throw new MissingMemberException(member);
+    }
+
+    public void Set(object target, string member, object value)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            if (t.GetField(member, All | BindingFlags.DeclaredOnly) is FieldInfo f) { f.SetValue(target, value); return; }
+            if (t.GetProperty(member, All | BindingFlags.DeclaredOnly) is PropertyInfo p) { p.SetValue(target, value); return; }
+        }
+        throw new MissingMemberException(member);
+    }
+
+    /// <summary>Calls a method of an object, or a static one when target is a type name.</summary>
+    public object Call(object target, string method, params object[] args)
+    {
+        Type t = target is string n ? GameType(n) : target.GetType();
+        MethodInfo m = t.GetMethods(All).First(x => x.Name == method && x.GetParameters().Length == args.Length &&
+            x.GetParameters().Zip(args, (p, a) => a == null || p.ParameterType.IsInstanceOfType(a)).All(ok => ok));
+        return m.Invoke(target is string ? null : target, args);
+    }
+
     public string File(string name)
     {
         return System.IO.File.ReadAllText(Path.Combine(dataPath, name));

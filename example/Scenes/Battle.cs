@@ -163,6 +163,7 @@ static partial class Scenes
     static GameObject ShotModel(string name, float radius)
     {
         GameObject model = SpriteObj(name, null, "Model/Bullet/" + name);
+        model.AddComponent<SpriteColor>();
         if (radius > 0f)
         {
             model.AddComponent<CircleCollider2D>().radius = radius;
