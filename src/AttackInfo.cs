@@ -43,11 +43,6 @@ public class AttackInfo
 
     public Vector2 positionDest;
 
-    /// <summary>
-    /// Told of each hit and the damage it did, when set.
-    /// </summary>
-    public IDamageSource damageSource;
-
     public float damage
     {
         get { return attack; }
@@ -105,11 +100,6 @@ public class AttackInfo
         }
         Unit target = pick.GetOwnUnit();
         pick.ToShield();
-
-        if (damageSource != null)
-        {
-            damageSource.OnAttackOn(pick);
-        }
         EffectManager.CreateHitEffect(hitEffect, faction, pick.point);
 
         if (Random.Range(0f, 100f) < target.dodge * DodgeProbScale.Get(damageType))
@@ -122,18 +112,10 @@ public class AttackInfo
             Shield shield = pick.shield;
             int real = Mathf.Min(shield.curHp, CalcDamage(6, shield.resistanceList[damageType], shield.defence));
             shield.Damage(real);
-            if (damageSource != null)
-            {
-                damageSource.OnShieldDamageOn(target, real);
-            }
             return;
         }
 
         int hullDamage = Mathf.Min(target.curHp, CalcDamage((int)target.defenceType, target.resistanceList[damageType], target.defence + target.defenceBuffAdd));
         target.OnDamage(hullDamage, fromUnit);
-        if (damageSource != null)
-        {
-            damageSource.OnDamageOn(target, hullDamage);
-        }
     }
 }

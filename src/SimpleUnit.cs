@@ -14,8 +14,6 @@ public class SimpleUnit : Unit
     public void Load(XmlDocument doc, int level, int star)
     {
         this.unitClass = UnitClass.Simple;
-        this.level = level;
-        this.star = star;
 
         XmlElement info = SimpleUnitDefine.GetUnitInfo(doc);
         XmlElement mainFrame = (XmlElement)doc.SelectSingleNode("/SimpleUnit/MainFrame");

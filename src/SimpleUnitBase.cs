@@ -15,15 +15,11 @@ public class SimpleUnitBase : SimpleUnit
     public BaseHull baseHull;
 
     [HideInInspector]
-    public int channel;
-
-    [HideInInspector]
     public SimpleUnit turret;
 
     public void Init(BaseHull baseHull, int playerId, int faction, string turretName, int turretLevel, int turretStar, int channel)
     {
         this.baseHull = baseHull;
-        this.channel = channel;
         isBase = true;
         if (!string.IsNullOrEmpty(turretName))
         {

@@ -4,5 +4,4 @@
 public class SkillInfo
 {
     public string name = string.Empty;
-    public int level = 1;
 }

@@ -18,12 +18,6 @@ public class Unit : MonoBehaviour
     public int faction;
 
     [HideInInspector]
-    public int level = 1;
-
-    [HideInInspector]
-    public int star;
-
-    [HideInInspector]
     public UnitClass unitClass;
 
     [HideInInspector]

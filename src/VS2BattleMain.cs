@@ -68,6 +68,7 @@ class VS2BattleMain : MonoBehaviour
         {
             instance = null;
             Common.isInBattle = false;
+            Common.pause = false;
         }
     }
 

@@ -1,7 +1,7 @@
 using System.Xml.Serialization;
 
 /// <summary>
-/// What a fleet takes into battle: a unit in each slot, a turret and a skill. The player's is saved
+/// What a fleet takes into battle: a unit in each slot and a turret. The player's is saved
 /// as "VSFleetInUse"; a new player takes the default fleet's units and turret.
 /// </summary>
 [XmlRoot("VSFleetInUse")]
@@ -14,9 +14,6 @@ public class VSFleetInUse
 
     [XmlElement("Turret")]
     public string turretInUse = string.Empty;
-
-    [XmlElement("Skill")]
-    public string skillInUse = string.Empty;
 
     public static VSFleetInUse Load()
     {

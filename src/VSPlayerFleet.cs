@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 
 /// <summary>
-/// What a fleet owns: its base, units, turrets and skills, each at its level. The player's is
+/// What a fleet owns: its base, units and turrets, each at its level. The player's is
 /// saved as "VSFleet"; a new player starts with the default fleet.
 /// </summary>
 [XmlRoot("VSFleet")]
@@ -18,9 +18,6 @@ public class VSPlayerFleet
 
     [XmlElement("Turret")]
     public List<VSPlayerUnitInfo> turrets = new List<VSPlayerUnitInfo>();
-
-    [XmlElement("Skill")]
-    public List<VSPlayerUnitInfo> skills = new List<VSPlayerUnitInfo>();
 
     public static readonly string[] defaultUnits = { "Light1", "Middle1", "Missile1", "Heavy1", "Heavy2" };
     public const string defaultTurret = "Turret";
@@ -53,10 +50,5 @@ public class VSPlayerFleet
     public VSPlayerUnitInfo GetTurretInfo(string name)
     {
         return turrets.Find(u => u.name == name);
-    }
-
-    public VSPlayerUnitInfo GetSkillInfo(string name)
-    {
-        return skills.Find(u => u.name == name);
     }
 }

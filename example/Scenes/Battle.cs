@@ -167,7 +167,7 @@ static partial class Scenes
         if (radius > 0f)
         {
             model.AddComponent<CircleCollider2D>().radius = radius;
-            model.AddComponent<Rigidbody2D>().isKinematic = true;
+            model.AddComponent<Rigidbody2D>();
         }
         return model;
     }

@@ -19,10 +19,7 @@ namespace UnityEngine
         public Vector3 size { get { return extents * 2f; } }
     }
 
-    public class Rigidbody2D : Component
-    {
-        public bool isKinematic;
-    }
+    public class Rigidbody2D : Component { }
 
     public abstract class Collider2D : Behaviour
     {
@@ -102,21 +99,13 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider;
-        public Collider2D otherCollider;
         public ContactPoint2D[] contacts;
-
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
         public Vector2 point;
-
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public static class Physics2D
@@ -197,7 +186,7 @@ namespace UnityEngine
         static void Send(Collider2D self, Collider2D other, Vector2 point)
         {
             if (!self.live || !other.live) return;
-            Collision2D c = new Collision2D { collider = other, otherCollider = self, contacts = new[] { new ContactPoint2D { point = point } } };
+            Collision2D c = new Collision2D { collider = other, contacts = new[] { new ContactPoint2D { point = point } } };
             Runtime.Send(self.gameObject, "OnCollisionEnter2D", c);
         }
     }
