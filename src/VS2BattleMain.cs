@@ -35,15 +35,6 @@ class VS2BattleMain : MonoBehaviour
     [HideInInspector]
     public bool isGameStop;
 
-    [HideInInspector]
-    public int moneyBattleGet;
-
-    /// <summary>
-    /// Set by a mission event that wants the turrets' shields free.
-    /// </summary>
-    [HideInInspector]
-    public bool eventTurretShieldUnlock;
-
     public CibaLinkedList<VSUnitAI>[][] chlUnits;
     public VS2ChannelCapture[] channelCaptures;
     public VS2PlayerBuilding player0Building;
