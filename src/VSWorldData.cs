@@ -9,6 +9,9 @@ public class VSWorldData
     public static DataInfo info;
     public static DataShopList shopList;
     public static VSResearch reserach;
+    public static VSPlayerFleet fleet;
+    public static VSFleetInUse fleetInUse;
+    public static VSTechData tech = new VSTechData();
 
     public static void Load()
     {
@@ -17,6 +20,9 @@ public class VSWorldData
         info = _Load<DataInfo>(DataInfo.filename);
         shopList = _Load<DataShopList>(DataShopList.filename);
         reserach = VSResearch.Load();
+        fleet = VSPlayerFleet.Load();
+        fleetInUse = VSFleetInUse.Load();
+        PlayerData.player[0] = new PlayerData { playerId = 0, faction = 1, fleet = fleet, fleetInUse = fleetInUse };
     }
 
     public static void SaveAll()
@@ -26,6 +32,8 @@ public class VSWorldData
         info.Save();
         shopList.Save();
         reserach.Save();
+        fleet.Save();
+        fleetInUse.Save();
     }
 
     /// <summary>
