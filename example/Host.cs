@@ -149,7 +149,11 @@ public class Host
         }
         else if (c is Button button) line.Append(button.interactable ? " [button]" : " [button off]");
         else if (c is SpriteRenderer sprite)
+        {
             line.Append(" sprite=" + (sprite.sprite != null ? sprite.sprite.name : "none") + ColorOf(sprite.color) + " at " + (Vector2)c.transform.position);
+            Vector2 scale = c.transform.lossyScale;
+            if (scale != Vector2.one) line.Append(" scale=" + scale);
+        }
         else if (c is TextMesh mesh) line.Append(" text=\"" + mesh.text + "\"");
     }
 

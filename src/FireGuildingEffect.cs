@@ -59,8 +59,8 @@ public class FireGuildingEffect : MonoBehaviour
 
 		// Curve alpha is scaled by each sprite's cap, so glow peaks at 0.25 and core at 0.75 when
 		// the curve is 1.
-		glow.color = VSUtils.Alpha (glow.color, a * glowAlpha);
-		core.color = VSUtils.Alpha (core.color, a * coreAlpha);
+		glow.color = CibaColor.Alpha(glow.color, a * glowAlpha);
+		core.color = CibaColor.Alpha(core.color, a * coreAlpha);
 
         transform.localScale = new Vector3(orginScale.x * s, orginScale.y * s, 1f);
     }

@@ -67,8 +67,8 @@ public class Flame2Effect : FlameEffectBase
 	
 	public override void Play(Color color)
 	{
-		spriteGlow.color = VSUtils.Alpha(color, 1f);
-		spriteCore.color = VSUtils.Alpha (Color.Lerp(color, Color.white, coreWhiteFactor), 1f);
+		spriteGlow.color = CibaColor.Alpha(color, 1f);
+		spriteCore.color = CibaColor.Alpha(Color.Lerp(color, Color.white, coreWhiteFactor), 1f);
 		// Alpha starts at the minimums. Update changes it only when alphaTrans is on.
 		coreMaterial.SetFloat ("_Alpha", minCoreAlpha);
 		glowMaterial.SetFloat ("_Alpha", minGlowAlpha);

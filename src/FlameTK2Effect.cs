@@ -60,13 +60,13 @@ public class FlameTK2Effect : FlameEffectBase
 	{
 		if (!alphaTrans)
 		{
-			tkSpriteGlow.color = VSUtils.Alpha(color, tkSpriteGlow.color.a);
-			tkSpriteCore.color = VSUtils.Alpha(Color.Lerp(color, Color.white, coreWhiteFactor), tkSpriteCore.color.a);
+			tkSpriteGlow.color = CibaColor.Alpha(color, tkSpriteGlow.color.a);
+			tkSpriteCore.color = CibaColor.Alpha(Color.Lerp(color, Color.white, coreWhiteFactor), tkSpriteCore.color.a);
 		}
 		else
 		{
-			tkSpriteGlow.color = VSUtils.Alpha(color, minGlowAlpha);
-			tkSpriteCore.color = VSUtils.Alpha(Color.Lerp(color, Color.white, coreWhiteFactor), minCoreAlpha);
+			tkSpriteGlow.color = CibaColor.Alpha(color, minGlowAlpha);
+			tkSpriteCore.color = CibaColor.Alpha(Color.Lerp(color, Color.white, coreWhiteFactor), minCoreAlpha);
 		}
 
 		// With scaling turned off, the flame grows to and holds its original scale.

@@ -87,7 +87,7 @@ public class HaloEffect : Effect
     public override void Play(Color color)
     {
         // Replaces the stored colour but keeps the alpha set in the editor, then shows it at once.
-        _renderer.color = _color = VSUtils.Alpha(color, _color.a);
+        _renderer.color = _color = CibaColor.Alpha(color, _color.a);
         Play();
     }
 }

@@ -20,9 +20,9 @@ public class OneTimePS : MonoBehaviour
 		// A positive factor blends the faction colour toward white; the alpha of the start colour
 		// is always kept.
 		if (whiteLerpWhenUseFactionColor > 0)
-			startColor.color = VSUtils.Alpha(Color.Lerp(color, Color.white, whiteLerpWhenUseFactionColor), startColor.color.a);
+			startColor.color = CibaColor.Alpha(Color.Lerp(color, Color.white, whiteLerpWhenUseFactionColor), startColor.color.a);
 		else 
-			startColor.color = VSUtils.Alpha(color, startColor.color.a);
+			startColor.color = CibaColor.Alpha(color, startColor.color.a);
 
 		main.startColor = startColor;
 	}

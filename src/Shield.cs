@@ -53,6 +53,14 @@ public class Shield : MonoBehaviour
         get { return !locked && curHp > 0; }
     }
 
+    /// <summary>
+    /// Whether it is up and taking hits, as the hp bars show it.
+    /// </summary>
+    public bool IsWork()
+    {
+        return isUp;
+    }
+
     public static Shield Create(Unit unit)
     {
         GameObject go = new GameObject("Shield");

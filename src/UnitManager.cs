@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Builds units from their definitions and keeps each side's registered units, the ones weapons
-/// look for targets among. Units built "NoReg" are left out: previews and bases.
+/// look for targets among, each with its hp bar. Units built "NoReg" are left out: previews and
+/// bases.
 /// </summary>
 public class UnitManager
 {
@@ -41,6 +42,9 @@ public class UnitManager
     {
         SimpleUnit unit = CreateSimpleUnitNoReg(isPlayer0, unitName, level, star, faction);
         _units[unit.playerId].Add(unit);
+        // A unit in the fight carries its hp bar, which the hp-bar option shows.
+        GameObject bar = Object.Instantiate(Resources.Load<GameObject>("Misc/UnitHpBar"));
+        bar.GetComponent<UnitHpBarSimpleAdv>().Init(unit);
         return unit;
     }
 

@@ -41,6 +41,37 @@ class VS2BattleMain : MonoBehaviour
     public VS2PlayerBuilding player1Building;
     public VS3PlayerAI enemyAi;
 
+    /// <summary>
+    /// The reward the battle gives, which the reward screen grants: the mission's pay on a win and
+    /// what the battle brought in; a chest and the video's double reward come with a win.
+    /// </summary>
+    [HideInInspector]
+    public int passMoney;
+
+    [HideInInspector]
+    public int moneyBattleGet;
+
+    [HideInInspector]
+    public int billBattleGet;
+
+    [HideInInspector]
+    public int productPointBattleGet;
+
+    [HideInInspector]
+    public int partFragmentCountBattleGet;
+
+    [HideInInspector]
+    public int partBattleGet;
+
+    [HideInInspector]
+    public int blueprintBattleGet;
+
+    [HideInInspector]
+    public bool hasChest;
+
+    [HideInInspector]
+    public bool doubleRewardGotton;
+
     VSMissionData.Mission _mission;
     List<MissionEvent> _events = new List<MissionEvent>();
 
@@ -158,6 +189,18 @@ class VS2BattleMain : MonoBehaviour
         }
         isGameStop = true;
         Common.pause = true;
+        if (playerId == 0)
+        {
+            // The mission's chest comes with its first win; an endless battle has one each time.
+            passMoney = _mission.money;
+            billBattleGet += _mission.bill;
+            productPointBattleGet += _mission.productPoint;
+            partFragmentCountBattleGet += _mission.partFragment;
+            partBattleGet += _mission.part;
+            blueprintBattleGet += _mission.blueprint;
+            hasChest = VSSetting.isEndlessMode || !VSWorldData.missionPass.IsChestOpened(_mission.id);
+            doubleRewardGotton = true;
+        }
         uiPlay.battleEndUI.Show(playerId == 0);
     }
 

@@ -55,13 +55,14 @@ public class VS2BattleRewardUI : MonoBehaviour
         VSWorldData.account.Save();
 
         // parts 増やす
-        for (int i = 0; i < partFragmentDetail.Length; i++)
-        {
-            // Zero entries are skipped so types never rolled are not written.
-            if (partFragmentDetail[i] > 0)
-                WorldData.partFragment.Add((PartFragmentType)i, partFragmentDetail[i]);
-        }
-        WorldData.partFragment.Save();
+        // The fragments' grant comes with the parts work's VSWorldData.partFragment:
+        // for (int i = 0; i < partFragmentDetail.Length; i++)
+        // {
+        //     // Zero entries are skipped so types never rolled are not written.
+        //     if (partFragmentDetail[i] > 0)
+        //         VSWorldData.partFragment.Add((PartFragmentType)i, partFragmentDetail[i]);
+        // }
+        // VSWorldData.partFragment.Save();
 
         // bp 増やす
         for (int i = 0; i < bpInfoList.Count; i++)
@@ -90,27 +91,29 @@ public class VS2BattleRewardUI : MonoBehaviour
         {
             // Each fragment roll adds 2 to 4 to one random type, so three rolls give between 6 and
             // 12 fragments in all.
-            var type = PartFragmentTypeHelper.Random();
-            var count = CibaRandom.Range(2, 5);
-            partFragmentDetail[(int)type] += count;
+            // The roll comes with the parts work's PartFragmentTypeHelper:
+            // var type = PartFragmentTypeHelper.Random();
+            // var count = CibaRandom.Range(2, 5);
+            // partFragmentDetail[(int)type] += count;
         }
 
         // Parts
         partList.Clear();
         // Parts go to the warehouse here directly and are not part of _AddRewardToAccount, so the
         // doubled reward does not repeat them.
-        for (int i = 0; i < main.partBattleGet; i++)
-        {
-            var data = PartRandom.CreatePartLowMF();
-
-            // List
-            partList.Add(data, null);
-
-            // Earn Wrokd
-            WorldData.partWarehouse.AddPart(data);
-        }
-        // Save
-        WorldData.partWarehouse.Save();
+        // The parts' grant comes with the parts work's PartRandom and VSWorldData.partWarehouse:
+        // for (int i = 0; i < main.partBattleGet; i++)
+        // {
+        //     var data = PartRandom.CreatePartLowMF();
+        //
+        //     // List
+        //     partList.Add(data, null);
+        //
+        //     // Earn Wrokd
+        //     VSWorldData.partWarehouse.AddPart(data);
+        // }
+        // // Save
+        // VSWorldData.partWarehouse.Save();
 
         // Blueprint Shards
         bpInfoList.Clear();
@@ -186,18 +189,19 @@ public class VS2BattleRewardUI : MonoBehaviour
         }
 
         // 成就触发
-        var achievementEvent = VSDialog.Find(VSDialogCondition.BattleWin, _missionId);
-        // When a win dialog exists the chest opens only after OK; otherwise it opens on its own
-        // after half a second.
-        if (achievementEvent != null)
-        {
-            var callbacks = new Dictionary<ModalDialogExitCode, ModalDialogExitCallback>();
-            callbacks.Add(ModalDialogExitCode.OK, () => { _GetBattleChest(); });
-            var obj = CibaModalDialogManager.ShowOld("MessageBoxVSDialog", callbacks);
-            obj.GetComponent<VSMsgBoxDialog>().Init(achievementEvent, null);
-        }
-        // 没有成就
-        else
+        // The win's dialog comes with the fleet work's VSDialog and VSMsgBoxDialog:
+        // var achievementEvent = VSDialog.Find(VSDialogCondition.BattleWin, _missionId);
+        // // When a win dialog exists the chest opens only after OK; otherwise it opens on its own
+        // // after half a second.
+        // if (achievementEvent != null)
+        // {
+        //     var callbacks = new Dictionary<ModalDialogExitCode, ModalDialogExitCallback>();
+        //     callbacks.Add(ModalDialogExitCode.OK, () => { _GetBattleChest(); });
+        //     var obj = CibaModalDialogManager.ShowOld("MessageBoxVSDialog", callbacks);
+        //     obj.GetComponent<VSMsgBoxDialog>().Init(achievementEvent, null);
+        // }
+        // // 没有成就
+        // else
         {
             // Chest 自动触发
             DG.Tweening.DOVirtual.DelayedCall(0.5f, _GetBattleChest);

@@ -22,6 +22,27 @@ public class VSChestPanel : MonoBehaviour
     }
 
     /// <summary>
+    /// A mission's chest after a win; a missionId of -1 is the reward video's extra chest.
+    /// </summary>
+    public void InitMission(ModalDialogExitCallback callback, int missionId)
+    {
+        _Open(callback, false, 1);
+    }
+
+    /// <summary>
+    /// The pirates' chest holds parts, two chests' worth in hard mode.
+    /// </summary>
+    public void InitPirate(ModalDialogExitCallback callback, bool hard)
+    {
+        _Open(callback, true, hard ? 2 : 1);
+    }
+
+    public void InitEndless(ModalDialogExitCallback callback)
+    {
+        _Open(callback, false, 1);
+    }
+
+    /// <summary>
     /// Ten chests opened at once.
     /// </summary>
     public void InitShopChest_10(ModalDialogExitCallback callback, bool part, bool protect)

@@ -20,6 +20,18 @@ public class VSMissionData
         public string turretName = VSPlayerFleet.defaultTurret;
         public string[] units = VSPlayerFleet.defaultUnits;
         public AIPreference aiPreference = new AIPreference();
+        public string missionSpecialName = string.Empty;
+
+        /// <summary>
+        /// What a win gives: money, bill and product points, and how many part fragment rolls,
+        /// parts and blueprint rolls.
+        /// </summary>
+        public int money;
+        public int bill;
+        public int productPoint;
+        public int partFragment;
+        public int part;
+        public int blueprint;
 
         /// <summary>
         /// Each event's class name and parameter string.
@@ -41,8 +53,9 @@ public class VSMissionData
 
     /// <summary>
     /// Reads the missions of Data/Define/Mission: attributes id, level, star, faction, base,
-    /// turret, units (comma separated), rushLevel and cheatLevel, and Event children with a name
-    /// and a param.
+    /// turret, units (comma separated), rushLevel and cheatLevel, specialName, the reward's money,
+    /// bill, productPoint, partFragment, part and blueprint, and Event children with a name and a
+    /// param.
     /// </summary>
     public void Load()
     {
@@ -63,6 +76,13 @@ public class VSMissionData
             }
             m.aiPreference.rushLevel = CibaXmlUtils.ReadAttrInt(e, "rushLevel", 0);
             m.aiPreference.cheatLevel = CibaXmlUtils.ReadAttrInt(e, "cheatLevel", 0);
+            m.missionSpecialName = CibaXmlUtils.ReadAttrStr(e, "specialName", string.Empty);
+            m.money = CibaXmlUtils.ReadAttrInt(e, "money", 0);
+            m.bill = CibaXmlUtils.ReadAttrInt(e, "bill", 0);
+            m.productPoint = CibaXmlUtils.ReadAttrInt(e, "productPoint", 0);
+            m.partFragment = CibaXmlUtils.ReadAttrInt(e, "partFragment", 0);
+            m.part = CibaXmlUtils.ReadAttrInt(e, "part", 0);
+            m.blueprint = CibaXmlUtils.ReadAttrInt(e, "blueprint", 0);
             foreach (XmlElement ev in e.SelectNodes("Event"))
             {
                 m.events.Add(new KeyValuePair<string, string>(ev.GetAttribute("name"), ev.GetAttribute("param")));

@@ -45,6 +45,12 @@ public class VSMissionPassData
         return mission != null && mission.pass;
     }
 
+    public bool IsChestOpened(int id)
+    {
+        Mission mission = missions.Find(m => m.id == id);
+        return mission != null && mission.chestOpened;
+    }
+
     public void SetChestOpened(int id)
     {
         Mission mission = missions.Find(m => m.id == id);

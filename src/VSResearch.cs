@@ -46,6 +46,22 @@ public class VSResearch
     {
         public string name;
         public int count;
+
+        /// <summary>
+        /// This roll and another of the same item, as one.
+        /// </summary>
+        public RandomRewardInfo Merge(RandomRewardInfo other, VSResearch research)
+        {
+            return Add(other.count, research);
+        }
+
+        public RandomRewardInfo Add(int count, VSResearch research)
+        {
+            RandomRewardInfo info = new RandomRewardInfo();
+            info.name = name;
+            info.count = this.count + count;
+            return info;
+        }
     }
 
     /// <summary>

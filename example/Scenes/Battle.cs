@@ -52,6 +52,7 @@ static partial class Scenes
         ui.battleEndUI = Ui.Add<VSBattleEndUI>("BattleEnd", canvas);
         ui.battleEndUI.textResult = Ui.Text("TextResult", ui.battleEndUI.transform);
         ui.battleEndUI.gameObject.SetActive(false);
+        BattleFx(ui.battleEndUI);
     }
 
     static BaseHull HullObj(string name)
@@ -176,7 +177,12 @@ static partial class Scenes
     static GameObject ShotBullet() { return ShotModel("Bullet", 5f); }
 
     [Prefab("Model/Bullet/Missile")]
-    static GameObject ShotMissile() { return ShotModel("Missile", 8f); }
+    static GameObject ShotMissile()
+    {
+        GameObject missile = ShotModel("Missile", 8f);
+        MissileFlame(missile);
+        return missile;
+    }
 
     [Prefab("Model/Bullet/AOE")]
     static GameObject ShotAOE() { return ShotModel("AOE", 0f); }

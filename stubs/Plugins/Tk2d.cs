@@ -1,6 +1,7 @@
 // Stand-in for 2D Toolkit (tk2d): a sprite that holds its colour, and the camera whose screen
-// camera turns pointer points into world points. The host gives pointer points in world units, so
-// a point stays where it is.
+// camera turns pointer points into world points, with its settings (viewport rect and pixels per
+// meter), which it holds. The host gives pointer points in world units, so a point stays where it
+// is.
 using UnityEngine;
 
 public class tk2dSprite : MonoBehaviour
@@ -23,4 +24,12 @@ public class tk2dCamera : MonoBehaviour
     }
 
     public Camera ScreenCamera { get { return GetComponent<Camera>(); } }
+
+    public tk2dCameraSettings CameraSettings = new tk2dCameraSettings();
+}
+
+public class tk2dCameraSettings
+{
+    public Rect rect = new Rect(0f, 0f, 1f, 1f);
+    public float orthographicPixelsPerMeter = 1f;
 }

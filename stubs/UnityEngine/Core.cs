@@ -173,7 +173,10 @@ namespace UnityEngine
     {
         public static int width = 1920;
         public static int height = 1080;
-        public static Rect safeArea { get { return new Rect(0f, 0f, width, height); } }
+        static Rect? _safeArea;
+
+        /// <summary>The part of the screen clear of notches and rounded corners; all of it unless set.</summary>
+        public static Rect safeArea { get { return _safeArea ?? new Rect(0f, 0f, width, height); } set { _safeArea = value; } }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.UI, UnityEngine.Events and UnityEngine.EventSystems: the UI pieces hold
 // what is set on them (the host's show prints it), Button runs its onClick on a click, and the
-// pointer interfaces are what the host's click, down, up and drag lines call.
+// pointer interfaces are what the host's click, down, up and drag lines call. The canvas lies over
+// the screen at one unit a pixel, so a screen point is the world point of the same value.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -139,6 +140,20 @@ namespace UnityEngine
         /// <summary>The host's pointer points are world points already.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
     }
+    public static class RectTransformUtility
+    {
+        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        {
+            worldPoint = screenPoint;
+            return true;
+        }
+
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = rect.InverseTransformPoint(screenPoint);
+            return true;
+        }
+    }
 }
 
 namespace UnityEngine.UI
@@ -179,4 +194,13 @@ namespace UnityEngine.UI
             if (interactable) onClick.Invoke();
         }
     }
+
+    /// <summary>How the canvas scales with the screen: 0 matches its width, 1 its height.</summary>
+    public class CanvasScaler : MonoBehaviour
+    {
+        public float matchWidthOrHeight;
+    }
+
+    /// <summary>Clips its children to its rect.</summary>
+    public class RectMask2D : MonoBehaviour { }
 }
