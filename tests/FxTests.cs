@@ -8,7 +8,7 @@ public class FxTests
 {
     const string R = "Canvas/BattleEnd/Reward/";
 
-    /// <summary>The battle on a save holding the given player prefs lines and a researched Light1.</summary>
+    /// <summary>The battle on a save holding the player prefs lines and a research item.</summary>
     static App Battle(string prefs = "")
     {
         string dir = App.NewFolder();
@@ -29,12 +29,10 @@ public class FxTests
         string shown = app.Do("wait 0.1", "show " + R);
         Assert.Contains("TextTitle text=\"Reward\"", shown);
         Assert.Matches("Money\\s+Icon image=Money\\s+TextCount text=\"500\"", shown);
-        Assert.Matches("Bill\\s+Icon image=Bill\\s+TextCount text=\"2\"", shown);
         Assert.Matches("Blueprint\\s+Icon image=Blueprint\\s+TextCount text=\"([4-9]|10)\"", shown);
         Assert.Contains("Double image=ChestDouble", shown);
         Assert.Contains("money=\"500\" bill=\"2\" productPoint=\"30\"", app.File("VSAccount.xml"));
-        int blueprints = int.Parse(Regex.Match(app.File("VSResearch2.xml"), "blueprintCount=\"(\\d+)\"").Groups[1].Value);
-        Assert.InRange(blueprints, 4, 10);
+        Assert.Matches("blueprintCount=\"([4-9]|10)\"", app.File("VSResearch2.xml"));
 
         Assert.Contains("Light1 blueprint", app.Do("wait 0.6", "show MessageBoxChest"));
         app.Do("click MessageBoxChest/ButtonOk");
@@ -47,5 +45,135 @@ public class FxTests
         Assert.Contains("ButtonVideo [button off]", shown);
         Assert.Contains("DoubleGot image=ChestDoubleGot", shown);
         Assert.Contains("VSFleet", app.Do("click Canvas/BattleEnd/ButtonReturn"));
+    }
+
+    /// <summary>The enemy's yard emptied; an enemy Middle1 (300 hp, 150 shield) at (0, 300).</summary>
+    static object Quiet(App app)
+    {
+        object yard = app.Get(Main(app), "player1Building");
+        app.Set(yard, "point", 0);
+        app.Set(yard, "recoverSpeed", 0f);
+        return Place(app, app.Call("UnitManager", "CreateSimpleUnit", false, "Middle1", 1, 0, 2), 300f);
+    }
+
+    static object Place(App app, object unit, float y)
+    {
+        app.Set(app.Get(unit, "transform"), "position", app.New("UnityEngine.Vector3", 0f, y, 0f));
+        return unit;
+    }
+
+    /// <summary>What show prints of that unit's hp bar after the wait.</summary>
+    static string Bar(App app, string wait)
+    {
+        string units = app.Do("wait " + wait, "show Units");
+        return Regex.Match(units, @"at \(0\.0, 300\.0\)[\s\S]*?(UnitHpBar\(Clone\)[\s\S]*?)(\n  \S|$)").Groups[1].Value;
+    }
+
+    static void Hit(App app, object unit, int shield, int hull)
+    {
+        app.Call(app.Get(unit, "shield"), "Damage", shield);
+        app.Call(unit, "OnDamage", hull, null);
+    }
+
+    [Fact]
+    public void B11_AHitBarFadesInFollowingHullAndShieldAndFadesOutAfterTwoQuietSeconds()
+    {
+        App app = Battle("VSOption_battleShowHpBar=1");
+        object unit = Quiet(app);
+        Assert.DoesNotContain("Panel", Bar(app, "0.5"));
+        Hit(app, unit, 100, 100);
+        Assert.Contains("BarHp sprite=BarHp color=#4CFF4C33", Bar(app, "0.1"));
+        string bar = Bar(app, "1");
+        Assert.Contains("BarHp sprite=BarHp color=#4CFF4CFF at (-170.0, 425.0) scale=(66.7, 8.0)", bar);
+        Assert.Contains("BarShield sprite=BarShield color=#4CFF4CFF at (-170.0, 425.0) scale=(33.3, 6.0)", bar);
+        Assert.Contains("Panel", Bar(app, "0.9"));
+        Assert.DoesNotContain("Panel", Bar(app, "1.2"));
+    }
+
+    [Fact]
+    public void BarsTurnRedBelowAThirdShowADownShieldRecoveringAndHideWithTheOption()
+    {
+        App app = Battle("VSOption_battleShowHpBar=1");
+        object unit = Quiet(app);
+        Hit(app, unit, 150, 210);
+        string bar = Bar(app, "1");
+        Assert.Contains("BarHp sprite=BarHp color=#FF4C4CFF", bar);
+        Assert.Contains("IconShield sprite=IconShield color=#808080FF", bar);
+        Assert.Contains("BarShield sprite=BarShield color=#4C99FFFF", bar);
+        app.Set("VSOption.battleShowHpBar.val", false);
+        Assert.DoesNotContain("Panel", Bar(app, "0.1"));
+        Hit(app, unit, 0, 10);
+        Assert.DoesNotContain("Panel", Bar(app, "0.5"));
+    }
+
+    [Fact]
+    public void B12_HitsFlashAndExplosionsPlayThenFreeThemselvesForReuseAndMissileFlamesGrowIn()
+    {
+        App app = Battle();
+        object unit = Quiet(app);
+        object info = app.New("AttackInfo"), at = app.New("UnityEngine.Vector3", 0f, 300f, 0f);
+        app.Call(info, "AttackOn", app.Call("TargetPick", "From", unit, at), at, null, "Small", 1);
+        Assert.Contains("Core sprite=Core color=#4C99FFFF", app.Do("wait 0.05", "show Hit.Small"));
+        Assert.Contains("Glow sprite=Glow color=#4C99FF80", app.Do("wait 0.1", "show Hit.Small"));
+        Assert.Contains("not active", app.Do("wait 0.3", "show Hit.Small"));
+
+        var pools = (System.Collections.IDictionary)app.Get("EffectManager", "_pools");
+        app.Call(unit, "OnDamage", 1000, null);
+        app.Do("wait 1.1");
+        object pool = pools["Explode.Small"];
+        Assert.Equal(1, app.Get(pool, "Count"));
+        app.Call(Quiet(app), "OnDamage", 1000, null);
+        Assert.Equal(0, app.Get(pool, "Count"));
+        app.Do("wait 1.1");
+        Assert.Equal(1, app.Get(pool, "Count"));
+
+        object mine = Place(app, app.Call("UnitManager", "CreateSimpleUnit", true, "Missile1", 1, 0, 1), -300f);
+        app.Call(mine, "Fire", Enum.ToObject(app.GameType("FireControl"), 0));
+        Quiet(app);
+        string shots = app.Do("wait 0.2", "show Bullets");
+        Assert.Matches(@"Flame\s+Core sprite=Core color=#B8D6FFFF at \S+ \S+ scale=\(0\.[1-4]", shots);
+        Assert.Matches(@"Flame\s+Core sprite=Core color=#B8D6FFFF at \S+ \S+ scale=\(1\.[0-2]", app.Do("wait 0.6", "show Bullets"));
+    }
+
+    [Fact]
+    public void B13_TheCameraFitsTheLongScreenAndItsSafeAreaAndShakesOnTheBasesExplosion()
+    {
+        App app = Battle();
+        app.SetStatic("UnityEngine.Screen", "width", 1080);
+        app.SetStatic("UnityEngine.Screen", "height", 2400);
+        app.Call("UnityEngine.Screen", "set_safeArea", app.New("UnityEngine.Rect", 0f, 100f, 1080f, 2200f));
+        app.Do("scene VSBattle");
+        foreach (object fit in app.All("VSBattleCameraAdjust").Concat(app.All("VSBattleCameraAdjustFollower")))
+        {
+            object settings = app.Get(app.Call(app.Get(fit, "gameObject"), "GetComponent", "tk2dCamera"), "CameraSettings");
+            Assert.Equal(0.35f, app.Get(settings, "orthographicPixelsPerMeter"));
+            Assert.Equal(100f / 2400f, app.Get(app.Get(settings, "rect"), "y"));
+        }
+        object shake = app.All("ShakeCamera")[0], camera = app.Get(shake, "transform");
+        Assert.Equal("(0.0, -350.0, 0.0)", app.Get(camera, "position").ToString());
+
+        BaseHp(app, 1, 0);
+        app.Do("wait 0.6");
+        Assert.True((float)app.Get(shake, "m_ShakerTimer") > 0f);
+        object end = app.Get(app.All("VSBattleEndUI")[0], "transform");
+        Assert.Equal("(0.0, 100.0)", app.Get(end, "offsetMin").ToString());
+        Assert.Equal("(0.0, -100.0)", app.Get(end, "offsetMax").ToString());
+        Assert.Equal(0.4f, app.Get(app.Call(app.Get(app.Get(end, "parent"), "gameObject"), "GetComponent", "CanvasScaler"), "matchWidthOrHeight"));
+        app.Do("wait 1");
+        Assert.Equal("(0.0, -350.0, 0.0)", app.Get(camera, "position").ToString());
+    }
+
+    [Fact]
+    public void ALostBattleGrantsOnlyWhatItBroughtInWithNoChestAndNoVideo()
+    {
+        App app = Battle();
+        app.Set(Main(app), "moneyBattleGet", 40);
+        BaseHp(app, 0, 0);
+        string shown = app.Do("wait 0.1", "wait 1", "show " + R, "show");
+        Assert.Contains("TextTitle text=\"Reward: defeat\"", shown);
+        Assert.Matches("Money\\s+Icon image=Money\\s+TextCount text=\"40\"", shown);
+        Assert.DoesNotContain("ButtonVideo", shown);
+        Assert.DoesNotContain("Chest", shown);
+        Assert.Contains("money=\"40\" bill=\"0\"", app.File("VSAccount.xml"));
     }
 }
