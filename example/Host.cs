@@ -83,7 +83,14 @@ public class Host
         foreach (GameObject root in Runtime.Roots())
         {
             if (root.name != parts[0]) continue;
-            Transform t = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
+            Transform t = root.transform;
+            foreach (string part in parts.Skip(1))
+            {
+                // "Name[2]" is the third child of that name.
+                string[] nameAt = part.TrimEnd(']').Split('[');
+                t = t.Cast<Transform>().Where(c => c.name == nameAt[0]).Skip(nameAt.Length > 1 ? int.Parse(nameAt[1]) : 0).FirstOrDefault();
+                if (t == null) break;
+            }
             if (t == null) continue;
             if (!t.gameObject.activeInHierarchy) throw new InvalidOperationException(path + " is not active");
             return t.gameObject;

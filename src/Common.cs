@@ -46,6 +46,10 @@ public class Common
             return;
         _inited = true;
 
+        // A scene opened on its own, such as the fleet, starts these as the startup scene does.
+        CibaNetworkTime.Init();
+        VSAudioPlayer.Init();
+
         // Old save files are converted before any other save data is read.
         VSDataVersion.Transfer();
         VSWorldData.Load();
@@ -59,5 +63,10 @@ public class Common
         SimpleUnitDefine.Init();
         VSUnitConfigDefine.Init();
         VSMissionDefine.Init();
+        VSDriverDefine.Init();
+        VSWorldData.driver.Check();
+        VSDialog.Init();
+        VSTechFunc.Init();
+        GlobalBattle.Init();
     }
 }

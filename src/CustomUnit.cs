@@ -4,4 +4,8 @@
 /// </summary>
 public class CustomUnit : Unit
 {
+    /// <summary>
+    /// Its main frame, which holds its level and star.
+    /// </summary>
+    public Part rootPart;
 }

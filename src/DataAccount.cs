@@ -17,6 +17,12 @@ public class DataAccount
     [XmlAttribute]
     public int productPoint;
 
+    /// <summary>
+    /// Research points, one for each base level gained on the research screen.
+    /// </summary>
+    [XmlAttribute]
+    public int techPointLeft;
+
     ref int _Balance(AccountType type)
     {
         switch (type)

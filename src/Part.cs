@@ -16,6 +16,12 @@ public class Part : MonoBehaviour, ICharProvider
     [HideInInspector]
     public int star;
 
+    /// <summary>
+    /// Levels given on top of its own, such as by drivers.
+    /// </summary>
+    [HideInInspector]
+    public int levelAdd;
+
     [HideInInspector]
     public PartType partType;
 
@@ -25,6 +31,11 @@ public class Part : MonoBehaviour, ICharProvider
     public CharacteristicList charList = new CharacteristicList();
 
     public SkillInfoList skillInfoList = new SkillInfoList();
+
+    public void LevelUp(int count)
+    {
+        level += count;
+    }
 
     public int GetLevel()
     {

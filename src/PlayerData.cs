@@ -14,6 +14,23 @@ public class PlayerData
     public VSFleetInUse fleetInUse;
 
     /// <summary>
+    /// Works out again the traits its research gives its side in battle, in GlobalBattle.chars.
+    /// </summary>
+    public void CalcGlobal()
+    {
+        GlobalChars chars = GlobalBattle.chars[playerId];
+        chars.Clear();
+        foreach (KeyValuePair<VSTechType, int> one in VSWorldData.tech.levels)
+        {
+            VSTech tech = VSTechDefine.Get(one.Key);
+            if (tech != null)
+            {
+                VSTechFunc.RunTechCharFunc(tech, one.Value, chars);
+            }
+        }
+    }
+
+    /// <summary>
     /// The units in use, in slot order, at the levels the fleet owns them.
     /// </summary>
     public List<VSPlayerUnitInfo> GetUnitInfosInUse()

@@ -14,6 +14,7 @@ public class SimpleUnit : Unit
     public void Load(XmlDocument doc, int level, int star)
     {
         this.unitClass = UnitClass.Simple;
+        this.level = level;
 
         XmlElement info = SimpleUnitDefine.GetUnitInfo(doc);
         XmlElement mainFrame = (XmlElement)doc.SelectSingleNode("/SimpleUnit/MainFrame");
@@ -90,5 +91,20 @@ public class SimpleUnit : Unit
 
         curHp = hp;
         state = UnitState.Valid;
+    }
+
+    /// <summary>
+    /// Loads its definition again at its part's level and star.
+    /// </summary>
+    public override void Recalc()
+    {
+        Part part = GetComponent<Part>();
+        part.charList.Clear();
+        weapons.Clear();
+        if (shield != null)
+        {
+            Destroy(shield.gameObject);
+        }
+        Load(SimpleUnitDefine.GetUnitDoc(unitName), part.level, part.star);
     }
 }

@@ -18,16 +18,6 @@ public struct SkillData
 	public int starAdd;
 }
 
-/// <summary>
-/// Vs2 fleet item.
-/// </summary>
-public interface IVS2FleetItemSlot
-{
-	VS2GenericSource Get();
-	void Take();
-	void Put(VS2GenericSource partData);
-}
-
 public interface IPartSlot
 {
 	PartData Get ();
@@ -35,16 +25,6 @@ public interface IPartSlot
 	void Take ();
 	
 	void Put (PartData partData);
-}
-
-/// <summary>
-/// Gives read-only star, level and part for computing skill values.
-/// </summary>
-public interface IPartLevel
-{
-	int star { get; }
-	int level { get; }
-	Part part { get; }
 }
 
 public enum UnitClass

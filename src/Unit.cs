@@ -14,6 +14,12 @@ public class Unit : MonoBehaviour
     [HideInInspector]
     public int playerId;
 
+    /// <summary>
+    /// The level it was built or raised to; its main part holds the same.
+    /// </summary>
+    [HideInInspector]
+    public int level;
+
     [HideInInspector]
     public int faction;
 
@@ -196,6 +202,13 @@ public class Unit : MonoBehaviour
         EffectManager.CreateEffect("Explode", unitSize.ToString(), Color.white, Common.factions[faction].style, position, null);
         state = UnitState.Free;
         Destroy(gameObject);
+    }
+
+    /// <summary>
+    /// Works its stats out again from its parts, after a level or star changed.
+    /// </summary>
+    public virtual void Recalc()
+    {
     }
 
     public void OnBuffChange()

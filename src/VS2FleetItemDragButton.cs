@@ -209,7 +209,8 @@ public class VS2FleetItemDragButton : MonoBehaviour, IPointerClickHandler,
 
     void OperButton_OnClickCustomUnitEdit(VS2GenericOperButton button)
     {
-        VSUnitEditorMain.unitSelect = source.id;
+        // The unit editor opens on it once VSUnitEditorMain is built by the parts work:
+        // VSUnitEditorMain.unitSelect = source.id;
         VSLoadingPanel.Load("VSUnitEditor");
     }
 

@@ -15,7 +15,7 @@ public class VS2FleetItemListView : CibaPageGridView
         base.Awake();
     }
 
-    public void OnItemTypeChange(GenericType type)
+    public virtual void OnItemTypeChange(GenericType type)
     {
         _itemType = type;
         _FillSource();
@@ -82,6 +82,11 @@ public class VS2FleetItemListView : CibaPageGridView
     {
         _FillSource();
         ReloadView(_sources.Count);
+    }
+
+    public void OnRebuild()
+    {
+        Reload();
     }
 
     public virtual void Refresh()

@@ -1,15 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Unit list shown only for the Base category, narrowed by the unit-class filter.
+/// Unit list shown only for the Unit category, narrowed by the unit-class filter.
 /// </summary>
 public class VS2FleetItemUnitListView : VS2FleetItemListView
 {
     protected void Awake()
     {
-        // Subscribes its own OnItemTypeChange, which hides the base handler of the same name, so
-        // the base Awake subscribes this one a second time.
-        VS2FleetUIEvent.onItemTypeChange += OnItemTypeChange;
+        // The base Awake subscribes OnItemTypeChange, this class's override.
         VS2FleetUIEvent.onUnitFilterChange += OnUnitFilterChange;
         base.Awake();
     }
@@ -17,19 +15,19 @@ public class VS2FleetItemUnitListView : VS2FleetItemListView
     void OnUnitFilterChange(FleetUnitFilter filter)
     {
         // Filter changes made while another category is shown are kept in curUnitFilter and
-        // applied when Base is chosen again.
-        if (VS2FleetUIEvent.curItemType == GenericType.Base)
+        // applied when Unit is chosen again.
+        if (VS2FleetUIEvent.curItemType == GenericType.Unit)
         {
             _FillSource(filter);
             ShowView(_sources.Count);
         }
     }
 
-    public void OnItemTypeChange(GenericType type)
+    public override void OnItemTypeChange(GenericType type)
     {
         _itemType = type;
         // For other categories the old list is kept untouched.
-        if (type != GenericType.Base) return;
+        if (type != GenericType.Unit) return;
         _FillSource(VS2FleetUIEvent.curUnitFilter);
         ShowView(_sources.Count);
     }

@@ -15,9 +15,18 @@ public class VS2FleetMain : MonoBehaviour
     public GameObject tutorialShowPanel;
     public PlayerData playerData;
 
+    /// <summary>
+    /// The older screens' item list: the list the fleet shows items in.
+    /// </summary>
+    public VS2FleetItemListView panelItem
+    {
+        get { return ui.panelItemView.GetComponent<VS2FleetItemListView>(); }
+    }
+
     void Awake()
     {
         instance = this;
+        CibaLocalization.sceneName = "VSFleet";
         Common.Init(GameState.Fleet);
         // Load needs the player data, so playerData is set first.
         VSMissionDefine.SetDiffcult();
@@ -40,7 +49,7 @@ public class VS2FleetMain : MonoBehaviour
         }
         // Reset in case the previous scene left the game paused or slowed.
         Time.timeScale = 1f;
-        CibaGlobal.pause = false;
+        Common.pause = false;
 
 
         // Init clears handlers left over from an earlier scene; the plain assignment then makes
@@ -132,6 +141,7 @@ public class VS2FleetMain : MonoBehaviour
         var callBack = new Dictionary<ModalDialogExitCode, ModalDialogExitCallback>();
         callBack.Add(ModalDialogExitCode.Close, _OnCloseMB);
         var mb = CibaModalDialogManager.ShowOld("MessageBoxTechTree", callBack);
+        mb.GetComponentInChildren<VSResearchPanel>().Init();
         // The main panel stays hidden until the dialog's Close callback shows it again.
         ui.panelFleetMain.SetActive(false);
     }
@@ -155,7 +165,7 @@ public class VS2FleetMain : MonoBehaviour
         ui.panelFleetMain.SetActive(true);
         
         // DriverUp需要刷新
-        WorldData.player.CalcGlobal();
+        VSWorldData.player.CalcGlobal();
         VS2GenericSourceList.Recalc();
         VS2FleetUIEvent.ChangeItemType(VS2FleetUIEvent.curItemType);
     }

@@ -32,7 +32,7 @@ public class VS2FleetUI : MonoBehaviour
             panelItemView.SetActive(false);
             panelItemUnitView.SetActive(false);
         }
-        else if (type == GenericType.CustomUnit)
+        else if (type == GenericType.Unit)
         {
             panelBaseInfo.SetActive(false);
             panelItemView.SetActive(false);

@@ -14,6 +14,10 @@ public class VS2FleetUIEvent
     public static System.Action<VS2GenericSource> onBeginDrag;
     public static System.Action<VS2GenericSource> onEndDrag;
     /// <summary>
+    /// An item's level or state changed; the info popup that shows it draws it again.
+    /// </summary>
+    public static System.Action<VS2GenericSource> onItemChange;
+    /// <summary>
     /// Non-null exactly between BeginDrag and EndDrag; inDragging reads it.
     /// </summary>
     public static VS2GenericSource sourceDragging;

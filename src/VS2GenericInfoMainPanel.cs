@@ -10,7 +10,7 @@ public class VS2GenericInfoMainPanel : MonoBehaviour {
     [HideInInspector]
     public VS2GenericSource source;
 
-    public void Show(VS2GenericSource source, VS2GenericOperButtonInfo[] buttonInfos) {
+    public void Show(VS2GenericSource source, VS2GenericOperButtonInfo[] buttonInfos = null) {
         this.source = source;
         // Custom units are broadcast as an AssembleUnit, so child views that take a source do not
         // get that call.
@@ -19,7 +19,8 @@ public class VS2GenericInfoMainPanel : MonoBehaviour {
             BroadcastMessage("MC_Show", source, SendMessageOptions.DontRequireReceiver);
         } else {
             buttonList.Show(this, buttonInfos);
-            BroadcastMessage("MC_Show", source.unit as AssembleUnit, SendMessageOptions.DontRequireReceiver);
+            // The parts work's AssembleUnit shows it:
+            // BroadcastMessage("MC_Show", source.unit as AssembleUnit, SendMessageOptions.DontRequireReceiver);
         }
     }
 
@@ -30,7 +31,8 @@ public class VS2GenericInfoMainPanel : MonoBehaviour {
         if (source.type != GenericType.CustomUnit) {
             BroadcastMessage("MC_Show", source, SendMessageOptions.DontRequireReceiver);
         } else {
-            BroadcastMessage("MC_Show", source.unit as AssembleUnit, SendMessageOptions.DontRequireReceiver);
+            // The parts work's AssembleUnit shows it:
+            // BroadcastMessage("MC_Show", source.unit as AssembleUnit, SendMessageOptions.DontRequireReceiver);
         }
     }
 }

@@ -10,7 +10,7 @@ public class VS2GenericInfo_BaseSkillCooldownText : MonoBehaviour {
         {
             // The level and star come from the source; the third argument is passed as null.
             var virtualLevel = new VirtualPartLevel(source.levelBase, source.starBase, null);
-            var info = new SkillInfo(source.name, virtualLevel, VSWorldData.driver.GetLevelUpAddForBaseSkill(source.name), 0);
+            var info = new SkillInfo(source.name, virtualLevel, VSWorldData.driver.GetLevelUpValue(source.name), 0);
             GetComponent<Text>().text = info.ToCDText(showLabel);
         }
     }

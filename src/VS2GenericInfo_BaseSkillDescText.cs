@@ -11,7 +11,7 @@ public class VS2GenericInfo_BaseSkillDescText : MonoBehaviour {
         if (source.type == VS2GenericSource.GenericType.BaseSkill)
         {
             var virtualLevel = new VirtualPartLevel(source.levelBase, source.starBase, null); 
-            var info = new SkillInfo(source.name, virtualLevel, VSWorldData.driver.GetLevelUpAddForBaseSkill(source.name), 0);
+            var info = new SkillInfo(source.name, virtualLevel, VSWorldData.driver.GetLevelUpValue(source.name), 0);
             // Passing false to ToInfoText is the only difference from the cooldown text's call.
             GetComponent<Text>().text = info.ToInfoText(false);
         }

@@ -14,11 +14,6 @@ class VS2GenericInfo_PopupWindow : VSGenericInfo_Clickable
     private float value;
     private bool inShown;
     private bool enableClose;
-    public static void ShowGenericInfo(VSGenericSource source)
-    {
-        // This overload uses the source transform's world position as the screen point.
-        inst.Show(source, source.GetComponent<RectTransform>().position);
-    }
     public static void ShowGenericInfo(VSGenericSource source, Vector2 clickPosition)
     {
         inst.Show(source, clickPosition);
@@ -33,6 +28,8 @@ class VS2GenericInfo_PopupWindow : VSGenericInfo_Clickable
         // The inst field is set before the object deactivates itself, so it hides at start but
         // stays reachable.
         inst = this;
+        // The level-up buttons report their item's change, which this popup then draws again.
+        VSFleetUIEvent.onItemChange = source => GetComponent<VSGenericInfo_MainPanel>().Refresh();
         gameObject.SetActive(false);
     }
     /// <summary>

@@ -26,7 +26,7 @@ public class VS2GenericInfo_SkillCastDescText : MonoBehaviour {
             SkillDefine.GetSkillInfo(source.skillName, out info, out settingLevel1, out settingLevel10, out settingLevel10Plus, out typeName);
 
             // The Click cast type is used when the attribute is absent.
-            var castType = VSUtils.ReadAttrEnum(info, "castType", BaseSkill.CastType.Click);
+            var castType = CibaXmlUtils.ReadAttrEnum(info, "castType", BaseSkill.CastType.Click);
             textName.text = CibaLocalization.GetUI("SkillCastType") + ": " + CibaLocalization.GetCore("SkillCastType", castType.ToString());
         }
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Describes one item shown in the info panel; the display units are built lazily under modelPos
 /// and must be freed with Clear.
 /// </summary>
-public class VS2GenericSource {
+public partial class VS2GenericSource {
     public bool isEmpty;
     public GenericType type;
     public int id;
@@ -93,11 +93,12 @@ public class VS2GenericSource {
             if (type == GenericType.BaseSkill) {
                 return null;
             } else if (type == GenericType.CustomUnit) {
-                if (_unit == null) {
-                    _unit = UnitManager.CreateCustomUnitNoReg(this.player.playerId, this.id, this.player.faction);
-                    _unit.transform.parent = modelPos;
-                    _unit.transform.localPosition = new Vector3(0, 0, 0);
-                }
+                // Built by the parts work's UnitManager.CreateCustomUnitNoReg:
+                // if (_unit == null) {
+                //     _unit = UnitManager.CreateCustomUnitNoReg(this.player.playerId, this.id, this.player.faction);
+                //     _unit.transform.parent = modelPos;
+                //     _unit.transform.localPosition = new Vector3(0, 0, 0);
+                // }
 
                 return _unit;
             } else if (type == GenericType.Base) {
@@ -186,7 +187,9 @@ public class VS2GenericSource {
             if (type == GenericType.Unit || type == GenericType.BaseSkill || type == GenericType.Turret || type == GenericType.Base) {
                 return this.name;
             } else if (type == GenericType.CustomUnit) {
-                return player.customUnit.GetNickName(this.id);
+                // Named by the parts work's PlayerData.customUnit:
+                // return player.customUnit.GetNickName(this.id);
+                return string.Empty;
             } else {
                 return string.Empty;
             }
@@ -218,7 +221,7 @@ public class VS2GenericSource {
                 Part part = unit.GetComponent<Part>();
                 return part.level + (part.levelAdd > 0 ? string.Format("<color=#00ff00ff>(+{0})</color>", part.levelAdd) : string.Empty);
             } else if (type == GenericType.BaseSkill) {
-                int addLevel = VSWorldData.driver.GetLevelUpAddForBaseSkill(name);
+                int addLevel = VSWorldData.driver.GetLevelUpValue(name);
                 int realLevel = VSWorldData.fleet.GetSkillInfo(name).level;
                 return (realLevel + addLevel) + (addLevel > 0 ? string.Format("<color=#00ff00ff>(+{0})</color>", addLevel) : string.Empty);
             } else if (type == GenericType.CustomUnit) {
@@ -241,7 +244,7 @@ public class VS2GenericSource {
                 return part.level;
             } else if (type == GenericType.BaseSkill) {
                 // A base skill's level is its saved level plus the bonus from VSWorldData.driver.
-                int addLevel = VSWorldData.driver.GetLevelUpAddForBaseSkill(name);
+                int addLevel = VSWorldData.driver.GetLevelUpValue(name);
                 int realLevel = VSWorldData.fleet.GetSkillInfo(name).level;
                 return realLevel + addLevel;
             } else if (type == GenericType.CustomUnit) {
@@ -396,5 +399,39 @@ public class VS2GenericSource {
         if (_unit != null) {
             _unit.Recalc();
         }
+    }
+
+    // The older screens' names for this source's item.
+
+    public string unitName {
+        get { return this.name; }
+    }
+
+    public string skillName {
+        get { return this.name; }
+    }
+
+    public int star {
+        get { return starBase; }
+    }
+
+    public bool IsInUsePlayerFleet() {
+        return isUse;
+    }
+
+    /// <summary>
+    /// Points this source at another item of the player's fleet, as the older research cards do
+    /// with theirs; an item not yet in the fleet shows at level 1, the level the cards ask for.
+    /// </summary>
+    public void PrepareNoLevel(GenericType type, string name, int level) {
+        Clear();
+        _unit = null;
+        _unitBasic = null;
+        this.isEmpty = false;
+        this.type = type;
+        this.name = name;
+        this.player = PlayerData.player[0];
+        this.modelPos = VS2FleetMain.instance.nodeUnitModelList;
+        Refresh();
     }
 }

@@ -30,6 +30,27 @@ internal class VS2GenericSourceList
         customUnits.Clear();
     }
 
+    /// <summary>
+    /// Reads again which items the fleet holds, after an unlock.
+    /// </summary>
+    public static void Rebuild()
+    {
+        allUnits.ForEach(i => i.Refresh());
+        baseSkills.ForEach(i => i.Refresh());
+        turrets.ForEach(i => i.Refresh());
+    }
+
+    /// <summary>
+    /// The base's saved level went up: its shown unit follows.
+    /// </summary>
+    public static void BaseLevelUp()
+    {
+        Unit unit = GetBase().unit;
+        unit.level += 1;
+        unit.GetComponent<Part>().LevelUp(1);
+        unit.Recalc();
+    }
+
     public static void Recalc()
     {
         allUnits.ForEach(i => i.Recalc());
@@ -86,8 +107,9 @@ internal class VS2GenericSourceList
         // run after Clear.
         baseUnits.Add(new VS2GenericSource(modelPos, data, GenericType.Base, data.fleet.baseInfo.unitName));
 
-        for (int i = 0; i < data.customUnit.unitIdList.Count; i++)
-            customUnits.Add(new VS2GenericSource(modelPos, data, data.customUnit.unitIdList[i]));
+        // The custom units come with the parts work's PlayerData.customUnit:
+        // for (int i = 0; i < data.customUnit.unitIdList.Count; i++)
+        //     customUnits.Add(new VS2GenericSource(modelPos, data, data.customUnit.unitIdList[i]));
     }
 
     /// <summary>

@@ -1,6 +1,10 @@
+using System.Collections.Generic;
+using UnityEngine;
+
 /// <summary>
-/// The battle field's layout, in world units: three lanes side by side, player 0's base below and
-/// player 1's above the centre.
+/// The game's fixed values: the battle field's layout, in world units (three lanes side by side,
+/// player 0's base below and player 1's above the centre), the fuel a battle takes, the fleet lists'
+/// order and the level-up costs.
 /// </summary>
 public class VSConst
 {
@@ -17,4 +21,52 @@ public class VSConst
     /// Units further from the centre than this are out of the field and ignored.
     /// </summary>
     public const float battleVSFaraway = 3000f;
+
+    /// <summary>
+    /// The fuel a battle takes.
+    /// </summary>
+    public const int battleFuelCost = 5;
+
+    public static readonly Color uiColorError = Color.red;
+
+    /// <summary>
+    /// The order the fleet lists show units, turrets and base skills in.
+    /// </summary>
+    public static readonly Dictionary<string, int> unitSort = new Dictionary<string, int>
+    {
+        { "Light1", 0 }, { "Light2", 1 }, { "Middle1", 2 }, { "Middle2", 3 }, { "Missile1", 4 }, { "Heavy1", 5 }, { "Heavy2", 6 }, { "Heavy3", 7 },
+    };
+
+    public static readonly Dictionary<string, int> turretSort = new Dictionary<string, int>
+    {
+        { "Turret", 0 }, { "Turret2", 1 },
+    };
+
+    public static readonly Dictionary<string, int> skillSort = new Dictionary<string, int>
+    {
+        { "BaseShootGuard", 0 }, { "BaseAttackDown", 1 },
+    };
+
+    /// <summary>
+    /// A unit's next level costs 100 money a level, times its config's factor.
+    /// </summary>
+    public static int GetDefaultLevelUpMoneyCost(int level, float factor)
+    {
+        return (int)(100 * level * factor);
+    }
+
+    public static int GetSkillLevelUpMoneyCost(int level)
+    {
+        return 150 * level;
+    }
+
+    public static int GetTurretLevelUpMoneyCost(int level)
+    {
+        return 120 * level;
+    }
+
+    public static int GetBaseLevelUpMoneyCost(int level)
+    {
+        return 300 * level;
+    }
 }

@@ -70,8 +70,8 @@ public class VSDialog
     /// </summary>
     public static void Init()
     {
-        string path = "Data/Lang/" + AlralioLocalization.langDirName + "/Dialog";
-        instance = DataUtils.LoadDataFromAsset<VSDialog>(path);
+        string path = "Data/Lang/" + CibaLocalization.langDirName + "/Dialog";
+        instance = CibaXmlSerialize.LoadFromAsset<VSDialog>(path);
         VSDialogStage[] array = VSDialog.instance.stages;
 
         for (int i = 0; i < array.Length; i++)
@@ -79,10 +79,10 @@ public class VSDialog
             VSDialogStage stage = array[i];
             foreach (VSDialogItem item in stage.dialogItems)
             {
-                item.name = AlralioLocalization.RichTextTransHyper(item.name);
-                item.name = AlralioLocalization.SelfRefTrans(item.name);
-                item.content = AlralioLocalization.RichTextTransHyper(item.content);
-                item.content = AlralioLocalization.SelfRefTrans(item.content);
+                item.name = CibaLocalization.RichTextTransHyper(item.name);
+                item.name = CibaLocalization.SelfRefTrans(item.name);
+                item.content = CibaLocalization.RichTextTransHyper(item.content);
+                item.content = CibaLocalization.SelfRefTrans(item.content);
             }
         }
     }
@@ -115,7 +115,7 @@ public class VSDialogPlayData
 
     public void Save()
     {
-        DataUtils.SaveDataToSave<VSDialogPlayData>(this, VSDialogPlayData.filename);
+        CibaXmlSerialize.SaveToSavePath(this, VSDialogPlayData.filename);
     }
 
     public bool IsPlayed(VSDialogStage stage)
@@ -235,7 +235,7 @@ public class VSDriverData : AlralioXmlDictionary_Item<VSDriversInfo>
 
     public void Save()
     {
-        DataUtils.SaveDataToSave<VSDriverData>(this, VSDriverData.filename);
+        CibaXmlSerialize.SaveToSavePath(this, VSDriverData.filename);
     }
 
     /// <summary>
@@ -387,24 +387,24 @@ public class VSDriver
         if (driverMode == VSDriverMode.Char)
         {
             float v = valueBase + (level - 1) * valueLevelAdd;
-            return AlralioLocalization.FormatCore("Char", charType.ToString(), v);
+            return CibaLocalization.FormatCore("Char", charType.ToString(), v);
         }
         else if (driverMode == VSDriverMode.MultiChar)
         {
             float v = valueBase + (level - 1) * valueLevelAdd;
             float v2 = valueBase2 + (level - 1) * valueLevelAdd2;
-            return AlralioLocalization.FormatCore("Char", charType.ToString(), v) + "\n" +
-                AlralioLocalization.FormatCore("Char", charType2.ToString(), v2);
+            return CibaLocalization.FormatCore("Char", charType.ToString(), v) + "\n" +
+                CibaLocalization.FormatCore("Char", charType2.ToString(), v2);
         }
         else if (driverMode == VSDriverMode.Skill)
         {
             float v = valueBase + (level - 1) * valueLevelAdd;
-            return AlralioLocalization.FormatCore("DriverDesc", this.name.Split('_')[0], v);
+            return CibaLocalization.FormatCore("DriverDesc", this.name.Split('_')[0], v);
         }
         else if (driverMode == VSDriverMode.LevelUp)
         {
             float v = valueBase + (level - 1) * valueLevelAdd;
-            return AlralioLocalization.FormatCore("DriverDesc", this.name.Split('_')[0], v);
+            return CibaLocalization.FormatCore("DriverDesc", this.name.Split('_')[0], v);
         }
         return string.Empty;
     }
@@ -471,7 +471,7 @@ public class VSDriverDefine
 
     public static void Init()
     {
-        _drivers = DataUtils.LoadDataFromAsset<AlralioXmlDictionary_Item<VSDriver>>("Data/Define/VSDriverDefine");
+        _drivers = CibaXmlSerialize.LoadFromAsset<AlralioXmlDictionary_Item<VSDriver>>("Data/Define/VSDriverDefine");
     }
 
     public static VSDriver Get(string name)
@@ -564,7 +564,7 @@ public class VSDriverDefine
                 return null;
             }
 
-            AlralioWeightEvent<string> we = new AlralioWeightEvent<string>();
+            CibaWeightEvent<string> we = new CibaWeightEvent<string>();
             foreach (string one in dl)
             {
                 we.AddEvent(one, _drivers[one].prob);
@@ -581,7 +581,7 @@ public class VSDriverDefine
                 return null;
             }
 
-            AlralioWeightEvent<string> we = new AlralioWeightEvent<string>();
+            CibaWeightEvent<string> we = new CibaWeightEvent<string>();
             foreach (string one in dl)
             {
                 we.AddEvent(one, _drivers[one].prob);

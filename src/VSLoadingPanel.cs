@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -8,6 +9,14 @@ public class VSLoadingPanel : MonoBehaviour
 {
     AsyncOperation _async;
     Text _text;
+
+    /// <summary>
+    /// Loads a scene, showing its progress.
+    /// </summary>
+    public static void Load(string sceneName)
+    {
+        Show(SceneManager.LoadSceneAsync(sceneName));
+    }
 
     public static void Show(AsyncOperation async)
     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Alralio.Util;
+using CibaLib;
 using DG.Tweening;
 
 //科技单项
@@ -33,7 +33,7 @@ public class VSResearchItemPanel : MonoBehaviour, IPointerDownHandler
     void Awake()
     {
         buttonUnlock.onClick.AddListener(OnClickButtonClick);
-        _source = GetComponent<VSGenericSource>();
+        _source = new VSGenericSource();
     }
 
 
@@ -154,7 +154,7 @@ public class VSResearchItemPanel : MonoBehaviour, IPointerDownHandler
                 else
                 {
                     VSAudioPlayer.PlayOneShot(VSAudio.UIError);
-                    AlralioPopupTextWindow.ShowMsgWithKey("NoEnoughMoney");
+                    CibaPopupTextWindow.ShowMsgWithKey("NoEnoughMoney");
                 }
             }
         }
@@ -181,7 +181,7 @@ public class VSResearchItemPanel : MonoBehaviour, IPointerDownHandler
                 else
                 {
                     VSAudioPlayer.PlayOneShot(VSAudio.UIError);
-                    AlralioPopupTextWindow.ShowMsgWithKey("NoEnoughMoney");
+                    CibaPopupTextWindow.ShowMsgWithKey("NoEnoughMoney");
                 }
             }
         }
@@ -210,7 +210,7 @@ public class VSResearchItemPanel : MonoBehaviour, IPointerDownHandler
                 }
                 else
                 {
-                    AlralioPopupTextWindow.ShowMsgWithKey("NoEnoughMoney");
+                    CibaPopupTextWindow.ShowMsgWithKey("NoEnoughMoney");
                     VSAudioPlayer.PlayOneShot(VSAudio.UIError);
                 }
             }
@@ -224,7 +224,7 @@ public class VSResearchItemPanel : MonoBehaviour, IPointerDownHandler
     public void OnPointerDown(PointerEventData data)
     {
         VSAudioPlayer.PlayOneShot(VSAudio.UIButtonClick);
-        VSGenericInfo_PopupWindow.ShowGenericInfo(_source);
+        VSGenericInfo_PopupWindow.ShowGenericInfo(_source, data.position);
 
     }
 }

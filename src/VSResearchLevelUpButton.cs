@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Alralio.Util;
+using CibaLib;
 using System.Collections;
 
 //tech练习部分的功能按钮
@@ -56,7 +56,7 @@ public class VSResearchLevelUpButton : MonoBehaviour
             else
             {
                 VSAudioPlayer.PlayOneShot(VSAudio.UIError);
-                AlralioPopupTextWindow.ShowMsgWithKey("NoEnoughMoney");
+                CibaPopupTextWindow.ShowMsgWithKey("NoEnoughMoney");
             }
         }
         else if (_source.type == GenericType.Base)
@@ -79,14 +79,14 @@ public class VSResearchLevelUpButton : MonoBehaviour
                 else
                 {
                     VSAudioPlayer.PlayOneShot(VSAudio.UIError);
-                    AlralioPopupTextWindow.ShowMsgWithKey("NoEnoughMoney");
+                    CibaPopupTextWindow.ShowMsgWithKey("NoEnoughMoney");
 
                 }
             }
             else
             {
                 VSAudioPlayer.PlayOneShot(VSAudio.UIError);
-                AlralioPopupTextWindow.ShowMsgWithKey("MaxLimit");
+                CibaPopupTextWindow.ShowMsgWithKey("MaxLimit");
             }
 
         }
@@ -120,7 +120,7 @@ public class VSResearchLevelUpButton : MonoBehaviour
                 button.gameObject.SetActive(true);
                 button.interactable = true;
                 textImage.gameObject.SetActive(true);
-                textCost.text = AlralioLocalization.FormatScene("LevelUpCast", VSConst.GetDefaultLevelUpMoneyCost(_source.level, VSUnitConfigDefine.Get(_source.unitName).levelCostFactor));
+                textCost.text = CibaLocalization.FormatScene("LevelUpCast", VSConst.GetDefaultLevelUpMoneyCost(_source.level, VSUnitConfigDefine.Get(_source.unitName).levelCostFactor));
             }
             else//完成
             {
@@ -139,7 +139,7 @@ public class VSResearchLevelUpButton : MonoBehaviour
                 button.gameObject.SetActive(true);
                 button.interactable = true;
                 textImage.gameObject.SetActive(true);
-                textCost.text = AlralioLocalization.FormatScene("LevelUpCast", VSConst.GetBaseLevelUpMoneyCost(_source.level));
+                textCost.text = CibaLocalization.FormatScene("LevelUpCast", VSConst.GetBaseLevelUpMoneyCost(_source.level));
            
             }
             else//满级了

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Alralio.Util;
+using CibaLib;
 using DG.Tweening;
 
 //科技树

@@ -15,6 +15,7 @@ public class VSUnitConfigDefine
     public VSUnitPosition position;
     public VSUnitPosition position2;
     public float strength;
+    public float levelCostFactor;
     public string ai;
 
     static Dictionary<string, VSUnitConfigDefine> _dict = new Dictionary<string, VSUnitConfigDefine>();
@@ -34,6 +35,7 @@ public class VSUnitConfigDefine
             c.position = CibaXmlUtils.ReadAttrEnum<VSUnitPosition>(e, "position", VSUnitPosition.Main);
             c.position2 = CibaXmlUtils.ReadAttrEnum<VSUnitPosition>(e, "position2", c.position);
             c.strength = CibaXmlUtils.ReadAttrFloat(e, "strength", c.buildPoint);
+            c.levelCostFactor = CibaXmlUtils.ReadAttrFloat(e, "levelCostFactor", 1f);
             c.ai = CibaXmlUtils.ReadAttrStr(e, "ai", "VSUnitAI");
             _dict[c.name] = c;
         }

@@ -12,6 +12,27 @@ public class VSWorldData
     public static VSPlayerFleet fleet;
     public static VSFleetInUse fleetInUse;
     public static VSTechData tech = new VSTechData();
+    public static VSDialogPlayData dialogPlay;
+    public static VSDriverData driver;
+    public static VSEndlessData endless;
+
+    /// <summary>
+    /// The player's side; the older screens' names for its fleet and its account follow.
+    /// </summary>
+    public static PlayerData player
+    {
+        get { return PlayerData.player[0]; }
+    }
+
+    public static VSPlayerFleet playerFleet
+    {
+        get { return fleet; }
+    }
+
+    public static DataAccount playerInfo
+    {
+        get { return account; }
+    }
 
     public static void Load()
     {
@@ -22,6 +43,11 @@ public class VSWorldData
         reserach = VSResearch.Load();
         fleet = VSPlayerFleet.Load();
         fleetInUse = VSFleetInUse.Load();
+        reserach.ConditionCheck();
+        tech = VSTechData.Load();
+        dialogPlay = _Load<VSDialogPlayData>(VSDialogPlayData.filename);
+        driver = _Load<VSDriverData>(VSDriverData.filename);
+        endless = _Load<VSEndlessData>(VSEndlessData.filename);
         PlayerData.player[0] = new PlayerData { playerId = 0, faction = 1, fleet = fleet, fleetInUse = fleetInUse };
     }
 
@@ -34,6 +60,10 @@ public class VSWorldData
         reserach.Save();
         fleet.Save();
         fleetInUse.Save();
+        tech.Save();
+        dialogPlay.Save();
+        driver.Save();
+        endless.Save();
     }
 
     /// <summary>

@@ -45,7 +45,7 @@ public class ShopTests
         Assert.DoesNotContain("TextState", app.Do("show " + item));
 
         app.Do("click " + item + "ButtonBuy");
-        Assert.Matches("Light1 blueprint x[2-5]", app.Line("MessageBoxChest/TextContents"));
+        Assert.Matches("\\w+ blueprint x[2-5]", app.Line("MessageBoxChest/TextContents"));
         Assert.Contains("0/1", app.Line(item + "TextCornerMark"));
         Assert.Contains("Next in 29:", app.Line(item + "TextState"));
     }

@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit (tk2d): a sprite that holds its colour, and the camera whose screen
+// Stand-in for 2D Toolkit (tk2d): a sprite that holds its colour and sprite name, and the camera whose screen
 // camera turns pointer points into world points. The host gives pointer points in world units, so
 // a point stays where it is.
 using UnityEngine;
@@ -6,6 +6,11 @@ using UnityEngine;
 public class tk2dSprite : MonoBehaviour
 {
     public Color color = Color.white;
+
+    /// <summary>The name of the sprite it shows from its collection.</summary>
+    public string spriteName;
+
+    public void SetSprite(string name) { spriteName = name; }
 }
 
 public class tk2dCamera : MonoBehaviour

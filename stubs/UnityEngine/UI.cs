@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.UI, UnityEngine.Events and UnityEngine.EventSystems: the UI pieces hold
 // what is set on them (the host's show prints it), Button runs its onClick on a click, and the
-// pointer interfaces are what the host's click, down, up and drag lines call.
+// pointer interfaces are what the host's click, down, up and drag lines call. Touch input, canvas
+// groups and the rect helpers are here too.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -88,12 +89,39 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
+        public PointerEventData() { }
+
+        public PointerEventData(EventSystem eventSystem) { }
+
         public Vector2 position;
         public Vector2 pressPosition;
         public GameObject pointerDrag;
         public GameObject pointerPress;
         public bool dragging;
         public Camera pressEventCamera;
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+    }
+
+    /// <summary>The scene's event system: a raycast finds the UI graphics under a point.</summary>
+    public class EventSystem
+    {
+        public static EventSystem current = new EventSystem();
+
+        /// <summary>Adds each active graphic that takes raycasts and whose rect holds the point, the last drawn first.</summary>
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            foreach (GameObject g in Runtime.AllGameObjects().Reverse())
+            {
+                UI.Graphic graphic = g.GetComponent<UI.Graphic>();
+                if (graphic == null || !graphic.raycastTarget || !g.activeInHierarchy) continue;
+                RectTransform rect = (RectTransform)g.transform;
+                if (rect.rect.Contains(rect.InverseTransformPoint(eventData.position))) raycastResults.Add(new RaycastResult { gameObject = g });
+            }
+        }
     }
 
     public interface IEventSystemHandler { }
@@ -134,6 +162,45 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public TouchPhase phase;
+        public Vector2 position;
+    }
+
+    /// <summary>Touch input: the host has a pointer and no touch screen, so no touch is down.</summary>
+    public static class Input
+    {
+        public static Touch[] touches = new Touch[0];
+
+        public static Touch GetTouch(int index) { return touches[index]; }
+    }
+
+    /// <summary>A group of UI objects drawn with one alpha, which may let raycasts through.</summary>
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha = 1f;
+        public bool blocksRaycasts = true;
+    }
+
+    /// <summary>The host's pointer points are world points, so a screen point is that world point.</summary>
+    public static class RectTransformUtility
+    {
+        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        {
+            worldPoint = screenPoint;
+            return true;
+        }
+
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = rect.InverseTransformPoint(screenPoint);
+            return true;
+        }
+    }
+
     public class Camera : Behaviour
     {
         /// <summary>The host's pointer points are world points already.</summary>

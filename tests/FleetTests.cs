@@ -1,0 +1,145 @@
+using System.IO;
+using Xunit;
+
+public class FleetTests
+{
+    const string P = "Canvas/FleetMain/", I = "/Item(Clone)";
+
+    /// <summary>The fleet screen on a new player's save with this money and these save files.</summary>
+    internal static App Fleet(int money = 0, params string[] files)
+    {
+        string dir = App.NewFolder();
+        File.WriteAllText(Path.Combine(dir, "VSAccount.xml"), "<Account money=\"" + money + "\" />");
+        for (int i = 0; i + 1 < files.Length; i += 2) File.WriteAllText(Path.Combine(dir, files[i] + ".xml"), files[i + 1]);
+        return new App(dir, "VSFleet");
+    }
+
+    static string Icon(App app, string at) { return app.Line(P + at + I + "/Icon"); }
+
+    [Fact]
+    public void F1OpensWithTheSlotsInUseAndGetsTheCategoryAndFilterBack()
+    {
+        App app = Fleet();
+        Assert.Contains("image=Base", Icon(app, "Slots/Base"));
+        Assert.Contains("image=BaseShootGuard", Icon(app, "Slots/Skill"));
+        Assert.Contains("image=Turret", Icon(app, "Slots/Turret"));
+        Assert.Contains("image=Heavy2", Icon(app, "Slots/Unit4"));
+        Assert.Contains("image=None", Icon(app, "Slots/Custom0"));
+        app.Do("click " + P + "Types/Unit", "click " + P + "UnitView/Filters/Heavy", "scene VSWorldMap", "scene VSFleet");
+        string grid = app.Do("show " + P + "UnitView/Grid");
+        Assert.Contains("Heavy3", grid);
+        Assert.DoesNotContain("Light2", grid);
+    }
+
+    [Fact]
+    public void F2CategoryClicksSwapThePanelsTabsAndLists()
+    {
+        App app = Fleet();
+        Assert.Contains("Name text=\"Station\"", app.Do("show " + P + "BaseInfo"));
+        app.Do("click " + P + "Types/Turret");
+        Assert.Contains("Turret2", app.Do("show " + P + "ItemView/Grid"));
+        Assert.Contains("Highlight image=none", app.Do("show " + P + "Types/Turret"));
+        Assert.DoesNotContain("image", app.Line(P + "Types/Base/Highlight"));
+        Assert.Contains("not active", app.Do("show " + P + "BaseInfo"));
+        app.Do("click " + P + "Slots/Skill");
+        Assert.Contains("BaseAttackDown", app.Do("show " + P + "ItemView/Grid"));
+    }
+
+    [Fact]
+    public void F3FilterNarrowsTheUnitListAndASecondClickClearsIt()
+    {
+        App app = Fleet();
+        app.Do("click " + P + "Types/Unit", "click " + P + "UnitView/Filters/SkillPoint");
+        Assert.Contains("Middle2", app.Line(P + "UnitView/Grid/Slot0" + I + "/IconLocked"));
+        Assert.Contains("not active", app.Do("show " + P + "UnitView/Grid/Slot1"));
+        app.Do("click " + P + "UnitView/Filters/Light");
+        Assert.Contains("image=Light2", Icon(app, "UnitView/Grid/Slot0"));
+        Assert.Contains("not active", app.Do("show " + P + "UnitView/Grid/Slot1"));
+        app.Do("click " + P + "UnitView/Filters/Light");
+        Assert.Contains("Heavy3", app.Line(P + "UnitView/Grid/Slot2" + I + "/IconLocked"));
+    }
+
+    [Fact]
+    public void F4DragSwapsIntoAFullSlotAndSaves()
+    {
+        App app = Fleet();
+        app.Do("click " + P + "Types/Unit", "drag " + P + "UnitView/Grid/Slot0" + I + " " + P + "Slots/Unit0");
+        Assert.Contains("image=Light2", Icon(app, "Slots/Unit0"));
+        Assert.Contains("image=Light1", Icon(app, "UnitView/Grid/Slot0"));
+        Assert.Contains("<Unit>Light2</Unit>", app.File("VSFleetInUse.xml"));
+    }
+
+    [Fact]
+    public void DragRulesEmptySlotTakesRefusalsKeepTheFleetAndKindsMustMatch()
+    {
+        App app = Fleet(0, "VSFleetInUse", "<VSFleetInUse><Unit></Unit><Unit>Middle1</Unit><Unit>Missile1</Unit><Unit>Heavy1</Unit><Unit>Heavy2</Unit><Turret>Turret</Turret><Skill>BaseShootGuard</Skill></VSFleetInUse>");
+        Assert.Contains("image=None", Icon(app, "Slots/Unit0"));
+        app.Do("click " + P + "Types/Unit", "drag " + P + "UnitView/Grid/Slot0" + I + " " + P + "Slots/Unit0");
+        Assert.Contains("image=Light1", Icon(app, "Slots/Unit0"));
+        Assert.Contains("image=Light2", Icon(app, "UnitView/Grid/Slot0"));
+
+        string[,] refusals = { { "Unit1", "The fleet needs this slot filled." }, { "Turret", "The base needs a turret." }, { "Skill", "The base needs a skill." } };
+        for (int i = 0; i < 3; i++)
+        {
+            string said = app.Do("drag " + P + "Slots/" + refusals[i, 0] + I + " " + P + "UnitView/Drop", "show PopupTextWindow");
+            Assert.Contains(refusals[i, 1], said);
+        }
+        app.Do("click " + P + "Types/Turret", "drag " + P + "ItemView/Grid/Slot0" + I + " " + P + "Slots/Unit1");
+        Assert.Contains("image=Middle1", Icon(app, "Slots/Unit1"));
+        Assert.Contains("<Unit>Middle1</Unit>", app.File("VSFleetInUse.xml"));
+    }
+
+    [Fact]
+    public void F5TheListTakesBackOnlyAnItemInUse()
+    {
+        App app = Fleet();
+        app.Do("click " + P + "Types/Unit", "drag " + P + "UnitView/Grid/Slot0" + I + " " + P + "UnitView/Drop");
+        Assert.Contains("image=Light2", Icon(app, "UnitView/Grid/Slot0"));
+        Assert.Contains("image=Light1", Icon(app, "Slots/Unit0"));
+    }
+
+    [Fact]
+    public void F6PopupLevelsUpAfterTheBaseAndUnlocksAReadyResearch()
+    {
+        App app = Fleet(2000, "VSResearch2", "<VSResearch><Item name=\"Middle2\" blueprintCount=\"10\" /></VSResearch>");
+        app.Do("click " + P + "Slots/Unit0" + I, "click PopupUnitInfoWindow/Buttons/GenericOperButton");
+        Assert.Contains("Raise the base first.", app.Line("PopupTextWindow"));
+        app.Do("click PopupUnitInfoWindow/Buttons/GenericOperButton[2]", "click " + P + "Slots/Base", "click " + P + "BaseInfo/Buttons/GenericOperButton");
+        Assert.Contains("Level 2", app.Line(P + "BaseInfo/Level"));
+        app.Do("click " + P + "Slots/Unit0" + I, "click PopupUnitInfoWindow/Buttons/GenericOperButton");
+        Assert.Contains("Level 2", app.Line("PopupUnitInfoWindow/Level"));
+        Assert.Equal(1600, app.Get("VSWorldData.account.money"));
+        Assert.Contains("level=\"2\"", app.File("VSFleet.xml"));
+
+        app.Do("click PopupUnitInfoWindow/Buttons/GenericOperButton[2]", "click " + P + "Types/Unit", "click " + P + "UnitView/Grid/Slot1" + I);
+        app.Do("click PopupUnitInfoWindow/Buttons/GenericOperButton");
+        Assert.Contains("money=\"800\"", app.File("VSAccount.xml"));
+        Assert.Contains("image=Middle2", Icon(app, "UnitView/Grid/Slot1"));
+        Assert.DoesNotContain("PopupUnitInfoWindow", app.Do("show"));
+    }
+
+    [Fact]
+    public void F7StartSpendsFuelAndOpensTheBattleReturnLeaves()
+    {
+        App app = Fleet();
+        Assert.Contains("scene VSBattle", app.Do("click " + P + "ButtonPlay/Start", "wait 1"));
+        Assert.Contains("fuel=\"25\"", app.File("VSInfo.xml"));
+        Assert.Contains("scene VSWorldMap", Fleet().Do("click " + P + "ButtonPlay/Return", "wait 1"));
+    }
+
+    [Fact]
+    public void F8StartupLoadsTheDefinitionsWithTheirDefaults()
+    {
+        App app = new App();
+        Assert.Equal(DefenceTypeOf(app, "Heavy3"), DefenceTypeOf(app, "Heavy1"));
+        Assert.Equal(1.5f, app.Get(app.Call("VSUnitConfigDefine", "Get", "Middle2"), "levelCostFactor"));
+        Assert.Equal(1f, app.Get(app.Call("VSUnitConfigDefine", "Get", "Light1"), "levelCostFactor"));
+        Assert.Equal(12, ((System.Collections.ICollection)app.Get("VSWorldData.reserach.researchCondition")).Count);
+        Assert.Equal(true, app.Call("VSDriverDefine", "Has", "Attack_1"));
+    }
+
+    static object DefenceTypeOf(App app, string unit)
+    {
+        return app.Call("SimpleUnitDefine", "GetDefenceType", app.Call("SimpleUnitDefine", "GetUnitDoc", unit));
+    }
+}
