@@ -32,9 +32,10 @@ public class FxTests
         Assert.Matches("Blueprint\\s+Icon image=Blueprint\\s+TextCount text=\"([4-9]|10)\"", shown);
         Assert.Contains("Double image=ChestDouble", shown);
         Assert.Contains("money=\"500\" bill=\"2\" productPoint=\"30\"", app.File("VSAccount.xml"));
-        Assert.Matches("blueprintCount=\"([4-9]|10)\"", app.File("VSResearch2.xml"));
+        Assert.Equal(int.Parse(Regex.Match(shown, "Blueprint\\s+Icon image=Blueprint\\s+TextCount text=\"(\\d+)\"").Groups[1].Value),
+            Regex.Matches(app.File("VSResearch2.xml"), "blueprintCount=\"(\\d+)\"").Sum(m => int.Parse(m.Groups[1].Value)));
 
-        Assert.Contains("Light1 blueprint", app.Do("wait 0.6", "show MessageBoxChest"));
+        Assert.Matches("\\w+ blueprint x[2-5]", app.Do("wait 0.6", "show MessageBoxChest"));
         app.Do("click MessageBoxChest/ButtonOk");
         Assert.Contains("chestOpened=\"true\"", app.File("VSMissionPass.xml"));
 

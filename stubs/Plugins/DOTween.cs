@@ -1,5 +1,6 @@
 // Stand-in for the DOTween tweening library (DG.Tweening): tweens and sequences advance on the
-// host's frames, after LateUpdate, by the frame's scaled time, and call back when they end. A
+// host's frames, after LateUpdate, by the frame's scaled time (or its real time with
+// SetUpdate(true)), after their delay; they loop or yoyo as set, and call back when they end. A
 // tween eases linearly unless an ease is set.
 using System;
 using System.Collections.Generic;
@@ -23,11 +24,11 @@ namespace DG.Tweening
         internal float duration, elapsed, delay;
         internal Action<float> onProgress;
         internal TweenCallback onComplete;
-        internal object id;
+        internal object id, target;
         internal Ease ease;
         internal int loops = 1;
         internal LoopType loopType;
-        internal bool autoKill = true, paused, completed;
+        internal bool autoKill = true, paused, completed, unscaled;
 
         public bool active { get; private set; }
 
@@ -53,10 +54,10 @@ namespace DG.Tweening
             if (complete) onComplete?.Invoke();
         }
 
-        /// <summary>Kills the running tweens whose id is the given one; returns how many.</summary>
-        internal static int KillById(object id, bool complete)
+        /// <summary>Kills the running tweens whose id or target is the given one; returns how many.</summary>
+        internal static int KillAll(object targetOrId, bool complete)
         {
-            List<Tween> found = running.FindAll(t => t.id != null && t.id.Equals(id));
+            List<Tween> found = running.FindAll(t => (t.id != null && t.id.Equals(targetOrId)) || (t.target != null && t.target == targetOrId));
             foreach (Tween t in found) t.Kill(complete);
             return found.Count;
         }
@@ -77,7 +78,7 @@ namespace DG.Tweening
             }
         }
 
-        /// <summary>Shows the tween at time t of its run (delay left out).</summary>
+        /// <summary>Shows the tween at time t of its run (delay left out); a yoyo loop runs backward.</summary>
         internal virtual void Apply(float t)
         {
             float p = duration <= 0f ? 1f : t / duration;
@@ -95,6 +96,7 @@ namespace DG.Tweening
             return 1f + c3 * q * q * q + c1 * q * q;
         }
 
+        /// <summary>Its run with all its loops; -1 loops for ever.</summary>
         internal float fullDuration { get { return loops < 0 ? float.PositiveInfinity : duration * loops; } }
 
         static void Tick()
@@ -102,7 +104,7 @@ namespace DG.Tweening
             foreach (Tween t in running.ToArray())
             {
                 if (!t.active || t.paused || t.completed) continue;
-                t.elapsed += Time.deltaTime;
+                t.elapsed += t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
                 if (t.elapsed < t.delay) continue;
                 float run = Mathf.Min(t.elapsed - t.delay, t.fullDuration);
                 t.Apply(run);
@@ -153,9 +155,10 @@ namespace DG.Tweening
 
     public static class DOTween
     {
+        /// <summary>Kills the tweens with this id or target; returns how many.</summary>
         public static int Kill(object targetOrId, bool complete = false)
         {
-            return Tween.KillById(targetOrId, complete);
+            return Tween.KillAll(targetOrId, complete);
         }
 
         public static Sequence Sequence()
@@ -207,6 +210,7 @@ namespace DG.Tweening
             return t;
         }
 
+        /// <summary>Plays it loops times; -1 loops for ever.</summary>
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
         {
             t.loops = loops;
@@ -218,6 +222,13 @@ namespace DG.Tweening
         public static T SetAutoKill<T>(this T t, bool autoKill) where T : Tween
         {
             t.autoKill = autoKill;
+            return t;
+        }
+
+        /// <summary>True runs it on real time, so it goes on while Time.timeScale is 0.</summary>
+        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
+        {
+            t.unscaled = isIndependentUpdate;
             return t;
         }
     }
@@ -246,6 +257,33 @@ namespace DG.Tweening
             if (t == null) return;
             t.Rewind(includeDelay);
             t.Resume();
+        }
+    }
+
+    /// <summary>DOTween's shortcuts on components: a tween that runs on the component, its target; an
+    /// ease may carry it past the end value, as in the library.</summary>
+    public static class ShortcutExtensions
+    {
+        public static Tween DOFade(this UnityEngine.UI.Graphic target, float endValue, float duration)
+        {
+            float from = target.color.a;
+            Tween t = new Tween(duration) { target = target };
+            t.onProgress = p => { Color c = target.color; c.a = from + (endValue - from) * p; target.color = c; };
+            return t;
+        }
+
+        public static Tween DOScale(this Transform target, float endValue, float duration)
+        {
+            Vector3 from = target.localScale, to = new Vector3(endValue, endValue, endValue);
+            Tween t = new Tween(duration) { target = target };
+            t.onProgress = p => target.localScale = from + (to - from) * p;
+            return t;
+        }
+
+        /// <summary>Kills the tweens that run on target.</summary>
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return Tween.KillAll(target, complete);
         }
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.UI, UnityEngine.Events and UnityEngine.EventSystems: the UI pieces hold
 // what is set on them (the host's show prints it), Button runs its onClick on a click, and the
-// pointer interfaces are what the host's click, down, up and drag lines call. The canvas lies over
-// the screen at one unit a pixel, so a screen point is the world point of the same value.
+// pointer interfaces are what the host's click, down, up and drag lines call. Touch input, canvas
+// groups, the event system's raycast and the rect helpers are here too. The canvas lies over the
+// screen at one unit a pixel, so a screen point is the world point of the same value.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -89,12 +90,39 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
+        public PointerEventData() { }
+
+        public PointerEventData(EventSystem eventSystem) { }
+
         public Vector2 position;
         public Vector2 pressPosition;
         public GameObject pointerDrag;
         public GameObject pointerPress;
         public bool dragging;
         public Camera pressEventCamera;
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+    }
+
+    /// <summary>The scene's event system: a raycast finds the UI graphics under a point.</summary>
+    public class EventSystem
+    {
+        public static EventSystem current = new EventSystem();
+
+        /// <summary>Adds each active graphic that takes raycasts and whose rect holds the point, the last drawn first.</summary>
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            foreach (GameObject g in Runtime.AllGameObjects().Reverse())
+            {
+                UI.Graphic graphic = g.GetComponent<UI.Graphic>();
+                if (graphic == null || !graphic.raycastTarget || !g.activeInHierarchy) continue;
+                RectTransform rect = (RectTransform)g.transform;
+                if (rect.rect.Contains(rect.InverseTransformPoint(eventData.position))) raycastResults.Add(new RaycastResult { gameObject = g });
+            }
+        }
     }
 
     public interface IEventSystemHandler { }
@@ -135,11 +163,30 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-    public class Camera : Behaviour
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
     {
-        /// <summary>The host's pointer points are world points already.</summary>
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
+        public TouchPhase phase;
+        public Vector2 position;
     }
+
+    /// <summary>Touch input: the host has a pointer and no touch screen, so no touch is down.</summary>
+    public static class Input
+    {
+        public static Touch[] touches = new Touch[0];
+
+        public static Touch GetTouch(int index) { return touches[index]; }
+    }
+
+    /// <summary>A group of UI objects drawn with one alpha, which may let raycasts through.</summary>
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha = 1f;
+        public bool blocksRaycasts = true;
+    }
+
+    /// <summary>A screen point is the world point of the same value.</summary>
     public static class RectTransformUtility
     {
         public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
@@ -153,6 +200,12 @@ namespace UnityEngine
             localPoint = rect.InverseTransformPoint(screenPoint);
             return true;
         }
+    }
+
+    public class Camera : Behaviour
+    {
+        /// <summary>The host's pointer points are world points already.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
     }
 }
 
