@@ -83,7 +83,14 @@ public class Host
         foreach (GameObject root in Runtime.Roots())
         {
             if (root.name != parts[0]) continue;
-            Transform t = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
+            Transform t = root.transform;
+            foreach (string part in parts.Skip(1))
+            {
+                if (t == null) break;
+                // "Name#n" picks the n-th child of that name, as where a list repeats one prefab.
+                string[] nameIndex = part.Split('#');
+                t = nameIndex.Length == 1 ? t.Find(part) : t.Cast<Transform>().Where(c => c.name == nameIndex[0]).ElementAtOrDefault(int.Parse(nameIndex[1]) - 1);
+            }
             if (t == null) continue;
             if (!t.gameObject.activeInHierarchy) throw new InvalidOperationException(path + " is not active");
             return t.gameObject;

@@ -18,6 +18,17 @@ public class CharacteristicList : List<Characteristic>
         return sum;
     }
 
+    /// <summary>
+    /// One line a characteristic: its localized name and value, e.g. "Attack +5".
+    /// </summary>
+    public void ToInfoText(List<string> textList)
+    {
+        for (int i = 0; i < this.Count; i++)
+        {
+            textList.Add(CibaLocalization.Get("CharType", this[i].type.ToString()) + " +" + System.Math.Round(this[i].value, 2));
+        }
+    }
+
     public int GetCharGainInt(CharType type)
     {
         return (int)GetCharGainFloat(type);

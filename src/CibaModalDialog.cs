@@ -22,6 +22,8 @@ public class CibaModalDialog : MonoBehaviour
 
     Dictionary<ModalDialogExitCode, ModalDialogExitCallback> _exitCallbacks = new Dictionary<ModalDialogExitCode, ModalDialogExitCallback>();
 
+    System.Action<CibaModalDialog> _onHide;
+
     public CibaModalDialog SetExitCallback(ModalDialogExitCode code, ModalDialogExitCallback callback)
     {
         _exitCallbacks[code] = callback;
@@ -37,6 +39,15 @@ public class CibaModalDialog : MonoBehaviour
         return this;
     }
 
+    /// <summary>
+    /// Runs as the dialog closes, whatever the exit code.
+    /// </summary>
+    public CibaModalDialog OnHide(System.Action<CibaModalDialog> onHide)
+    {
+        _onHide = onHide;
+        return this;
+    }
+
     public T Get<T>()
     {
         return GetComponentInChildren<T>(true);
@@ -45,6 +56,8 @@ public class CibaModalDialog : MonoBehaviour
     public void Exit(ModalDialogExitCode code)
     {
         CibaModalDialogManager.Remove(this);
+        if (_onHide != null)
+            _onHide(this);
         Destroy(gameObject);
 
         ModalDialogExitCallback callback;

@@ -9,6 +9,11 @@ public class CibaWeightEvent<T>
     List<float> _weights = new List<float>();
     float _total;
 
+    public int Count
+    {
+        get { return _events.Count; }
+    }
+
     public void AddEvent(T e, float weight)
     {
         _events.Add(e);

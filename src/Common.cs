@@ -26,6 +26,14 @@ public class Common
     };
 
     /// <summary>
+    /// Part quality 0 to 4: grey, green, blue, purple, orange.
+    /// </summary>
+    public static Color[] qualityColors =
+    {
+        new Color(0.8f, 0.8f, 0.8f), new Color(0.3f, 1f, 0.3f), new Color(0.3f, 0.6f, 1f), new Color(0.8f, 0.4f, 1f), new Color(1f, 0.6f, 0.1f),
+    };
+
+    /// <summary>
     /// Battle objects hold still while it is set.
     /// </summary>
     public static bool pause;
@@ -59,5 +67,7 @@ public class Common
         SimpleUnitDefine.Init();
         VSUnitConfigDefine.Init();
         VSMissionDefine.Init();
+        PartDesignDefine.Init();
+        CustomUnitTemplateDefine.Init();
     }
 }

@@ -12,7 +12,7 @@ public static class CustomUnitModelList
     {
         get
         {
-            return WorldData.customUnit.unitIdList;
+            return VSWorldData.customUnit.unitIdList;
         }
     }
 

@@ -49,7 +49,7 @@ public class CustomUnitTemplateDefine {
         XmlElement elData = (XmlElement)doc.SelectSingleNode("Unit/Data");
         elData.SetAttribute("nickName", CibaLocalization.GetCore("AssembleUnit", unitName));
 
-        int unitId = WorldData.customUnit.GenUnitId();
+        int unitId = VSWorldData.customUnit.GenUnitId();
 
         //建筑装建需求：1非系统零控件，2具备生成1个位置控件，3设为蓝图保存为单独unit的root最好
         XmlNodeList nodeList = doc.SelectNodes("//Root|//Slot");
@@ -61,7 +61,7 @@ public class CustomUnitTemplateDefine {
             if (fromDesign) {
                 PartData partData = PartDesign.CreatePartData(partName);
                 if (partData != null) {
-                    WorldData.partWarehouse.AddPart(partData, false);
+                    VSWorldData.partWarehouse.AddPart(partData, false);
                     partData.installOn = unitId;
 
                     // The unit document refers to parts by warehouse id; name and fromDesign are
@@ -72,7 +72,7 @@ public class CustomUnitTemplateDefine {
             else {
                 PartData partData = PartRandom.CreatePartQ0(partName);
                 if (partData != null) {
-                    WorldData.partWarehouse.AddPart(partData, false);
+                    VSWorldData.partWarehouse.AddPart(partData, false);
                     partData.installOn = unitId;
 
                     elPart.SetAttribute("id", partData.id.ToString());
@@ -84,9 +84,9 @@ public class CustomUnitTemplateDefine {
             elPart.RemoveAttribute("fromDesign");
         }
 
-        WorldData.customUnit.NewUnitAndSaveDoc(unitId, doc);
+        VSWorldData.customUnit.NewUnitAndSaveDoc(unitId, doc);
         // One Save writes every part added above, since each AddPart call was told not to save.
-        WorldData.partWarehouse.Save();
+        VSWorldData.partWarehouse.Save();
     }
 
 }

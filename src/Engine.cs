@@ -17,6 +17,11 @@ public class Engine
         get { return UnityEngine.Mathf.Max(0f, moveSpeedBase + moveSpeedBuffAdd); }
     }
 
+    public string ToMoveSpeedText()
+    {
+        return Const.AttributeText("MoveSpeed", moveSpeed.ToString());
+    }
+
     /// <summary>
     /// The main frame sets the engine; other parts add their speed.
     /// </summary>

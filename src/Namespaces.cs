@@ -10,3 +10,15 @@ namespace Global
 namespace CibaLib
 {
 }
+
+namespace CibaLibs
+{
+}
+
+namespace DataLife
+{
+}
+
+namespace com.ciba.utility
+{
+}

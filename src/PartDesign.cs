@@ -176,8 +176,8 @@ public class PartDesignDefine
 					// by the asset name.
 					XmlElement node = PartDefine.GetPartNode(info.partData.name);
 					float weight = info.weight;
-					PartType type = VSUtils.ReadAttrEnum<PartType>(node, "type", PartType.MainFrame);
-					PartSub sub = VSUtils.ReadAttrEnum<PartSub>(node, "sub", PartSub._Error);
+					PartType type = CibaXmlUtils.ReadAttrEnum<PartType>(node, "type", PartType.MainFrame);
+					PartSub sub = CibaXmlUtils.ReadAttrEnum<PartSub>(node, "sub", PartSub._Error);
 					PartFragmentType fragmentType = PartFragmentTypeHelper.SubToFragmentType(sub);
 
 					// Designs with near-zero weight, and Selfdst parts, can still be fetched by

@@ -82,8 +82,8 @@ public class PartFragmentMakeItemFrame : MonoBehaviour
     public void UpdateState()
     {
         // Shows "needed/owned", e.g. "5/3" in red when 5 fragments are needed and 3 are owned.
-        textFragment.text = VSConfig._.partCreateFragmentCost[(int)type] + "/" + WorldData.partFragment.Get(type);
-        if (WorldData.partFragment.Get(type) >= VSConfig._.partCreateFragmentCost[(int)type])
+        textFragment.text = VSConfig._.partCreateFragmentCost[(int)type] + "/" + VSWorldData.partFragment.Get(type);
+        if (VSWorldData.partFragment.Get(type) >= VSConfig._.partCreateFragmentCost[(int)type])
         {
             textFragment.color = _colorOrignFragment;
         }
@@ -125,12 +125,12 @@ public class PartFragmentMakeItemFrame : MonoBehaviour
         {
             VSWorldData.account.Cost(AccountType.Money, VSConfig._.partCreateMoneyCost[(int)type], false);
             VSWorldData.account.Cost(AccountType.ProductPoint, VSConfig._.partCreateProductPointCost[(int)type], true);
-            WorldData.partFragment.Cost(type, VSConfig._.partCreateFragmentCost[(int)type], true);
+            VSWorldData.partFragment.Cost(type, VSConfig._.partCreateFragmentCost[(int)type], true);
 
             // The part goes to the warehouse at once; the progress animation only delays the
             // popup.
             _partData = PartRandom.CreatePart(type);
-            WorldData.partWarehouse.AddPart(_partData, true);
+            VSWorldData.partWarehouse.AddPart(_partData, true);
 
             panelMakeProgress.StartMake(OnCompleteMake);
 
@@ -155,7 +155,7 @@ public class PartFragmentMakeItemFrame : MonoBehaviour
 
     bool OnCheckCreate(CibaButton b)
     {
-        if (WorldData.partFragment.Get(type) < VSConfig._.partCreateFragmentCost[(int)type])
+        if (VSWorldData.partFragment.Get(type) < VSConfig._.partCreateFragmentCost[(int)type])
             return false;
         if (VSWorldData.account.money < VSConfig._.partCreateMoneyCost[(int)type])
             return false;

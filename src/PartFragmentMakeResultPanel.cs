@@ -44,7 +44,7 @@ public class PartFragmentMakeResultPanel : MonoBehaviour
 
         // The part is added before the animation, so it exists even if the panel closes early.
         _partData = PartRandom.CreatePart(type);
-        WorldData.partWarehouse.AddPart(_partData, true);
+        VSWorldData.partWarehouse.AddPart(_partData, true);
 
         inCreating = true;
 
@@ -67,6 +67,6 @@ public class PartFragmentMakeResultPanel : MonoBehaviour
     
     void OperButton_OnClickSell_Post(PartInfoOperButton button)
     {
-        panelPartInfo.ShowEmpty();
+        panelPartInfo.ShowEmpty(new PartInfoOperButtonInfo[0]);
     }
 }

@@ -48,7 +48,7 @@ public class PartGridButton : MonoBehaviour
 
     public void ShowWithState(int partId, bool isCurrent, Action<PartGridButton> onClick)
     {
-        ShowWithState(WorldData.partWarehouse.Get(partId), isCurrent, onClick);
+        ShowWithState(VSWorldData.partWarehouse.Get(partId), isCurrent, onClick);
     }
 
     public void ShowWithState(PartData partData, bool isCurrent, Action<PartGridButton> onClick)
@@ -71,7 +71,7 @@ public class PartGridButton : MonoBehaviour
 
     public void ShowNoState(int partId, Action<PartGridButton> onClick)
     {
-        ShowNoState(WorldData.partWarehouse.Get(partId), onClick);
+        ShowNoState(VSWorldData.partWarehouse.Get(partId), onClick);
     }
 
     public void ShowNoState(PartData part, Action<PartGridButton> onClick)
@@ -191,11 +191,11 @@ public class PartGridButton : MonoBehaviour
                 imageDesign.gameObject.SetActive(_design != null);
 
             // Design entries never show the deletion countdown mask.
-            if(_design == null && WorldData.partWarehouse.IsInDelete(_partData))
+            if(_design == null && VSWorldData.partWarehouse.IsInDelete(_partData))
             {
                 imageDeleteMask.gameObject.SetActive(true);
                 imageDeleteMask.fillAmount = 
-                    WorldData.partWarehouse.GetDeleteLeftTimeRatio(_partData.id);
+                    VSWorldData.partWarehouse.GetDeleteLeftTimeRatio(_partData.id);
             }
             else
                 imageDeleteMask.gameObject.SetActive(false);
@@ -210,7 +210,7 @@ public class PartGridButton : MonoBehaviour
     {
         if(imageDeleteMask.gameObject.activeSelf)
             imageDeleteMask.fillAmount = 
-                    WorldData.partWarehouse.GetDeleteLeftTimeRatio(_partData.id);
+                    VSWorldData.partWarehouse.GetDeleteLeftTimeRatio(_partData.id);
     }
 
     private PartData _partData;

@@ -58,7 +58,7 @@ public class PartGridDragButton : MonoBehaviour, IPointerClickHandler, IDragHand
 
     public void Show(int partId)
     {
-        Show(WorldData.partWarehouse.Get(partId));
+        Show(VSWorldData.partWarehouse.Get(partId));
     }
 
     public void Show(PartData part)
@@ -98,11 +98,11 @@ public class PartGridDragButton : MonoBehaviour, IPointerClickHandler, IDragHand
                 textLevel.text = _partData.level.ToString();
 
             // spriteState here has two entries: 0 normal, 1 pending delete.
-            if(WorldData.partWarehouse.IsInDelete(_partData))
+            if(VSWorldData.partWarehouse.IsInDelete(_partData))
             {
                 imageDeleteMask.gameObject.SetActive(true);
                 imageDeleteMask.fillAmount = 
-                    WorldData.partWarehouse.GetDeleteLeftTimeRatio(_partData.id);
+                    VSWorldData.partWarehouse.GetDeleteLeftTimeRatio(_partData.id);
                 imageState.sprite = spriteState[1];
             }
             else
@@ -117,7 +117,7 @@ public class PartGridDragButton : MonoBehaviour, IPointerClickHandler, IDragHand
     {
         if(imageDeleteMask.gameObject.activeSelf)
             imageDeleteMask.fillAmount = 
-                WorldData.partWarehouse.GetDeleteLeftTimeRatio(_partData.id);
+                VSWorldData.partWarehouse.GetDeleteLeftTimeRatio(_partData.id);
     }
 
     public void OnPointerClick(PointerEventData eventData)
@@ -183,7 +183,7 @@ public class PartGridDragButton : MonoBehaviour, IPointerClickHandler, IDragHand
         inDragging = false;
 
         // 处于删除倒计时 不做任何操作
-        if(WorldData.partWarehouse.IsInDelete(_partData))
+        if(VSWorldData.partWarehouse.IsInDelete(_partData))
         {
             VSAudioPlayer.PlayOneShot(VSAudio.UIError, 1);
             CibaPopupTextWindow.ShowMsgWithKey("PartInDelete", 

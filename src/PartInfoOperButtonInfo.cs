@@ -30,7 +30,7 @@ public class PartInfoOperButtonInfoLevel : PartInfoOperButtonInfo
     public static void OnClick(PartInfoOperButton partOperButton)
     {
         Part part = partOperButton.panelPartInfo.part;
-        PartData data = WorldData.partWarehouse.Get(part.id);
+        PartData data = VSWorldData.partWarehouse.Get(part.id);
 
         int cost = VSConst.GetPartLevelUpCost(data);
 
@@ -59,7 +59,7 @@ public class PartInfoOperButtonInfoLevel : PartInfoOperButtonInfo
     public static bool OnCheck(PartInfoOperButton partOperButton)
     {
         Part part = partOperButton.panelPartInfo.part;
-        PartData data = WorldData.partWarehouse.Get(part.id);
+        PartData data = VSWorldData.partWarehouse.Get(part.id);
         if(data.level >= 30)
         {
             partOperButton.errorMsg = CibaLocalization.GetScene("MaxLevelLimit");

@@ -19,15 +19,15 @@ public class PartInfoOperButtonInfoSell : PartInfoOperButtonInfo {
         Part part = partOperButton.panelPartInfo.part;
         if (partOperButton.panelPartInfo.design != null) {
             PartDesign design = partOperButton.panelPartInfo.design;
-            WorldData.partProduct.RemoveProduct(design, true);
+            VSWorldData.partProduct.RemoveProduct(design, true);
             int sell = VSConst.GetPartDesignSellMoney(design.partData);
             VSWorldData.account.Add(AccountType.Money, sell, true);
         } else {
-            PartData partData = WorldData.partWarehouse.Get(part.id);
+            PartData partData = VSWorldData.partWarehouse.Get(part.id);
             // A part fitted to a unit, or recorded as installed, is not sold; the click then does
             // nothing.
             if (part.unit != null || partData.installOn > 0) { return; }
-            WorldData.partWarehouse.RemovePart(partData, true);
+            VSWorldData.partWarehouse.RemovePart(partData, true);
             int sell = VSConst.GetPartSellMoney(partData);
             VSWorldData.account.Add(AccountType.Money, sell, true);
         }

@@ -80,8 +80,8 @@ public class PartInfoPanel : MonoBehaviour {
         }
         // The deletion countdown text is refreshed every frame; an empty time string is shown as a
         // network error.
-        if (_design == null && WorldData.partWarehouse.IsInDelete(_partData.id)) {
-            string time = WorldData.partWarehouse.GetDeleteLeftTimeText(_partData.id);
+        if (_design == null && VSWorldData.partWarehouse.IsInDelete(_partData.id)) {
+            string time = VSWorldData.partWarehouse.GetDeleteLeftTimeText(_partData.id);
             if (time == string.Empty) {
                 textRemark.text = CibaLocalization.GetUI("NetworkError");
             } else {
@@ -162,9 +162,9 @@ public class PartInfoPanel : MonoBehaviour {
         }
         float heightRemark = 0;
         // The remark line is counted in the height only while the part is pending deletion.
-        if (_design == null && WorldData.partWarehouse.IsInDelete(_part.id)) {
+        if (_design == null && VSWorldData.partWarehouse.IsInDelete(_part.id)) {
             textRemark.gameObject.SetActive(true);
-            string time = WorldData.partWarehouse.GetDeleteLeftTimeText(_part.id);
+            string time = VSWorldData.partWarehouse.GetDeleteLeftTimeText(_part.id);
             if (time == string.Empty) {
                 textRemark.text = CibaLocalization.GetUI("NetworkError");
             } else {
@@ -206,6 +206,10 @@ public class PartInfoPanel : MonoBehaviour {
     /// Keeps the panel's rect inside the parent rect after resizing.
     /// </summary>
     protected void _ClampToWindow() {
+        // A popup dialog opened as a root object has no parent rect to stay in.
+        if (transform.parent == null) {
+            return;
+        }
         RectTransform rt = GetComponent<RectTransform>();
 
         Vector3 pos = rt.localPosition;

@@ -5,13 +5,18 @@ using System.Collections.Generic;
 /// </summary>
 public class PartInfoText
 {
-    public List<string> lines = new List<string>();
+    public List<string> textList = new List<string>();
 
     public void Add(string text, string tips)
     {
         if (text != null)
         {
-            lines.Add(text);
+            textList.Add(text);
         }
+    }
+
+    public override string ToString()
+    {
+        return string.Join("\n", textList);
     }
 }

@@ -41,7 +41,7 @@ public class PartProductView : CibaPageGridView
         };
 
         // Entries being built or done open their popup with no action buttons.
-        _buttonInfos_InProgress = null;
+        _buttonInfos_InProgress = new PartInfoOperButtonInfo[0];
 
         base.Awake();
     }
@@ -49,12 +49,12 @@ public class PartProductView : CibaPageGridView
 
     void _UpdateState()
     {
-        textCapacity.GetComponent<CibaTextLocalize>().Refresh(WorldData.partProduct.Count+"/"+WorldData.partProduct.capacity);
+        textCapacity.GetComponent<CibaTextLocalize>().Refresh(VSWorldData.partProduct.Count+"/"+VSWorldData.partProduct.capacity);
     }
 
     public void Reload()
     {
-        ReloadView(WorldData.partProduct.Count);
+        ReloadView(VSWorldData.partProduct.Count);
 
         _UpdateState();
     }
@@ -67,13 +67,13 @@ public class PartProductView : CibaPageGridView
 
     public void OnEnable()
     {
-        ShowView(WorldData.partProduct.Count);
+        ShowView(VSWorldData.partProduct.Count);
         _UpdateState();
     }
 
     protected override void OnItemShow(int index, GameObject item)
     {
-        item.GetComponent<PartProductGridButton>().Show(WorldData.partProduct[index], OnClick);
+        item.GetComponent<PartProductGridButton>().Show(VSWorldData.partProduct[index], OnClick);
     }
 
     void OnClick(PartProductGridButton b)
@@ -140,11 +140,10 @@ public class PartProductView : CibaPageGridView
                 AccountType.ProductPoint, product.design.productCost.productPointCost, true))
             {
                 product.state = PartProductState.Progressing;
-                // Start time uses the local clock while progress is measured with CibaNetworkTime.
-                product.startTime = DateTime.Now;
+                product.startTime = CibaNetworkTime.time;
 
                 // Saved so the new state and start time are kept.
-                WorldData.partProduct.Save();
+                VSWorldData.partProduct.Save();
 
                 Refresh();
             }
@@ -169,9 +168,9 @@ public class PartProductView : CibaPageGridView
             if (VSWorldData.account.Cost(
                 AccountType.Bill, product.design.billPurchaseCost.billCost, true))
             {
-                WorldData.partProduct.RemoveProduct(product, true);
+                VSWorldData.partProduct.RemoveProduct(product, true);
 
-                WorldData.partWarehouse.AddPart(product.design.partData, true);
+                VSWorldData.partWarehouse.AddPart(product.design.partData, true);
 
                 // Reload, not Refresh, because the queue length changed.
                 Reload();

@@ -126,10 +126,10 @@ public class PartRandom
 
 			foreach(XmlElement node in dropNode.ChildNodes)
 			{
-				int p = VSUtils.ReadAttrInt(node, "point", 1);
-				int c = VSUtils.ReadAttrInt(node, "condition", 1);
-				float w = VSUtils.ReadAttrFloat(node, "weight", 1f);
-				string t = VSUtils.ReadAttrStr(node, "type", string.Empty);
+				int p = CibaXmlUtils.ReadAttrInt(node, "point", 1);
+				int c = CibaXmlUtils.ReadAttrInt(node, "condition", 1);
+				float w = CibaXmlUtils.ReadAttrFloat(node, "weight", 1f);
+				string t = CibaXmlUtils.ReadAttrStr(node, "type", string.Empty);
 
 				// A skill already on the part is skipped so it cannot be taken twice.
 				if(t == "skill")
@@ -157,17 +157,17 @@ public class PartRandom
 			}
 
 			XmlElement n = we.Get();
-			string t2 = VSUtils.ReadAttrStr(n, "type", string.Empty);
-			int p2 = VSUtils.ReadAttrInt(n, "point", 1);
+			string t2 = CibaXmlUtils.ReadAttrStr(n, "type", string.Empty);
+			int p2 = CibaXmlUtils.ReadAttrInt(n, "point", 1);
 
 			if(t2 == "char")
 			{
-				float baseValue = VSUtils.ReadAttrFloat(n, "base", 0f);
-				float levelUpAdd = VSUtils.ReadAttrFloat(n, "levelUpAdd", 0f);
-				float starUpAdd = VSUtils.ReadAttrFloat(n, "starUpAdd", 0f);
-				CharScope charScope = VSUtils.ReadAttrEnum<CharScope>(n, "scope", CharScope.Self);
-				string targetName = VSUtils.ReadAttrStr(n, "targetName");
-				string targetAttr = VSUtils.ReadAttrStr(n, "targetAttr");
+				float baseValue = CibaXmlUtils.ReadAttrFloat(n, "base", 0f);
+				float levelUpAdd = CibaXmlUtils.ReadAttrFloat(n, "levelUpAdd", 0f);
+				float starUpAdd = CibaXmlUtils.ReadAttrFloat(n, "starUpAdd", 0f);
+				CharScope charScope = CibaXmlUtils.ReadAttrEnum<CharScope>(n, "scope", CharScope.Self);
+				string targetName = CibaXmlUtils.ReadAttrStr(n, "targetName");
+				string targetAttr = CibaXmlUtils.ReadAttrStr(n, "targetAttr");
 
 				int pos = part.charList.FindIndex((Characteristic c) => { return c.type.ToString() == n.Name; });
 				CharType charType = (CharType)Enum.Parse(typeof(CharType), n.Name);
@@ -210,8 +210,8 @@ public class PartRandom
 			{
 				// A skill adds its full point cost to the rate, with no roll.
 				rate += p2;
-				int levelAdd = VSUtils.ReadAttrInt(n, "levelAdd", 0);
-				int starAdd = VSUtils.ReadAttrInt(n, "starAdd", 0);
+				int levelAdd = CibaXmlUtils.ReadAttrInt(n, "levelAdd", 0);
+				int starAdd = CibaXmlUtils.ReadAttrInt(n, "starAdd", 0);
 				part.skillList.Add(new SkillData() { name = n.Name, levelAdd = levelAdd, starAdd = starAdd });
 			}
 

@@ -6,5 +6,8 @@ public enum PartType
 {
     MainFrame = 0,
     Weapon = 1,
+    ShieldGen = 2,
+    Armor = 3,
     Selfdst = 4,
+    Module = 5,
 }

@@ -40,26 +40,26 @@ public struct PartViewFilter {
     public List<PartData> GetParts() {
         List<PartData> l;
         if (partFType == PartFragmentType._Error && partEnable == 0 && slotLayer == SlotLayer.None) {
-            l = WorldData.partWarehouse.GetAllPartData(onlyOnInstalled);
+            l = VSWorldData.partWarehouse.GetAllPartData(onlyOnInstalled);
         } else if (partEnable != 0) {
-            l = WorldData.partWarehouse.GetSubData(partEnable, onlyOnInstalled);
+            l = VSWorldData.partWarehouse.GetSubData(partEnable, onlyOnInstalled);
         } else if (partFType != PartFragmentType._Error) {
-            l = WorldData.partWarehouse.GetFragmentTypeData(partFType, onlyOnInstalled);
+            l = VSWorldData.partWarehouse.GetFragmentTypeData(partFType, onlyOnInstalled);
         } else if (slotLayer != SlotLayer.None) {
             // A slot layer expands to the part subtypes it can hold; unknown layers give an empty
             // list.
             switch (slotLayer) {
             case SlotLayer.Weapon:
-                l = WorldData.partWarehouse.GetSubData(new PartSub[] { PartSub.WeaponHeavy, PartSub.WeaponLight }, onlyOnInstalled);
+                l = VSWorldData.partWarehouse.GetSubData(new PartSub[] { PartSub.WeaponHeavy, PartSub.WeaponLight }, onlyOnInstalled);
                 break;
             case SlotLayer.Defence:
-                l = WorldData.partWarehouse.GetSubData(new PartSub[] { PartSub.ArmorBack, PartSub.ArmorLeft, PartSub.ArmorRight, PartSub.ShieldGen }, onlyOnInstalled);
+                l = VSWorldData.partWarehouse.GetSubData(new PartSub[] { PartSub.ArmorBack, PartSub.ArmorLeft, PartSub.ArmorRight, PartSub.ShieldGen }, onlyOnInstalled);
                 break;
             case SlotLayer.ModuleSkill:
-                l = WorldData.partWarehouse.GetSubData(PartSub.ModuleSkill, onlyOnInstalled);
+                l = VSWorldData.partWarehouse.GetSubData(PartSub.ModuleSkill, onlyOnInstalled);
                 break;
             case SlotLayer.Module:
-                l = WorldData.partWarehouse.GetSubData(PartSub.ModuleNormal, onlyOnInstalled);
+                l = VSWorldData.partWarehouse.GetSubData(PartSub.ModuleNormal, onlyOnInstalled);
                 break;
             default:
                 l = new List<PartData>();

@@ -14,8 +14,8 @@ public class PartWarehouseData {
     const int deleteHours = 1;
 
     /// <summary>
-    /// Indexed by (int)PartSub, so it is sized to hold every sub up to Guard; index 0 (MainFrame)
-    /// is loaded and saved too.
+    /// Indexed by (int)PartSub, so it is sized to hold every sub up to Guard; index 0 (_Error) is
+    /// never loaded or saved.
     /// </summary>
     Dictionary_Id_PartData[] subParts = new Dictionary_Id_PartData[(int)PartSub.Guard + 1];
     PartDeleteData partDelete;
@@ -121,9 +121,9 @@ public class PartWarehouseData {
     }
 
     public PartData Get(int id) {
-        // Ids below 200000 map to MainFrame or lower and are rejected, along with subs past Guard.
+        // Ids below 100000 map to _Error and are rejected, along with subs past Guard.
         PartSub part_sub = (PartSub)(id / PART_ID_RANGE );
-        if (part_sub <= PartSub.MainFrame || PartSub.Guard < part_sub) {
+        if (part_sub < PartSub.MainFrame || PartSub.Guard < part_sub) {
             Debug.LogError("Invalid part id : " + id);
             return null;
         }
@@ -321,10 +321,10 @@ public class PartWarehouseData {
         }
 
         string[] cunstomUnitPath = CibaXmlFile.GetFileNameInSavePath("Unit");
-        for (int i = 0; i < WorldData.customUnit.unitIdList.Count; ++i) {
-            int unitId = WorldData.customUnit.unitIdList[i];
+        for (int i = 0; i < VSWorldData.customUnit.unitIdList.Count; ++i) {
+            int unitId = VSWorldData.customUnit.unitIdList[i];
 
-            XmlDocument unitDoc = WorldData.customUnit.GetUnitDoc(unitId);
+            XmlDocument unitDoc = VSWorldData.customUnit.GetUnitDoc(unitId);
             XmlNodeList rootSlotList = unitDoc.SelectNodes("//Root|//Slot");
             foreach (XmlElement rootOrSlot in rootSlotList) {
                 int partId = CibaXmlUtils.ReadAttrInt(rootOrSlot, "id");
@@ -574,8 +574,8 @@ public class PartWarehouseData {
             partData.id = _GenId(partData.name);
         }
 
-        // MainFrame is the default sub, so it is treated as unset and taken from the name.
-        if (partData.sub == PartSub.MainFrame) {
+        // _Error is the default sub, so it is treated as unset and taken from the name.
+        if (partData.sub == PartSub._Error) {
             partData.sub = PartDefine.GetSub(partData.name);
         }
 

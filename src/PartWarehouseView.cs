@@ -55,8 +55,8 @@ public class PartWarehouseView : CibaPageGridView
     void _UpdateState()
     {
         // When count exceeds capacity only the count turns red, e.g. "12/10" shows 12 in red.
-        var count = WorldData.partWarehouse.count;
-        var capacity = WorldData.partWarehouse.capacity;
+        var count = VSWorldData.partWarehouse.count;
+        var capacity = VSWorldData.partWarehouse.capacity;
         if (count <= capacity)
             textCapacity.GetComponent<CibaTextLocalize>().Refresh( count + "/" + capacity);
         else
@@ -73,7 +73,7 @@ public class PartWarehouseView : CibaPageGridView
         // With no filter the grid shows at least capacity slots, so empty ones appear; e.g. 3
         // parts, capacity 10 gives 10 slots.
         if (_filter.noFilter)
-            ShowView(Mathf.Max(_parts.Count, WorldData.partWarehouse.capacity));
+            ShowView(Mathf.Max(_parts.Count, VSWorldData.partWarehouse.capacity));
         else
             ReloadView(_parts.Count);
 
@@ -97,7 +97,7 @@ public class PartWarehouseView : CibaPageGridView
         _parts = _filter.GetParts();
 
         if (_filter.noFilter)
-            ShowView(Mathf.Max(_parts.Count, WorldData.partWarehouse.capacity));
+            ShowView(Mathf.Max(_parts.Count, VSWorldData.partWarehouse.capacity));
         else
             ShowView(_parts.Count);
 
@@ -140,7 +140,7 @@ public class PartWarehouseView : CibaPageGridView
         _currentSelectPart = currentSelect;
 
         if (_filter.noFilter)
-            ShowView(Mathf.Max(_parts.Count, WorldData.partWarehouse.capacity));
+            ShowView(Mathf.Max(_parts.Count, VSWorldData.partWarehouse.capacity));
         else
             ShowView(_parts.Count);
 

@@ -12,6 +12,7 @@ public class PlayerData
     public int faction;
     public VSPlayerFleet fleet;
     public VSFleetInUse fleetInUse;
+    public VSCustomUnitData customUnit;
 
     /// <summary>
     /// The units in use, in slot order, at the levels the fleet owns them.

@@ -10,9 +10,8 @@ public class PurchaseVip : ShopPurchaseController
             VSWorldData.info.fuel = VSWorldData.info.maxFuel;
         }
         VSWorldData.info.Chest_VedioCount = 6;
-        // The warehouse's +60 comes with the parts work's VSWorldData.partWarehouse:
-        // VSWorldData.partWarehouse.AddCapacity(60);
+        VSWorldData.partWarehouse.AddCapacity(60);
         VSWorldData.info.Save();
-        // VSWorldData.partWarehouse.Save();
+        VSWorldData.partWarehouse.Save();
     }
 }

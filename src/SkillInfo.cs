@@ -4,4 +4,18 @@
 public class SkillInfo
 {
     public string name = string.Empty;
+
+    public string ToNameText()
+    {
+        return CibaLocalization.GetCore("SkillName", name);
+    }
+
+    /// <summary>
+    /// The skill's description; with the name as its first line when withName is set.
+    /// </summary>
+    public string ToInfoText(bool withName)
+    {
+        string desc = CibaLocalization.GetCore("SkillDesc", name);
+        return withName ? ToNameText() + "\n" + desc : desc;
+    }
 }

@@ -4,9 +4,9 @@ using UnityEngine;
 public enum SlotLayer
 {
 	/// <summary>
-	/// None is 4, after the four real layers.
+	/// None is 4, after the four real layers. Overall shows every slot at once.
 	/// </summary>
-	Weapon,Module,ModuleSkill,Defence,None
+	Weapon,Module,ModuleSkill,Defence,None,Overall
 }
 
 public enum SlotShowPosition

@@ -21,6 +21,10 @@ public enum PartSub
     /// __Count is 10 and counts every entry before it, including _Error at 0.
     /// </summary>
     __Count,
+    /// <summary>
+    /// The last sub the warehouse stores, so PartId's 10 ids cover every stored sub.
+    /// </summary>
+    Guard = ModuleNormal,
 }
 
 public enum PartFragmentType
@@ -44,4 +48,8 @@ public enum PartProductState
 	NoStart,
 	Progressing,
 	Complete,
+	/// <summary>
+	/// A design not yet started.
+	/// </summary>
+	None = NoStart,
 }

@@ -77,6 +77,12 @@ public class Unit : MonoBehaviour
     [HideInInspector]
     public Model model;
 
+    /// <summary>
+    /// The main frame of a unit assembled from parts.
+    /// </summary>
+    [HideInInspector]
+    public Part rootPart;
+
     public ResistanceList resistanceList = new ResistanceList();
     public UnitMainInfo mainInfo = new UnitMainInfo();
     public ShieldInfo shieldInfo = new ShieldInfo();
@@ -149,6 +155,14 @@ public class Unit : MonoBehaviour
     {
         _aimTarget = null;
         _faceDir = dir.Z0();
+    }
+
+    /// <summary>
+    /// Works the stats out again after its parts changed; an assembled unit sums them from its
+    /// parts.
+    /// </summary>
+    public virtual void Recalc()
+    {
     }
 
     public bool IsTypeUnit(UnitType type)

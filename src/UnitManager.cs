@@ -57,6 +57,28 @@ public class UnitManager
         return _Create<SimpleUnitBase>(playerId, unitName, level, star, faction);
     }
 
+    /// <summary>
+    /// A custom unit built from its saved unit doc, for display.
+    /// </summary>
+    public static CustomUnit CreateCustomUnitNoReg(int playerId, int unitId, int faction)
+    {
+        GameObject go = new GameObject("CustomUnit" + unitId);
+        if (_node)
+        {
+            go.transform.SetParent(_node.transform, false);
+        }
+        Model model = go.AddComponent<Model>();
+        model.New(null, Common.factions[faction].mainColor, faction, 1f, string.Empty);
+
+        CustomUnit unit = go.AddComponent<CustomUnit>();
+        unit.model = model;
+        unit.playerId = playerId;
+        unit.faction = faction;
+        unit.Load(unitId, VSWorldData.customUnit.GetUnitDoc(unitId));
+        go.name = unit.unitName;
+        return unit;
+    }
+
     static T _Create<T>(int playerId, string unitName, int level, int star, int faction) where T : SimpleUnit
     {
         XmlDocument doc = SimpleUnitDefine.GetUnitDoc(unitName);

@@ -9,6 +9,14 @@ public class VSLoadingPanel : MonoBehaviour
     AsyncOperation _async;
     Text _text;
 
+    /// <summary>
+    /// Loads the scene and shows how far it has come.
+    /// </summary>
+    public static void Load(string scene)
+    {
+        Show(UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(scene));
+    }
+
     public static void Show(AsyncOperation async)
     {
         GameObject go = new GameObject("VSLoadingPanel");

@@ -6,4 +6,13 @@ public class VSMissionDefine
     {
         missionData.Load();
     }
+
+    /// <summary>
+    /// Sets the missions up for the difficulty chosen in VSSetting; the enemy commander reads hard
+    /// mode itself, so the missions are read as they are.
+    /// </summary>
+    public static void SetDiffcult()
+    {
+        missionData.Load();
+    }
 }

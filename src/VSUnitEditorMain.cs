@@ -27,6 +27,7 @@ public class VSUnitEditorMain : MonoBehaviour
 		instance = this;
 
 		CibaNetworkTime.Init();
+		CibaLocalization.sceneName = SceneManager.GetActiveScene().name;
 
 		Common.Init(GameState.UnitEditor);
 		VSMissionDefine.SetDiffcult();
@@ -126,7 +127,7 @@ public class VSUnitEditorMain : MonoBehaviour
 
 	public void OnClickReturn()
 	{
-		if(VS2FleetUIEvent.inDragging)
+		if(VSUnitEditorUIEvent.inDragging)
 			return;
 		VSLoadingPanel.Load("VSFleet");
 	}

@@ -73,7 +73,7 @@ public class VSUnitEditorPartWarehouseDrop : MonoBehaviour,IDropHandler
 			Destroy(part.gameObject);
 
 			partData.installOn = 0;
-			WorldData.partWarehouse.InstallChanged();
+			VSWorldData.partWarehouse.InstallChanged();
 		}
 		else
 		{

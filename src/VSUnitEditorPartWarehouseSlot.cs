@@ -100,7 +100,7 @@ public class VSUnitEditorPartWarehouseSlot : MonoBehaviour,IPartSlot
 		// Anchors the popup at the top edge of the button, half its rect height above its centre.
 		Vector3 p = button.transform.position + new Vector3(0,  (button.transform as RectTransform).rect.height/2);
 		Vector2 pp = p;
-		PartInfoPopupWindow window = PartInfoPopupWindow.Show(pp, false);
+		PartInfoPanel window = PartInfoPopupWindow.Show(pp, false);
 		window.Show(button.partData, null, _buttonInfos);
 	}
 		

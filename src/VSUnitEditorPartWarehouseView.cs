@@ -46,8 +46,8 @@ public class VSUnitEditorPartWarehouseView : CibaPageGridView
 
 	private void _UpdateState()
 	{
-		int count = WorldData.partWarehouse.count;
-		int capacity = WorldData.partWarehouse.capacity;
+		int count = VSWorldData.partWarehouse.count;
+		int capacity = VSWorldData.partWarehouse.capacity;
 		// A count above capacity is shown in red rather than blocked.
 		if(count  <= capacity)
 		{

@@ -31,6 +31,6 @@ internal class VSUnitEditorStar : MonoBehaviour
 		var a = Mathf.PingPong(Time.time, 4) / 4 * localMaxColorA;
 		var localMinColorA = Mathf.Lerp(0.2f, 0.5f, a);
 
-		sprite.color = VSUtils.Alpha(sprite.color, localMinColorA);
+		sprite.color = CibaColor.Alpha(sprite.color, localMinColorA);
 	}
 }

@@ -30,7 +30,7 @@ public class VSUnitEditorUnitMainLevelUpButton : MonoBehaviour
 	{
 		CustomUnit unit = CustomUnitModelList.Get(VSUnitEditorUIEvent.curUnitId);
 		Part rootPart = unit.rootPart;
-		PartData partData = WorldData.partWarehouse.Get(rootPart.id);
+		PartData partData = VSWorldData.partWarehouse.Get(rootPart.id);
 
 		int payLevel = VSConst.GetPartLevelUpCost(partData);
 
@@ -47,7 +47,7 @@ public class VSUnitEditorUnitMainLevelUpButton : MonoBehaviour
 			}
 
 			partData.level = rootPart.level;
-			WorldData.partWarehouse.Save(partData);
+			VSWorldData.partWarehouse.Save(partData);
 		}
 
 		// Fired even when payment fails so the panel and button state refresh.
@@ -58,7 +58,7 @@ public class VSUnitEditorUnitMainLevelUpButton : MonoBehaviour
 	{
 		CustomUnit unit = CustomUnitModelList.Get(VSUnitEditorUIEvent.curUnitId);
 		Part rootPart = unit.rootPart;
-		PartData partData = WorldData.partWarehouse.Get(rootPart.id);
+		PartData partData = VSWorldData.partWarehouse.Get(rootPart.id);
 
 		if(partData.level >= 30)
 		{

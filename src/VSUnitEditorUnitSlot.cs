@@ -286,7 +286,7 @@ public class VSUnitEditorUnitSlot : MonoBehaviour, IDropHandler, IPointerClickHa
 				part1.PlugOut();
 
 				Part part2 = _slot.partPlugin;
-				PartData partData2 = WorldData.partWarehouse.Get(part2.id);
+				PartData partData2 = VSWorldData.partWarehouse.Get(part2.id);
 				Slot slot2 = _slot;
 				part2.PlugOut();
 
@@ -306,7 +306,7 @@ public class VSUnitEditorUnitSlot : MonoBehaviour, IDropHandler, IPointerClickHa
 
 				PartData partData1 = srcPartData;
 				Part part2 = _slot.partPlugin;
-				PartData partData2 = WorldData.partWarehouse.Get(part2.id);
+				PartData partData2 = VSWorldData.partWarehouse.Get(part2.id);
 				Slot slot2 = _slot;
 				part2.PlugOut();
 
@@ -319,7 +319,7 @@ public class VSUnitEditorUnitSlot : MonoBehaviour, IDropHandler, IPointerClickHa
 				GameObject.Destroy(part2.gameObject);
 				partData2.installOn = 0;
 
-				WorldData.partWarehouse.InstallChanged();
+				VSWorldData.partWarehouse.InstallChanged();
 
 				Put(partData1);
 				partButtonSrc.srcSlot.Put(partData2);
@@ -343,7 +343,7 @@ public class VSUnitEditorUnitSlot : MonoBehaviour, IDropHandler, IPointerClickHa
 			unitSrc = srcPart.unit;
 			srcPartData.installOn = (unitSrc as CustomUnit).customUnitId;
 
-			WorldData.partWarehouse.InstallChanged();
+			VSWorldData.partWarehouse.InstallChanged();
 			partButtonSrc.srcSlot.Take();
 			Put(srcPartData);
 		}

@@ -12,6 +12,10 @@ public class VSWorldData
     public static VSPlayerFleet fleet;
     public static VSFleetInUse fleetInUse;
     public static VSTechData tech = new VSTechData();
+    public static VSCustomUnitData customUnit;
+    public static PartWarehouseData partWarehouse;
+    public static PartFragmentData partFragment;
+    public static PartProductData partProduct;
 
     public static void Load()
     {
@@ -22,7 +26,13 @@ public class VSWorldData
         reserach = VSResearch.Load();
         fleet = VSPlayerFleet.Load();
         fleetInUse = VSFleetInUse.Load();
-        PlayerData.player[0] = new PlayerData { playerId = 0, faction = 1, fleet = fleet, fleetInUse = fleetInUse };
+        customUnit = VSCustomUnitData.Load();
+        partWarehouse = PartWarehouseData.Load();
+        partWarehouse.Check();
+        partWarehouse.CalcMemoryData();
+        partFragment = PartFragmentData.Load();
+        partProduct = PartProductData.Load();
+        PlayerData.player[0] = new PlayerData { playerId = 0, faction = 1, fleet = fleet, fleetInUse = fleetInUse, customUnit = customUnit };
     }
 
     public static void SaveAll()
@@ -34,14 +44,20 @@ public class VSWorldData
         reserach.Save();
         fleet.Save();
         fleetInUse.Save();
+        partWarehouse.Save();
+        partFragment.Save();
+        partProduct.Save();
     }
 
     /// <summary>
-    /// Brings on what runs by network time: the fuel's recovery.
+    /// Brings on what runs by network time: the fuel's recovery, the sale of parts over the
+    /// warehouse's capacity and the production of parts.
     /// </summary>
     public static void TimeRefresh()
     {
         info.RefreshFuel();
+        partWarehouse.Refresh();
+        partProduct.Refresh();
     }
 
     static T _Load<T>(string filename) where T : new()

@@ -82,6 +82,7 @@ public class ShopTests
         app.Do("click MessageBoxOK/ButtonOk", "click " + S + "PanelRecommend/Vip/ButtonBuy", "click MessageBoxYesNo/ButtonYes");
         Assert.Contains("Payment complete.", app.Line("MessageBoxOK/TextMsg"));
         Assert.Contains("isVip=\"true\" fuel=\"40\" maxFuel=\"40\" Chest_VedioCount=\"6\"", app.File("VSInfo.xml"));
+        Assert.Contains("<Capacity>100</Capacity>", app.File("PartWarehouseInfo.xml"));
         Assert.Contains("40/40", app.Line(S + "Header/Fuel/TextFuel"));
 
         app.Do("click MessageBoxOK/ButtonOk", "click " + S + "Tabs/BuyBill", "click " + S + "PanelBill/Bill100/ButtonBuy", "click MessageBoxYesNo/ButtonYes");

@@ -113,6 +113,8 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; internal set; }
+
+        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
     }
 
     /// <summary>A blank placeholder: it carries only the name of the path it was loaded from, as

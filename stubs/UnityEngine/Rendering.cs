@@ -3,7 +3,29 @@
 // prints sprites and texts where they stand.
 namespace UnityEngine
 {
-    public class Renderer : Behaviour { }
+    public class Renderer : Behaviour
+    {
+        public Material material = new Material((Material)null);
+        public string sortingLayerName = "Default";
+        public int sortingOrder;
+    }
+
+    public class Material : Object
+    {
+        public Color color = Color.white;
+
+        public Material(Material source)
+        {
+            if (source != null) color = source.color;
+        }
+    }
+
+    public class LineRenderer : Renderer
+    {
+        public Vector3[] positions = new Vector3[2];
+
+        public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+    }
 
     public class SpriteRenderer : Renderer
     {
@@ -18,6 +40,8 @@ namespace UnityEngine
         public Vector3[] vertices = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
+
+        public void RecalculateBounds() { }
     }
 
     public class MeshFilter : Component

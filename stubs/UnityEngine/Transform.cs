@@ -160,5 +160,38 @@ namespace UnityEngine
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 
         public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
+
+        /// <summary>The lower left corner from the anchor; setting it moves that corner alone.</summary>
+        public Vector2 offsetMin
+        {
+            get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); }
+            set
+            {
+                Vector2 d = value - offsetMin;
+                sizeDelta -= d;
+                anchoredPosition += Vector2.Scale(d, Vector2.one - pivot);
+            }
+        }
+
+        public Vector2 offsetMax
+        {
+            get { return anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); }
+            set
+            {
+                Vector2 d = value - offsetMax;
+                sizeDelta += d;
+                anchoredPosition += Vector2.Scale(d, pivot);
+            }
+        }
+
+        /// <summary>The rect's corners in world space: lower left, upper left, upper right, lower right.</summary>
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            Rect r = rect;
+            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0f));
+            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0f));
+            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0f));
+            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0f));
+        }
     }
 }

@@ -88,12 +88,29 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
+        public PointerEventData() { }
+
+        public PointerEventData(EventSystem eventSystem) { }
+
         public Vector2 position;
         public Vector2 pressPosition;
         public GameObject pointerDrag;
         public GameObject pointerPress;
         public bool dragging;
         public Camera pressEventCamera;
+    }
+
+    /// <summary>There are no screen touches here, so a raycast finds nothing.</summary>
+    public class EventSystem : Behaviour
+    {
+        public static EventSystem current = new EventSystem();
+
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { raycastResults.Clear(); }
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
     }
 
     public interface IEventSystemHandler { }
@@ -134,10 +151,54 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha = 1f;
+        public bool blocksRaycasts = true;
+    }
+
     public class Camera : Behaviour
     {
+        public float nearClipPlane = 0.3f;
+
         /// <summary>The host's pointer points are world points already.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
+
+        public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
+    }
+
+    /// <summary>Screen points are world points here, as the host gives them.</summary>
+    public static class RectTransformUtility
+    {
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) { return worldPoint; }
+
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = rect.InverseTransformPoint(screenPoint);
+            return true;
+        }
+
+        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        {
+            worldPoint = screenPoint;
+            return true;
+        }
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public TouchPhase phase;
+        public Vector2 position;
+    }
+
+    /// <summary>The host's input comes as clicks and drags on objects; no touch is ever down.</summary>
+    public static class Input
+    {
+        public static Touch[] touches { get { return new Touch[0]; } }
+
+        public static Touch GetTouch(int index) { return touches[index]; }
     }
 }
 
@@ -150,6 +211,8 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public bool raycastTarget = true;
+
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
     public class Text : Graphic
@@ -160,7 +223,11 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
+
+        float _fillAmount = 1f;
+
+        /// <summary>Kept within 0 to 1, as Unity keeps it.</summary>
+        public float fillAmount { get { return _fillAmount; } set { _fillAmount = Mathf.Clamp01(value); } }
     }
 
     public class Selectable : MonoBehaviour
@@ -178,5 +245,29 @@ namespace UnityEngine.UI
         {
             if (interactable) onClick.Invoke();
         }
+    }
+
+    /// <summary>Text typed by the host's type line; the edit ends at once.</summary>
+    public class InputField : Selectable
+    {
+        public class SubmitEvent : UnityEvent<string> { }
+
+        public string text = string.Empty;
+        public SubmitEvent onEndEdit = new SubmitEvent();
+
+        public void ActivateInputField() { }
+    }
+
+    public class VerticalLayoutGroup : Behaviour
+    {
+        public float spacing;
+    }
+
+    /// <summary>Lays nothing out; rects keep their size.</summary>
+    public class ContentSizeFitter : Behaviour
+    {
+        public void SetLayoutHorizontal() { }
+
+        public void SetLayoutVertical() { }
     }
 }

@@ -171,10 +171,10 @@ public class PartProductData : List<PartProductItem>
 			// 完成品を倉庫に入れていく
 			for(var i=0; i<__completeItem.Count; i++)
 			{
-				// This removes through WorldData.partProduct and saves each time, which only
+				// This removes through VSWorldData.partProduct and saves each time, which only
 				// affects this list when that is this instance.
-				WorldData.partProduct.RemoveProduct(__completeItem[i]);
-				WorldData.partWarehouse.AddPart(__completeItem[i].design.partData);
+				VSWorldData.partProduct.RemoveProduct(__completeItem[i]);
+				VSWorldData.partWarehouse.AddPart(__completeItem[i].design.partData);
 			}
 			
 			if(save)

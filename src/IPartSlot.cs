@@ -1,0 +1,8 @@
+public interface IPartSlot
+{
+	PartData Get ();
+	
+	void Take ();
+	
+	void Put (PartData partData);
+}

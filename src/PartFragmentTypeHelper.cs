@@ -1,0 +1,36 @@
+/// <summary>
+/// Fragment types: each part sub is crafted from the fragments of one type; the three armour subs
+/// share the Armor type.
+/// </summary>
+public class PartFragmentTypeHelper
+{
+    public static PartFragmentType Random()
+    {
+        return (PartFragmentType)UnityEngine.Random.Range(0, (int)PartFragmentType.__Count);
+    }
+
+    public static PartFragmentType SubToFragmentType(PartSub sub)
+    {
+        switch (sub)
+        {
+        case PartSub.MainFrame:
+            return PartFragmentType._MainFrame;
+        case PartSub.WeaponHeavy:
+            return PartFragmentType.WeaponHeavy;
+        case PartSub.WeaponLight:
+            return PartFragmentType.WeaponLight;
+        case PartSub.ModuleSkill:
+            return PartFragmentType.ModuleSkill;
+        case PartSub.ShieldGen:
+            return PartFragmentType.ShieldGen;
+        case PartSub.ArmorLeft:
+        case PartSub.ArmorRight:
+        case PartSub.ArmorBack:
+            return PartFragmentType.Armor;
+        case PartSub.ModuleNormal:
+            return PartFragmentType.ModuleNormal;
+        default:
+            return PartFragmentType._Error;
+        }
+    }
+}
