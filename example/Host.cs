@@ -56,6 +56,7 @@ public class Host
                 case "down": Pointer<IPointerDownHandler>(arg, (h, e) => h.OnPointerDown(e)); break;
                 case "up": Pointer<IPointerUpHandler>(arg, (h, e) => h.OnPointerUp(e)); break;
                 case "drag": Drag(arg, words.Length > 2 ? words[2] : null); break;
+                case "type": Type(arg, words.Length > 2 ? words[2] : string.Empty); break;
                 case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
                 case "show": Show(arg); break;
                 case "scene": SceneManager.Open(arg); Runtime.Frame(); break;
@@ -128,6 +129,16 @@ public class Host
         Runtime.Frame();
     }
 
+    /// <summary>Types the text into the input field and ends the edit.</summary>
+    void Type(string path, string text)
+    {
+        InputField field = Find(path).GetComponent<InputField>();
+        if (field == null) throw new ArgumentException("no input field at " + path);
+        field.text = text;
+        field.onEndEdit.Invoke(text);
+        Runtime.Frame();
+    }
+
     /// <summary>The renderer: prints the active objects under path with what they display.</summary>
     void Show(string path)
     {
@@ -158,6 +169,8 @@ public class Host
         else if (c is SpriteRenderer sprite)
             line.Append(" sprite=" + (sprite.sprite != null ? sprite.sprite.name : "none") + ColorOf(sprite.color) + " at " + (Vector2)c.transform.position);
         else if (c is TextMesh mesh) line.Append(" text=\"" + mesh.text + "\"");
+        else if (c is LineRenderer l) line.Append(" line=" + (Vector2)l.positions[0] + "-" + (Vector2)l.positions[1]);
+        else if (c is MeshRenderer m) line.Append(" mesh" + ColorOf(m.material.color));
     }
 
     static string ColorOf(Graphic g) { return ColorOf(g.color); }

@@ -28,6 +28,7 @@ public class VSUnitEditorMain : MonoBehaviour
 
 		CibaNetworkTime.Init();
 		CibaLocalization.sceneName = SceneManager.GetActiveScene().name;
+		VSAudioPlayer.Init();
 
 		Common.Init(GameState.UnitEditor);
 		VSMissionDefine.SetDiffcult();

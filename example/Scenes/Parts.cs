@@ -34,6 +34,7 @@ static partial class Scenes
         Ui.Obj("Center", model.transform).transform.localPosition = new Vector3(0f, 5f, 0f);
         PartSlot(model.transform, "SlotWeaponL", PartSub.WeaponLight, SlotShowPosition.Left, new Vector2(-30f, 30f), 20f);
         PartSlot(model.transform, "SlotWeaponR", PartSub.WeaponHeavy, SlotShowPosition.Right, new Vector2(30f, 30f), -20f);
+        PartSlot(model.transform, "SlotWeaponC", PartSub.WeaponLight, SlotShowPosition.Bottom, new Vector2(0f, 45f), 0f);
         PartSlot(model.transform, "SlotShield", PartSub.ShieldGen, SlotShowPosition.Inside, new Vector2(0f, 0f), 0f);
         PartSlot(model.transform, "SlotArmorL", PartSub.ArmorLeft, SlotShowPosition.Left, new Vector2(-45f, 0f), 0f);
         PartSlot(model.transform, "SlotArmorR", PartSub.ArmorRight, SlotShowPosition.Right, new Vector2(45f, 0f), 0f);
