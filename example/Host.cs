@@ -56,6 +56,7 @@ public class Host
                 case "down": Pointer<IPointerDownHandler>(arg, (h, e) => h.OnPointerDown(e)); break;
                 case "up": Pointer<IPointerUpHandler>(arg, (h, e) => h.OnPointerUp(e)); break;
                 case "drag": Drag(arg, words.Length > 2 ? words[2] : null); break;
+                case "type": Type(arg, words.Length > 2 ? words[2] : string.Empty); break;
                 case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
                 case "show": Show(arg); break;
                 case "scene": SceneManager.Open(arg); Runtime.Frame(); break;
@@ -86,10 +87,10 @@ public class Host
             Transform t = root.transform;
             foreach (string part in parts.Skip(1))
             {
-                // "Name[2]" is the third child of that name.
-                string[] nameAt = part.TrimEnd(']').Split('[');
-                t = t.Cast<Transform>().Where(c => c.name == nameAt[0]).Skip(nameAt.Length > 1 ? int.Parse(nameAt[1]) : 0).FirstOrDefault();
                 if (t == null) break;
+                // "Name#n" picks the n-th child of that name, as where a list repeats one prefab.
+                string[] nameIndex = part.Split('#');
+                t = nameIndex.Length == 1 ? t.Find(part) : t.Cast<Transform>().Where(c => c.name == nameIndex[0]).ElementAtOrDefault(int.Parse(nameIndex[1]) - 1);
             }
             if (t == null) continue;
             if (!t.gameObject.activeInHierarchy) throw new InvalidOperationException(path + " is not active");
@@ -128,6 +129,16 @@ public class Host
         Runtime.Frame();
     }
 
+    /// <summary>Types the text into the input field and ends the edit.</summary>
+    void Type(string path, string text)
+    {
+        InputField field = Find(path).GetComponent<InputField>();
+        if (field == null) throw new ArgumentException("no input field at " + path);
+        field.text = text;
+        field.onEndEdit.Invoke(text);
+        Runtime.Frame();
+    }
+
     /// <summary>The renderer: prints the active objects under path with what they display.</summary>
     void Show(string path)
     {
@@ -162,6 +173,8 @@ public class Host
             if (scale != Vector2.one) line.Append(" scale=" + scale);
         }
         else if (c is TextMesh mesh) line.Append(" text=\"" + mesh.text + "\"");
+        else if (c is LineRenderer l) line.Append(" line=" + (Vector2)l.positions[0] + "-" + (Vector2)l.positions[1]);
+        else if (c is MeshRenderer m) line.Append(" mesh" + ColorOf(m.material.color));
     }
 
     static string ColorOf(Graphic g) { return ColorOf(g.color); }

@@ -2,42 +2,54 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Copies of prefabs kept for reuse: Get hands out a freed copy or makes one, named as its prefab;
-/// Free puts a copy away, hidden and detached.
+/// Copies of prefabs kept for reuse: Get hands out a free copy, or a new one named like its
+/// prefab, and Free puts one back, inactive and out of the scene.
 /// </summary>
 public class CibaGameObjectPool
 {
-    static Dictionary<string, List<GameObject>> _free = new Dictionary<string, List<GameObject>>();
+    static Dictionary<GameObject, Stack<GameObject>> _free = new Dictionary<GameObject, Stack<GameObject>>();
+    static Dictionary<GameObject, GameObject> _prefabOf = new Dictionary<GameObject, GameObject>();
 
     public static GameObject Get(GameObject prefab)
     {
-        List<GameObject> list;
-        if (_free.TryGetValue(prefab.name, out list))
+        Stack<GameObject> free;
+        if (_free.TryGetValue(prefab, out free))
         {
-            list.RemoveAll(g => g == null);
-            if (list.Count > 0)
+            while (free.Count > 0)
             {
-                GameObject one = list[list.Count - 1];
-                list.RemoveAt(list.Count - 1);
-                one.SetActive(true);
-                return one;
+                GameObject go = free.Pop();
+                if (go != null)
+                {
+                    go.SetActive(true);
+                    return go;
+                }
             }
         }
-        GameObject go = Object.Instantiate(prefab);
-        go.name = prefab.name;
-        return go;
+        GameObject copy = Object.Instantiate(prefab);
+        copy.name = prefab.name;
+        _prefabOf[copy] = prefab;
+        return copy;
     }
 
+    /// <summary>
+    /// An object the pool did not hand out is destroyed.
+    /// </summary>
     public static void Free(GameObject go)
     {
-        List<GameObject> list;
-        if (!_free.TryGetValue(go.name, out list))
+        GameObject prefab;
+        if (!_prefabOf.TryGetValue(go, out prefab))
         {
-            list = new List<GameObject>();
-            _free.Add(go.name, list);
+            Object.Destroy(go);
+            return;
         }
         go.SetActive(false);
-        go.transform.SetParent(null);
-        list.Add(go);
+        go.transform.SetParent(null, false);
+        Stack<GameObject> free;
+        if (!_free.TryGetValue(prefab, out free))
+        {
+            free = new Stack<GameObject>();
+            _free.Add(prefab, free);
+        }
+        free.Push(go);
     }
 }

@@ -5,16 +5,12 @@ using UnityEngine;
 /// </summary>
 public class CibaPopupWindow : MonoBehaviour
 {
-    [HideInInspector]
-    public bool down;
-
     /// <summary>
     /// Places the popup with its near edge on the point; with keepInScreen it is moved back inside
     /// the screen.
     /// </summary>
     public CibaPopupWindow Show(Vector2 point, bool down, bool keepInScreen)
     {
-        this.down = down;
         RectTransform rect = transform as RectTransform;
         Vector2 position = point + new Vector2(0f, (down ? -0.5f : 0.5f) * rect.sizeDelta.y);
         if (keepInScreen)

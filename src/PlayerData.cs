@@ -12,6 +12,7 @@ public class PlayerData
     public int faction;
     public VSPlayerFleet fleet;
     public VSFleetInUse fleetInUse;
+    public VSCustomUnitData customUnit;
 
     /// <summary>
     /// Works out again the traits its research gives its side in battle, in GlobalBattle.chars.

@@ -37,12 +37,17 @@ public class SkillInfo
         return showLabel ? CibaLocalization.GetUI("Cooldown") + " " + text : text;
     }
 
+    public string ToNameText()
+    {
+        return CibaLocalization.GetCore("Skill", name);
+    }
+
     /// <summary>
     /// Its description at its level, after its name with showName.
     /// </summary>
     public string ToInfoText(bool showName)
     {
         string text = CibaLocalization.FormatCore("SkillDesc", name, level);
-        return showName ? CibaLocalization.GetCore("Skill", name) + "\n" + text : text;
+        return showName ? ToNameText() + "\n" + text : text;
     }
 }

@@ -83,6 +83,12 @@ public class Unit : MonoBehaviour
     [HideInInspector]
     public Model model;
 
+    /// <summary>
+    /// The main frame of a unit assembled from parts.
+    /// </summary>
+    [HideInInspector]
+    public Part rootPart;
+
     public ResistanceList resistanceList = new ResistanceList();
     public UnitMainInfo mainInfo = new UnitMainInfo();
     public ShieldInfo shieldInfo = new ShieldInfo();
@@ -157,6 +163,14 @@ public class Unit : MonoBehaviour
         _faceDir = dir.Z0();
     }
 
+    /// <summary>
+    /// Works the stats out again after its parts changed; an assembled unit sums them from its
+    /// parts.
+    /// </summary>
+    public virtual void Recalc()
+    {
+    }
+
     public bool IsTypeUnit(UnitType type)
     {
         return unitType == type;
@@ -202,13 +216,6 @@ public class Unit : MonoBehaviour
         EffectManager.CreateEffect("Explode", unitSize.ToString(), Color.white, Common.factions[faction].style, position, null);
         state = UnitState.Free;
         Destroy(gameObject);
-    }
-
-    /// <summary>
-    /// Works its stats out again from its parts, after a level or star changed.
-    /// </summary>
-    public virtual void Recalc()
-    {
     }
 
     public void OnBuffChange()

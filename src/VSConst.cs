@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The game's fixed values: the battle field's layout, in world units (three lanes side by side,
 /// player 0's base below and player 1's above the centre), the fuel a battle takes, the fleet lists'
-/// order and the level-up costs.
+/// order and the level-up costs, and the parts' prices.
 /// </summary>
 public class VSConst
 {
@@ -68,5 +68,34 @@ public class VSConst
     public static int GetBaseLevelUpMoneyCost(int level)
     {
         return 300 * level;
+    }
+
+    /// <summary>
+    /// Money for the next level of a part: 100 a level, times its quality step.
+    /// </summary>
+    public static int GetPartLevelUpCost(PartData part)
+    {
+        return 100 * part.level * (part.quality + 1);
+    }
+
+    /// <summary>
+    /// What a part sells for: its quality and value rate, plus half of what its levels cost.
+    /// </summary>
+    public static int GetPartSellMoney(PartData part)
+    {
+        return (int)(100 * (part.quality + 1) * part.valueRate) + 50 * (part.level - 1) * (part.quality + 1);
+    }
+
+    public static int GetPartDesignSellMoney(PartData part)
+    {
+        return 50 * (part.quality + 1);
+    }
+
+    /// <summary>
+    /// The money that producing a random design costs, by the part it makes.
+    /// </summary>
+    public static int GetPartDesignRandomProductMoneyCost(PartData part)
+    {
+        return (int)(500 * (part.quality + 1) * part.valueRate);
     }
 }

@@ -2,17 +2,16 @@ public class VSMissionDefine
 {
     public static VSMissionData missionData = new VSMissionData();
 
-    /// <summary>
-    /// Whether the missions are fought on hard, as the setting chose when a screen opened.
-    /// </summary>
-    public static bool isHard;
-
-    public static void SetDiffcult()
+    public static void Init()
     {
-        isHard = VSSetting.isHard;
+        missionData.Load();
     }
 
-    public static void Init()
+    /// <summary>
+    /// Sets the missions up for the difficulty chosen in VSSetting; the enemy commander reads hard
+    /// mode itself, so the missions are read as they are.
+    /// </summary>
+    public static void SetDiffcult()
     {
         missionData.Load();
     }

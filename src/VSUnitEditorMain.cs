@@ -27,6 +27,8 @@ public class VSUnitEditorMain : MonoBehaviour
 		instance = this;
 
 		CibaNetworkTime.Init();
+		CibaLocalization.sceneName = SceneManager.GetActiveScene().name;
+		VSAudioPlayer.Init();
 
 		Common.Init(GameState.UnitEditor);
 		VSMissionDefine.SetDiffcult();
@@ -126,7 +128,7 @@ public class VSUnitEditorMain : MonoBehaviour
 
 	public void OnClickReturn()
 	{
-		if(VS2FleetUIEvent.inDragging)
+		if(VSUnitEditorUIEvent.inDragging)
 			return;
 		VSLoadingPanel.Load("VSFleet");
 	}

@@ -15,6 +15,10 @@ public class VSWorldData
     public static VSDialogPlayData dialogPlay;
     public static VSDriverData driver;
     public static VSEndlessData endless;
+    public static VSCustomUnitData customUnit;
+    public static PartWarehouseData partWarehouse;
+    public static PartFragmentData partFragment;
+    public static PartProductData partProduct;
 
     /// <summary>
     /// The player's side; the older screens' names for its fleet and its account follow.
@@ -48,7 +52,13 @@ public class VSWorldData
         dialogPlay = _Load<VSDialogPlayData>(VSDialogPlayData.filename);
         driver = _Load<VSDriverData>(VSDriverData.filename);
         endless = _Load<VSEndlessData>(VSEndlessData.filename);
-        PlayerData.player[0] = new PlayerData { playerId = 0, faction = 1, fleet = fleet, fleetInUse = fleetInUse };
+        customUnit = VSCustomUnitData.Load();
+        partWarehouse = PartWarehouseData.Load();
+        partWarehouse.Check();
+        partWarehouse.CalcMemoryData();
+        partFragment = PartFragmentData.Load();
+        partProduct = PartProductData.Load();
+        PlayerData.player[0] = new PlayerData { playerId = 0, faction = 1, fleet = fleet, fleetInUse = fleetInUse, customUnit = customUnit };
     }
 
     public static void SaveAll()
@@ -64,14 +74,20 @@ public class VSWorldData
         dialogPlay.Save();
         driver.Save();
         endless.Save();
+        partWarehouse.Save();
+        partFragment.Save();
+        partProduct.Save();
     }
 
     /// <summary>
-    /// Brings on what runs by network time: the fuel's recovery.
+    /// Brings on what runs by network time: the fuel's recovery, the sale of parts over the
+    /// warehouse's capacity and the production of parts.
     /// </summary>
     public static void TimeRefresh()
     {
         info.RefreshFuel();
+        partWarehouse.Refresh();
+        partProduct.Refresh();
     }
 
     static T _Load<T>(string filename) where T : new()

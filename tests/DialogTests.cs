@@ -50,7 +50,7 @@ public class DialogTests
     {
         App app = FleetTests.Fleet(0, "VSDriverData", Drivers);
         Assert.Contains("text=\"3<color=#00ff00ff>(+2)</color>\"", app.Line("Canvas/FleetMain/Slots/Skill/Item(Clone)/Level"));
-        app.Do("click Canvas/FleetMain/Slots/Skill/Item(Clone)", "click PopupSkillInfoWindow/Buttons/GenericOperButton[1]");
+        app.Do("click Canvas/FleetMain/Slots/Skill/Item(Clone)", "click PopupSkillInfoWindow/Buttons/GenericOperButton#2");
         Assert.Contains("Prodigy Lv3: +2 levels (next: 14000 money, 146 blueprints)", app.Line("MessageBoxDriverUp/Slot0"));
         // A driver no longer defined was emptied at the start.
         Assert.Contains("Empty slot", app.Line("MessageBoxDriverUp/Slot1"));

@@ -50,22 +50,22 @@ public class FleetTests
     {
         App app = Fleet();
         app.Do("click " + P + "Types/Unit", "click " + P + "UnitView/Filters/SkillPoint");
-        Assert.Contains("Middle2", app.Line(P + "UnitView/Grid/Slot0" + I + "/IconLocked"));
-        Assert.Contains("not active", app.Do("show " + P + "UnitView/Grid/Slot1"));
+        Assert.Contains("Middle2", app.Line(P + "UnitView/Grid/Slot" + I + "/IconLocked"));
+        Assert.Contains("not active", app.Do("show " + P + "UnitView/Grid/Slot#2" + I));
         app.Do("click " + P + "UnitView/Filters/Light");
-        Assert.Contains("image=Light2", Icon(app, "UnitView/Grid/Slot0"));
-        Assert.Contains("not active", app.Do("show " + P + "UnitView/Grid/Slot1"));
+        Assert.Contains("image=Light2", Icon(app, "UnitView/Grid/Slot"));
+        Assert.Contains("not active", app.Do("show " + P + "UnitView/Grid/Slot#2" + I));
         app.Do("click " + P + "UnitView/Filters/Light");
-        Assert.Contains("Heavy3", app.Line(P + "UnitView/Grid/Slot2" + I + "/IconLocked"));
+        Assert.Contains("Heavy3", app.Line(P + "UnitView/Grid/Slot#3" + I + "/IconLocked"));
     }
 
     [Fact]
     public void F4DragSwapsIntoAFullSlotAndSaves()
     {
         App app = Fleet();
-        app.Do("click " + P + "Types/Unit", "drag " + P + "UnitView/Grid/Slot0" + I + " " + P + "Slots/Unit0");
+        app.Do("click " + P + "Types/Unit", "drag " + P + "UnitView/Grid/Slot" + I + " " + P + "Slots/Unit0");
         Assert.Contains("image=Light2", Icon(app, "Slots/Unit0"));
-        Assert.Contains("image=Light1", Icon(app, "UnitView/Grid/Slot0"));
+        Assert.Contains("image=Light1", Icon(app, "UnitView/Grid/Slot"));
         Assert.Contains("<Unit>Light2</Unit>", app.File("VSFleetInUse.xml"));
     }
 
@@ -74,9 +74,9 @@ public class FleetTests
     {
         App app = Fleet(0, "VSFleetInUse", "<VSFleetInUse><Unit></Unit><Unit>Middle1</Unit><Unit>Missile1</Unit><Unit>Heavy1</Unit><Unit>Heavy2</Unit><Turret>Turret</Turret><Skill>BaseShootGuard</Skill></VSFleetInUse>");
         Assert.Contains("image=None", Icon(app, "Slots/Unit0"));
-        app.Do("click " + P + "Types/Unit", "drag " + P + "UnitView/Grid/Slot0" + I + " " + P + "Slots/Unit0");
+        app.Do("click " + P + "Types/Unit", "drag " + P + "UnitView/Grid/Slot" + I + " " + P + "Slots/Unit0");
         Assert.Contains("image=Light1", Icon(app, "Slots/Unit0"));
-        Assert.Contains("image=Light2", Icon(app, "UnitView/Grid/Slot0"));
+        Assert.Contains("image=Light2", Icon(app, "UnitView/Grid/Slot"));
 
         string[,] refusals = { { "Unit1", "The fleet needs this slot filled." }, { "Turret", "The base needs a turret." }, { "Skill", "The base needs a skill." } };
         for (int i = 0; i < 3; i++)
@@ -84,7 +84,7 @@ public class FleetTests
             string said = app.Do("drag " + P + "Slots/" + refusals[i, 0] + I + " " + P + "UnitView/Drop", "show PopupTextWindow");
             Assert.Contains(refusals[i, 1], said);
         }
-        app.Do("click " + P + "Types/Turret", "drag " + P + "ItemView/Grid/Slot0" + I + " " + P + "Slots/Unit1");
+        app.Do("click " + P + "Types/Turret", "drag " + P + "ItemView/Grid/Slot" + I + " " + P + "Slots/Unit1");
         Assert.Contains("image=Middle1", Icon(app, "Slots/Unit1"));
         Assert.Contains("<Unit>Middle1</Unit>", app.File("VSFleetInUse.xml"));
     }
@@ -93,8 +93,8 @@ public class FleetTests
     public void F5TheListTakesBackOnlyAnItemInUse()
     {
         App app = Fleet();
-        app.Do("click " + P + "Types/Unit", "drag " + P + "UnitView/Grid/Slot0" + I + " " + P + "UnitView/Drop");
-        Assert.Contains("image=Light2", Icon(app, "UnitView/Grid/Slot0"));
+        app.Do("click " + P + "Types/Unit", "drag " + P + "UnitView/Grid/Slot" + I + " " + P + "UnitView/Drop");
+        Assert.Contains("image=Light2", Icon(app, "UnitView/Grid/Slot"));
         Assert.Contains("image=Light1", Icon(app, "Slots/Unit0"));
     }
 
@@ -104,17 +104,17 @@ public class FleetTests
         App app = Fleet(2000, "VSResearch2", "<VSResearch><Item name=\"Middle2\" blueprintCount=\"10\" /></VSResearch>");
         app.Do("click " + P + "Slots/Unit0" + I, "click PopupUnitInfoWindow/Buttons/GenericOperButton");
         Assert.Contains("Raise the base first.", app.Line("PopupTextWindow"));
-        app.Do("click PopupUnitInfoWindow/Buttons/GenericOperButton[2]", "click " + P + "Slots/Base", "click " + P + "BaseInfo/Buttons/GenericOperButton");
+        app.Do("click PopupUnitInfoWindow/Buttons/GenericOperButton#3", "click " + P + "Slots/Base", "click " + P + "BaseInfo/Buttons/GenericOperButton");
         Assert.Contains("Level 2", app.Line(P + "BaseInfo/Level"));
         app.Do("click " + P + "Slots/Unit0" + I, "click PopupUnitInfoWindow/Buttons/GenericOperButton");
         Assert.Contains("Level 2", app.Line("PopupUnitInfoWindow/Level"));
         Assert.Equal(1600, app.Get("VSWorldData.account.money"));
         Assert.Contains("level=\"2\"", app.File("VSFleet.xml"));
 
-        app.Do("click PopupUnitInfoWindow/Buttons/GenericOperButton[2]", "click " + P + "Types/Unit", "click " + P + "UnitView/Grid/Slot1" + I);
+        app.Do("click PopupUnitInfoWindow/Buttons/GenericOperButton#3", "click " + P + "Types/Unit", "click " + P + "UnitView/Grid/Slot#2" + I);
         app.Do("click PopupUnitInfoWindow/Buttons/GenericOperButton");
         Assert.Contains("money=\"800\"", app.File("VSAccount.xml"));
-        Assert.Contains("image=Middle2", Icon(app, "UnitView/Grid/Slot1"));
+        Assert.Contains("image=Middle2", Icon(app, "UnitView/Grid/Slot#2"));
         Assert.DoesNotContain("PopupUnitInfoWindow", app.Do("show"));
     }
 

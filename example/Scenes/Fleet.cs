@@ -97,7 +97,7 @@ static partial class Scenes
     {
         T view = Ui.Add<T>(name, parent);
         view.prefabGridFrame = cell;
-        view.content = Ui.Obj("Grid", view.transform).transform;
+        view.gridRoot = Ui.Obj("Grid", view.transform).transform;
         VS2FleetItemListDrop drop = Ui.Add<VS2FleetItemListDrop>("Drop", view.transform);
         drop.view = view;
         drop.imageDropHighlight = drop.gameObject.AddComponent<Image>();

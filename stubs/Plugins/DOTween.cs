@@ -280,6 +280,14 @@ namespace DG.Tweening
             return t;
         }
 
+        public static Tween DOFade(this Material target, float endValue, float duration)
+        {
+            float from = target.color.a;
+            Tween t = new Tween(duration) { target = target };
+            t.onProgress = p => { Color c = target.color; c.a = from + (endValue - from) * p; target.color = c; };
+            return t;
+        }
+
         /// <summary>Kills the tweens that run on target.</summary>
         public static int DOKill(this Component target, bool complete = false)
         {

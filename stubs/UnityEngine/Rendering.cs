@@ -1,7 +1,7 @@
 // Stand-in for Unity's renderers and what they draw with: SpriteRenderer, MeshFilter and Mesh,
-// Material and Shader, TextMesh, ParticleSystem and AnimationCurve. They hold the values set on
-// them and draw nothing; the host's show prints sprites and texts where they stand. A particle
-// system lives for its duration after Play.
+// Material and Shader, LineRenderer, TextMesh, ParticleSystem and AnimationCurve. They hold the
+// values set on them and draw nothing; the host's show prints sprites and texts where they stand.
+// A particle system lives for its duration after Play.
 namespace UnityEngine
 {
     using System.Collections.Generic;
@@ -28,11 +28,29 @@ namespace UnityEngine
         public readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
+        public Color color = Color.white;
+
         public Material(Shader shader) { this.shader = shader; }
+
+        /// <summary>A copy of source's shader and properties.</summary>
+        public Material(Material source)
+        {
+            shader = source.shader;
+            color = source.color;
+            floats = new Dictionary<string, float>(source.floats);
+            colors = new Dictionary<string, Color>(source.colors);
+        }
 
         public void SetFloat(string name, float value) { floats[name] = value; }
 
         public void SetColor(string name, Color value) { colors[name] = value; }
+    }
+
+    public class LineRenderer : Renderer
+    {
+        public Vector3[] positions = new Vector3[2];
+
+        public void SetPosition(int index, Vector3 position) { positions[index] = position; }
     }
 
     public class SpriteRenderer : Renderer
@@ -49,6 +67,8 @@ namespace UnityEngine
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
         public Color[] colors = new Color[0];
+
+        public void RecalculateBounds() { }
     }
 
     public class MeshFilter : Component

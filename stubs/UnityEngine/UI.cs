@@ -189,6 +189,8 @@ namespace UnityEngine
     /// <summary>A screen point is the world point of the same value.</summary>
     public static class RectTransformUtility
     {
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) { return worldPoint; }
+
         public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
         {
             worldPoint = screenPoint;
@@ -204,8 +206,12 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
+        public float nearClipPlane = 0.3f;
+
         /// <summary>The host's pointer points are world points already.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
+
+        public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
     }
 }
 
@@ -218,6 +224,8 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public bool raycastTarget = true;
+
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
     public class Text : Graphic
@@ -228,7 +236,11 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
+
+        float _fillAmount = 1f;
+
+        /// <summary>Kept within 0 to 1, as Unity keeps it.</summary>
+        public float fillAmount { get { return _fillAmount; } set { _fillAmount = Mathf.Clamp01(value); } }
     }
 
     public class Selectable : MonoBehaviour
@@ -256,4 +268,28 @@ namespace UnityEngine.UI
 
     /// <summary>Clips its children to its rect.</summary>
     public class RectMask2D : MonoBehaviour { }
+
+    /// <summary>Text typed by the host's type line; the edit ends at once.</summary>
+    public class InputField : Selectable
+    {
+        public class SubmitEvent : UnityEvent<string> { }
+
+        public string text = string.Empty;
+        public SubmitEvent onEndEdit = new SubmitEvent();
+
+        public void ActivateInputField() { }
+    }
+
+    public class VerticalLayoutGroup : Behaviour
+    {
+        public float spacing;
+    }
+
+    /// <summary>Lays nothing out; rects keep their size.</summary>
+    public class ContentSizeFitter : Behaviour
+    {
+        public void SetLayoutHorizontal() { }
+
+        public void SetLayoutVertical() { }
+    }
 }

@@ -17,18 +17,3 @@ public struct SkillData
 	[XmlAttributeAttribute]
 	public int starAdd;
 }
-
-public interface IPartSlot
-{
-	PartData Get ();
-	
-	void Take ();
-	
-	void Put (PartData partData);
-}
-
-public enum UnitClass
-{
-	Simple,
-	Custom,
-}
