@@ -60,8 +60,32 @@ public class AttackInfo
     /// </summary>
     public void Load(XmlElement e_base, XmlElement e_levelup, XmlElement e_starup, Part part)
     {
-        int level = part != null ? part.level : 1;
-        int star = part != null ? part.star : 0;
+        _Load(e_base, e_levelup, e_starup, part != null ? part.level : 1, part != null ? part.star : 0);
+        if (part != null)
+        {
+            attack += part.charList.GetCharGainInt(CharType.WeaponAttackAdd);
+            attack += (int)(attack * part.charList.GetCharGainFloat(CharType.WeaponAttackAddPerent) / 100f);
+        }
+    }
+
+    /// <summary>
+    /// Reads a skill's attack at its level and star, its damage kind and the bonus that kind gives
+    /// against each defence, with what the characteristics add to the skill.
+    /// </summary>
+    public void LoadSkill(XmlElement e_base, XmlElement e_levelup, XmlElement e_starup, Part part, int level, int star, SkillAttrCharGain attrCharGain)
+    {
+        _Load(e_base, e_levelup, e_starup, level, star);
+        damageType = CibaXmlUtils.ReadAttrEnum<DamageType>(e_base, "damageType", damageType);
+        antiList.LoadBase(damageType);
+        antiList.Apply();
+        if (attrCharGain != null)
+        {
+            attack += attrCharGain.GetAttrGainInt("attack", attack);
+        }
+    }
+
+    void _Load(XmlElement e_base, XmlElement e_levelup, XmlElement e_starup, int level, int star)
+    {
         attack = (int)(CibaXmlUtils.ReadAttrInt(e_base, "attack", 0) + (level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, "attack", 0)
             + star * CibaXmlUtils.ReadAttrFloat(e_starup, "attack", 0));
         fireRate = CibaXmlUtils.ReadAttrFloat(e_base, "fireRate", fireRate);
@@ -76,11 +100,6 @@ public class AttackInfo
         bulletSpeed = CibaXmlUtils.ReadAttrFloat(e_base, "bulletSpeed", bulletSpeed);
         bulletDistance = CibaXmlUtils.ReadAttrFloat(e_base, "bulletDistance", fireDistance);
         bulletRotateSpeed = CibaXmlUtils.ReadAttrFloat(e_base, "bulletRotateSpeed", bulletRotateSpeed);
-        if (part != null)
-        {
-            attack += part.charList.GetCharGainInt(CharType.WeaponAttackAdd);
-            attack += (int)(attack * part.charList.GetCharGainFloat(CharType.WeaponAttackAddPerent) / 100f);
-        }
     }
 
     /// <summary>
@@ -101,6 +120,10 @@ public class AttackInfo
         Unit target = pick.GetOwnUnit();
         pick.ToShield();
         EffectManager.CreateHitEffect(hitEffect, faction, pick.point);
+        if (fromUnit != null)
+        {
+            fromUnit.buffList.OnAttackOn(pick, null);
+        }
 
         if (Random.Range(0f, 100f) < target.dodge * DodgeProbScale.Get(damageType))
         {
@@ -117,5 +140,9 @@ public class AttackInfo
 
         int hullDamage = Mathf.Min(target.curHp, CalcDamage((int)target.defenceType, target.resistanceList[damageType], target.defence + target.defenceBuffAdd));
         target.OnDamage(hullDamage, fromUnit);
+        if (fromUnit != null)
+        {
+            fromUnit.buffList.OnDamageOn(target, null, hullDamage);
+        }
     }
 }

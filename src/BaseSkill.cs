@@ -1,8 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// A skill a player or unit casts: its cost in skill points, how it is aimed, and its cooldown. A
-/// cast from Ready runs OnCast and starts the cooldown; the skill is Ready again when it ends.
+/// A skill a player or unit casts: its cost in skill points, how it is aimed, how long it acts
+/// and its cooldown. A cast from Ready starts it (OnStartCast); one with a duration stays in
+/// CastActivity that long and then ends (OnEndCast); the cooldown follows, and the skill is Ready
+/// again when it has run. A skill set to cast itself does so whenever it is Ready.
 /// </summary>
 public class BaseSkill
 {
@@ -30,9 +32,15 @@ public class BaseSkill
 
     public SkillMode mode;
     public float cooldown;
+    public float duration;
+
+    /// <summary>
+    /// Whether the skill casts itself each time it is Ready.
+    /// </summary>
+    public bool autoCast;
 
     protected SkillState _state = SkillState.Ready;
-    protected float _cooldownTimer;
+    protected float _timer;
 
     public virtual void Cast()
     {
@@ -40,24 +48,58 @@ public class BaseSkill
         {
             return;
         }
-        _state = SkillState.Cooldown;
-        _cooldownTimer = cooldown;
-        OnCast();
-    }
-
-    protected virtual void OnCast()
-    {
-    }
-
-    public void Update(float dt)
-    {
-        if (_state == SkillState.Cooldown)
+        if (duration > 0f)
         {
-            _cooldownTimer -= dt;
-            if (_cooldownTimer <= 0f)
+            _state = SkillState.CastActivity;
+            _timer = duration;
+        }
+        else
+        {
+            _state = SkillState.Cooldown;
+            _timer = cooldown;
+        }
+        OnStartCast();
+    }
+
+    protected virtual void OnStartCast()
+    {
+    }
+
+    protected virtual void OnEndCast()
+    {
+    }
+
+    protected virtual void OnReinit()
+    {
+    }
+
+    /// <summary>
+    /// Runs each frame: the cast's and the cooldown's timers, and the cast of a skill that casts
+    /// itself.
+    /// </summary>
+    public virtual void OnUpdate()
+    {
+        if (_state == SkillState.CastActivity)
+        {
+            _timer -= Time.deltaTime;
+            if (_timer <= 0f)
+            {
+                _state = SkillState.Cooldown;
+                _timer = cooldown;
+                OnEndCast();
+            }
+        }
+        else if (_state == SkillState.Cooldown)
+        {
+            _timer -= Time.deltaTime;
+            if (_timer <= 0f)
             {
                 _state = SkillState.Ready;
             }
+        }
+        if (autoCast && _state == SkillState.Ready)
+        {
+            Cast();
         }
     }
 
@@ -67,10 +109,14 @@ public class BaseSkill
     }
 
     /// <summary>
-    /// The part of the cooldown still to run, 1 just after a cast.
+    /// The part of the cooldown still to run: 1 while the skill acts and just after, 0 when Ready.
     /// </summary>
     public float GetLeftRatio()
     {
-        return _state == SkillState.Cooldown && cooldown > 0f ? _cooldownTimer / cooldown : 0f;
+        if (_state == SkillState.CastActivity)
+        {
+            return 1f;
+        }
+        return _state == SkillState.Cooldown && cooldown > 0f ? _timer / cooldown : 0f;
     }
 }

@@ -58,6 +58,7 @@ public class Common
         DefineModelStyle.Init();
         SimpleUnitDefine.Init();
         VSUnitConfigDefine.Init();
+        SkillDefine.Init();
         VSMissionDefine.Init();
     }
 }

@@ -17,4 +17,23 @@ public class FlameCtrl
             _flames.Add(flame);
         }
     }
+
+    /// <summary>
+    /// The flames burn long, as for a sprint, until StopSprint.
+    /// </summary>
+    public void StartSprint()
+    {
+        for (int i = 0; i < _flames.Count; i++)
+        {
+            _flames[i].StartSprint(float.MaxValue);
+        }
+    }
+
+    public void StopSprint()
+    {
+        for (int i = 0; i < _flames.Count; i++)
+        {
+            _flames[i].StopSprint();
+        }
+    }
 }

@@ -4,4 +4,12 @@
 public abstract class FlameEffectBase : Effect
 {
     public abstract void StartFlame();
+
+    public virtual void StartSprint(float duration)
+    {
+    }
+
+    public virtual void StopSprint()
+    {
+    }
 }

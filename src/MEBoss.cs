@@ -71,7 +71,7 @@ class MEBoss : MissionEvent{
 				VS2BattleMain.instance.StartCoroutine(_CreateBoss(1));
 			}
             if(showMsg){
-                AlralioMsgScrollManager.ShowSceneMsgWithKey("EventBoss");
+                CibaMsgScrollManager.ShowSceneMsgWithKey("EventBoss");
             }
             ++curWave;
             // A maxWave of 0 or less never ends the loop, so waves repeat until the game stops.

@@ -85,7 +85,7 @@ class MEBossMini : MissionEvent{
                 }
 			}
             if(showMsg){
-                AlralioMsgScrollManager.ShowSceneMsgWithKey("EventBoss");
+                CibaMsgScrollManager.ShowSceneMsgWithKey("EventBoss");
             }
             ++curWave;
             if(maxWave>0&&curWave>=maxWave){

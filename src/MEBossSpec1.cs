@@ -51,7 +51,7 @@ class MEBossSpec1 : MissionEvent{
                 break;
             }
             _CreateBoss();
-            AlralioMsgScrollManager.ShowSceneMsgWithKey("EventBoss");
+            CibaMsgScrollManager.ShowSceneMsgWithKey("EventBoss");
             ++curWave;
             if(maxWave>0&&curWave>=maxWave){
                 break;

@@ -88,7 +88,7 @@ class MEElite : MissionEvent{
                 VS2BattleMain.instance.StartCoroutine(_CreateElite(1));
             }
             if(showMsg){
-                AlralioMsgScrollManager.ShowSceneMsgWithKey("EventBoss");
+                CibaMsgScrollManager.ShowSceneMsgWithKey("EventBoss");
             }
             ++curWave;
             if(maxWave>0&&curWave>=maxWave){

@@ -74,8 +74,8 @@ class MEMerchant : MissionEvent
                 break;
             _Build(Vector3.zero);
             // Side units sit 200 units away at 135 and -135 degrees from the lead unit.
-            _Build(CibaMath.AngleToDir(135) * 200);
-            _Build(CibaMath.AngleToDir(-135) * 200);
+            _Build(CibaDir2D.AngleToDir(135) * 200);
+            _Build(CibaDir2D.AngleToDir(-135) * 200);
             curWave++;
             // maxWave 0 or less means waves continue until the game stops.
             if (maxWave > 0 && curWave >= maxWave)

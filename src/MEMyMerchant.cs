@@ -35,9 +35,9 @@ class MEMyMerchant : MissionEvent{
         }
         // The text is added to each frame, so the quest text must be reset somewhere every frame
         // before this runs.
-        VS2BattleMain.instance.uiPlay.textQuestInfo.text += AlralioLocalization.FormatScene("EventMyMerchantDeadCount", deadCount);
-        VS2BattleMain.instance.uiPlay.textQuestInfo.text += AlralioLocalization.FormatScene("EventMyMerchantPassCount", passCount);
-        VS2BattleMain.instance.uiPlay.textQuestInfo.text += AlralioLocalization.FormatScene("EventMyMerchantNeedPassCount", 15-passCount);
+        VS2BattleMain.instance.uiPlay.textQuestInfo.text += CibaLocalization.FormatScene("EventMyMerchantDeadCount", deadCount);
+        VS2BattleMain.instance.uiPlay.textQuestInfo.text += CibaLocalization.FormatScene("EventMyMerchantPassCount", passCount);
+        VS2BattleMain.instance.uiPlay.textQuestInfo.text += CibaLocalization.FormatScene("EventMyMerchantNeedPassCount", 15-passCount);
     }
 
     public override bool QuestCompleteTest(QuestType questType, int param) {
@@ -52,16 +52,16 @@ class MEMyMerchant : MissionEvent{
     void OnMerchantArrive(){
         // Each arrival is worth half of the mission's base reward, using the hard rate when hard
         // mode is on.
-        int money = VSConst.GetMisssionRewardBase(_mission.id, VSConfig.IsHard()) / 2;
+        int money = VSConst.GetMisssionRewardBase(_mission.id, VSSetting.IsHard()) / 2;
         VS2BattleMain.instance.moneyBattleGet += money;
-        string msg = AlralioLocalization.FormatScene("EventMyMerchantArrive", 3,money);
-        AlralioMsgScrollManager.ShowMsg(msg);
+        string msg = CibaLocalization.FormatScene("EventMyMerchantArrive", 3,money);
+        CibaMsgScrollManager.ShowMsg(msg);
         passCount++;
     }
 
     void OnMerchantDead(){
         deadCount++;
-        AlralioMsgScrollManager.ShowSceneMsgWithKey("EventMyMerchantDead");
+        CibaMsgScrollManager.ShowSceneMsgWithKey("EventMyMerchantDead");
     }
 
     private IEnumerator GenMerchant() {
@@ -73,8 +73,8 @@ class MEMyMerchant : MissionEvent{
             _Build(Vector3.zero);
             // The flank merchants start 200 units out at ±135°, which is behind and to the sides
             // of the centre one.
-            _Build(AlralioMath.AngleToDir(135)*200);
-            _Build(AlralioMath.AngleToDir(-135)*200);
+            _Build(CibaDir2D.AngleToDir(135)*200);
+            _Build(CibaDir2D.AngleToDir(-135)*200);
             ++curWave;
             if(maxWave>0&&curWave>=maxWave){
                 break;

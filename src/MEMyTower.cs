@@ -31,7 +31,7 @@ class MEMyTower : MissionEvent{
     }
 
     Unit _CreateTower(int chl) {
-        SimpleUnit t = UnitManager.CreateSimpleUnit(true, towerName, VSWorldData.playerFleet.baseInfo.level, VSWorldData.playerFleet.baseInfo.star, 1);
+        SimpleUnit t = UnitManager.CreateSimpleUnit(true, towerName, VSWorldData.fleet.baseInfo.level, VSWorldData.fleet.baseInfo.star, 1);
         float posX = VSConst.battleVSmoveChannelPosX[chl];
         t.transform.position = new Vector3(posX, -500, 0);
         t.transform.up = Vector3.up;
@@ -50,7 +50,7 @@ class MEMyTower : MissionEvent{
             VS2BattleMain.instance.GameWin(0);
         }
         // The value shown is the remaining whole seconds, even though the key names minutes.
-        VS2BattleMain.instance.uiPlay.textQuestInfo.text += AlralioLocalization.FormatScene("EventHoldMinutes", (int)timer);
+        VS2BattleMain.instance.uiPlay.textQuestInfo.text += CibaLocalization.FormatScene("EventHoldMinutes", (int)timer);
     }
 
     public override bool QuestCompleteTest(QuestType questType, int param) {

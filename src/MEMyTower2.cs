@@ -31,7 +31,7 @@ class MEMyTower2 : MissionEvent{
 
     void _CreateTower(int chl, int faction) {
         // The tower takes its level and star from the player's fleet, not from the mission.
-        SimpleUnit t = UnitManager.CreateSimpleUnit(true, towerName, VSWorldData.playerFleet.baseInfo.level, VSWorldData.playerFleet.baseInfo.star, faction);
+        SimpleUnit t = UnitManager.CreateSimpleUnit(true, towerName, VSWorldData.fleet.baseInfo.level, VSWorldData.fleet.baseInfo.star, faction);
         float posX = VSConst.battleVSmoveChannelPosX[chl];
         t.transform.position = new Vector3(posX, -1000, 0);
         t.transform.up = Vector3.up;
@@ -41,7 +41,7 @@ class MEMyTower2 : MissionEvent{
         VS2BattleMain.instance.chlUnits[0][chl].AddLast(ai);
         towerList.Add(t);
 
-        SimpleUnit t2 = UnitManager.CreateSimpleUnit(true, towerName, VSWorldData.playerFleet.baseInfo.level, VSWorldData.playerFleet.baseInfo.star, faction);
+        SimpleUnit t2 = UnitManager.CreateSimpleUnit(true, towerName, VSWorldData.fleet.baseInfo.level, VSWorldData.fleet.baseInfo.star, faction);
         float posX2 = VSConst.battleVSmoveChannelPosX[chl];
         t2.transform.position = new Vector3(posX2, -400, 0);
         t2.transform.up = Vector3.up;
@@ -60,7 +60,7 @@ class MEMyTower2 : MissionEvent{
         if (timer < 0&&!VS2BattleMain.instance.isGameStop) {
             VS2BattleMain.instance.GameWin(0);
         }
-        VS2BattleMain.instance.uiPlay.textQuestInfo.text += AlralioLocalization.FormatScene("EventHoldMinutes", (int)timer);
+        VS2BattleMain.instance.uiPlay.textQuestInfo.text += CibaLocalization.FormatScene("EventHoldMinutes", (int)timer);
     }
 
     public override bool QuestCompleteTest(QuestType questType, int param) {

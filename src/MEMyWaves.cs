@@ -78,7 +78,7 @@ class MEMyWaves : MissionEvent{
             // The message is shown after the wave-limit check, so the last wave gets no
             // announcement.
             if(showMsg){
-                AlralioMsgScrollManager.ShowSceneMsgWithKey("EventMyWave");
+                CibaMsgScrollManager.ShowSceneMsgWithKey("EventMyWave");
             }
             yield return new WaitForSeconds(interval);
         }

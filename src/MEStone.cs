@@ -46,8 +46,8 @@ class MEStone : MissionEvent
             if (VS2BattleMain.instance.isGameStop)
                 break;
             _Build(Vector3.zero);
-            _Build(CibaMath.AngleToDir(135) * 200);
-            _Build(CibaMath.AngleToDir(-135) * 200);
+            _Build(CibaDir2D.AngleToDir(135) * 200);
+            _Build(CibaDir2D.AngleToDir(-135) * 200);
             curWave++;
             // maxWave 0 or less means waves continue until the game stops.
             if (maxWave > 0 && curWave >= maxWave)

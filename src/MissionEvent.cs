@@ -9,6 +9,14 @@ public abstract class MissionEvent
     public abstract void OnUpdate();
 
     /// <summary>
+    /// How many bosses the event sends in all.
+    /// </summary>
+    public virtual int GetBossCount()
+    {
+        return 0;
+    }
+
+    /// <summary>
     /// Whether the event fulfilled the quest.
     /// </summary>
     public virtual bool QuestCompleteTest(QuestType questType, int param)

@@ -26,6 +26,11 @@ public class Part : MonoBehaviour, ICharProvider
 
     public SkillInfoList skillInfoList = new SkillInfoList();
 
+    /// <summary>
+    /// The engine flames the part carries.
+    /// </summary>
+    public FlameCtrl flameCtrl = new FlameCtrl();
+
     public int GetLevel()
     {
         return level;

@@ -29,6 +29,7 @@ public class SimpleUnit : Unit
         part.level = level;
         part.star = star;
         part.partType = PartType.MainFrame;
+        this.mainFrame = part;
         XmlElement chars = SimpleUnitDefine.GetCharacteristicsInfo(doc);
         if (chars != null)
         {
@@ -90,5 +91,14 @@ public class SimpleUnit : Unit
 
         curHp = hp;
         state = UnitState.Valid;
+
+        XmlElement skills = SimpleUnitDefine.GetSkillsInfo(doc);
+        if (skills != null)
+        {
+            foreach (XmlElement e in skills.ChildNodes)
+            {
+                skillList.Add(Skill.Create(e.Name, this, part, level, star));
+            }
+        }
     }
 }

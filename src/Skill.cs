@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 using System.Xml.Serialization;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -37,10 +38,43 @@ public enum DamageMode
 }
 
 /// <summary>
-/// A skill that a unit carries. Each kind reads its values from its definition nodes in OnInit.
+/// A skill that a unit carries, or that a player casts through the centre part of its base. Each
+/// kind reads its values from its definition nodes in OnInit.
 /// </summary>
 public class Skill : BaseSkill
 {
+	public Unit unit;
+	public Part part;
+	public int level = 1;
+	public int star;
+
+	/// <summary>
+	/// The skill of that name from Data/Define/Skill: the class named Skill plus the name, unless
+	/// the definition's type names another; its cast type, cost, cooldown, duration and cast radius
+	/// from the root's attributes; then its kind's own values from BaseAttr, LevelUpAdd and
+	/// StarUpAdd. A passive skill starts at once.
+	/// </summary>
+	public static Skill Create (string name, Unit unit, Part part, int level, int star)
+	{
+		XmlElement node = SkillDefine.Get (name);
+		Skill skill = (Skill)Activator.CreateInstance (Type.GetType (CibaXmlUtils.ReadAttrStr (node, "type", "Skill" + name)));
+		skill.name = name;
+		skill.unit = unit;
+		skill.part = part;
+		skill.level = level;
+		skill.star = star;
+		skill.castType = CibaXmlUtils.ReadAttrEnum<CastType> (node, "castType", CastType.Click);
+		skill.skillPoint = CibaXmlUtils.ReadAttrInt (node, "skillPoint", 0);
+		skill.cooldown = CibaXmlUtils.ReadAttrFloat (node, "cooldown", 0f);
+		skill.duration = CibaXmlUtils.ReadAttrFloat (node, "duration", 0f);
+		skill.castRadius = CibaXmlUtils.ReadAttrFloat (node, "castRadius", 0f);
+		skill.OnInit (node, node ["BaseAttr"], node ["LevelUpAdd"], node ["StarUpAdd"], null);
+		if (skill.mode == SkillMode.Passive) {
+			skill.Cast ();
+		}
+		return skill;
+	}
+
 	protected virtual void OnInit (System.Xml.XmlElement skillNode, System.Xml.XmlElement skillBaseAttrNode, System.Xml.XmlElement skillLevelUpAddNode, System.Xml.XmlElement skillStarUpAddNode, SkillAttrCharGain attrCharGain)
 	{
 	}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// The skills a unit carries, by name.
@@ -20,11 +21,19 @@ public class SkillList
         return _skills.Find(s => s.name == name);
     }
 
-    public void Update(float dt)
+    /// <summary>
+    /// The skills of a kind.
+    /// </summary>
+    public List<T> GetAll<T>() where T : Skill
+    {
+        return _skills.OfType<T>().ToList();
+    }
+
+    public void Update()
     {
         for (int i = 0; i < _skills.Count; i++)
         {
-            _skills[i].Update(dt);
+            _skills[i].OnUpdate();
         }
     }
 }

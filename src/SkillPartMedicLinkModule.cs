@@ -42,13 +42,13 @@ public class SkillPartMedicLinkModule : Skill
 		mode = SkillMode.TriggerCast;
 		// Value from base + level gain * (level - 1) + star gain * star, truncated to int.
 		// Example: 10 + 2 * 2 + 5 * 1 = 19 at level 3, star 1.
-		hpRecoverPerSec = (int)(VSUtils.ReadAttrFloat(skillBaseAttrNode, "hpRecoverPerSec", 0.0f) + VSUtils.ReadAttrFloat(skillLevelUpAddNode, "hpRecoverPerSec", 0.0f) * (level - 1) + VSUtils.ReadAttrFloat(skillStarUpAddNode, "hpRecoverPerSec", 0.0f) * star);
+		hpRecoverPerSec = (int)(CibaXmlUtils.ReadAttrFloat(skillBaseAttrNode, "hpRecoverPerSec", 0.0f) + CibaXmlUtils.ReadAttrFloat(skillLevelUpAddNode, "hpRecoverPerSec", 0.0f) * (level - 1) + CibaXmlUtils.ReadAttrFloat(skillStarUpAddNode, "hpRecoverPerSec", 0.0f) * star);
 		if (attrCharGain != null)
 		{
 			hpRecoverPerSec += attrCharGain.GetAttrGainInt("hpRecoverPerSec", hpRecoverPerSec);
 		}
-		radius = VSUtils.ReadAttrFloat(skillBaseAttrNode, "radius", 0f);
-		count = VSUtils.ReadAttrInt(skillBaseAttrNode, "count", 0);
+		radius = CibaXmlUtils.ReadAttrFloat(skillBaseAttrNode, "radius", 0f);
+		count = CibaXmlUtils.ReadAttrInt(skillBaseAttrNode, "count", 0);
 
 		// Links hang from a "MedicPoint" child when one exists, otherwise from the unit root.
 		Transform medicTrans = unit.transform.Find("MedicPoint");

@@ -31,7 +31,7 @@ public class SkillPartMissileArray : Skill
 			AttackInfo attackInfo = this.attackInfo.Copy();
 			attackInfo.bulletDistance *= UnityEngine.Random.Range(0.8f, 1.2f);
 			attackInfo.bulletRotateSpeed *= UnityEngine.Random.Range(0.9f, 1.1f);
-			var dir = VSUtils.AngleToDir(firstAngle + angleStep * i);
+			var dir = CibaDir2D.AngleToDir(firstAngle + angleStep * i);
 			// Missiles spawn 1.5 bound radii out from the unit along their direction.
 			BulletManager.CreateBullet(flyerTypeName, dir, unit.transform.position + dir * unit.boundRadius * 1.5f, unit, attackInfo);
 		}
@@ -64,13 +64,13 @@ public class SkillPartMissileArray : Skill
 
 		attackInfo.LoadSkill(skillBaseAttrNode, skillLevelUpAddNode, skillStarUpAddNode, part, level, star, attrCharGain);
 		// Missile count from base plus star gain only; level does not change it.
-		attackCount = VSUtils.ReadAttrInt(skillBaseAttrNode, "attackCount", 0) + VSUtils.ReadAttrInt(skillStarUpAddNode, "attackCount", 0) * star;
+		attackCount = CibaXmlUtils.ReadAttrInt(skillBaseAttrNode, "attackCount", 0) + CibaXmlUtils.ReadAttrInt(skillStarUpAddNode, "attackCount", 0) * star;
 		if (attrCharGain != null)
 		{
 			attackCount += attrCharGain.GetAttrGainInt("attackCount", attackCount);
 		}
 
-		fpName = VSUtils.ReadAttrStr(skillBaseAttrNode, "firePoint", fpName);
-		flyerTypeName = VSUtils.ReadAttrStr(skillBaseAttrNode, "bullet", flyerTypeName);
+		fpName = CibaXmlUtils.ReadAttrStr(skillBaseAttrNode, "firePoint", fpName);
+		flyerTypeName = CibaXmlUtils.ReadAttrStr(skillBaseAttrNode, "bullet", flyerTypeName);
 	}
 }

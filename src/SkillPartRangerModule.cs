@@ -16,6 +16,6 @@ public class SkillPartRangerModule : Skill
 		
 		// Sum of base, per-level growth times (level - 1), and per-star growth times star. Base
 		// 10, growth 2, level 3, star 1 adding 5 gives 19.
-		speedAdd = VSUtils.ReadAttrFloat (skillBaseAttrNode, "speedAdd", 0f) + VSUtils.ReadAttrFloat (skillLevelUpAddNode, "speedAddLevelUp", 0f) * (level - 1) + VSUtils.ReadAttrFloat (skillStarUpAddNode, "speedAddLevelUp", 0f) * star;
+		speedAdd = CibaXmlUtils.ReadAttrFloat (skillBaseAttrNode, "speedAdd", 0f) + CibaXmlUtils.ReadAttrFloat (skillLevelUpAddNode, "speedAddLevelUp", 0f) * (level - 1) + CibaXmlUtils.ReadAttrFloat (skillStarUpAddNode, "speedAddLevelUp", 0f) * star;
 	}
 }

@@ -47,6 +47,6 @@ public class SkillPartRestoreHpModule : Skill
 	protected override void OnInit (System.Xml.XmlElement skillNode, System.Xml.XmlElement skillBaseAttrNode, System.Xml.XmlElement skillLevelUpAddNode, System.Xml.XmlElement skillStarUpAddNode, SkillAttrCharGain attrCharGain)
 	{
 		mode = SkillMode.TriggerCast;
-		hpRecoverPercent = VSUtils.ReadAttrFloat (skillBaseAttrNode, "hpRecoverPercent", 0f) + VSUtils.ReadAttrFloat (skillLevelUpAddNode, "hpRecoverPercent", 0f) * (level - 1) + VSUtils.ReadAttrFloat (skillStarUpAddNode, "hpRecoverPercent", 0f) * star;
+		hpRecoverPercent = CibaXmlUtils.ReadAttrFloat (skillBaseAttrNode, "hpRecoverPercent", 0f) + CibaXmlUtils.ReadAttrFloat (skillLevelUpAddNode, "hpRecoverPercent", 0f) * (level - 1) + CibaXmlUtils.ReadAttrFloat (skillStarUpAddNode, "hpRecoverPercent", 0f) * star;
 	}
 }

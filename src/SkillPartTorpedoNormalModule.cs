@@ -31,7 +31,7 @@ public class SkillPartTorpedoNormalModule : Skill
 				ai.bulletDistance *= UnityEngine.Random.Range (0.8f, 1.2f);
 				ai.bulletRotateSpeed *= UnityEngine.Random.Range (0.7f, 1.3f);
 				
-				Vector3 dir = VSUtils.AngleToDir (stepAngle * j);
+				Vector3 dir = CibaDir2D.AngleToDir (stepAngle * j);
 				// Each bullet starts 200 units out along its direction, not at the fire point.
 				BulletManager.CreateBullet (flyerTypeName, dir, firePoints [i].position + dir * 200f, unit, ai);
 			}
@@ -66,13 +66,13 @@ public class SkillPartTorpedoNormalModule : Skill
 		
 		attackInfo.LoadSkill (skillBaseAttrNode, skillLevelUpAddNode, skillStarUpAddNode, part, level, star, attrCharGain);
 		// The count has base and star terms only, with no level term.
-		attackCount = VSUtils.ReadAttrInt (skillBaseAttrNode, "count", 0) + VSUtils.ReadAttrInt (skillStarUpAddNode, "count", 0) * star;
+		attackCount = CibaXmlUtils.ReadAttrInt (skillBaseAttrNode, "count", 0) + CibaXmlUtils.ReadAttrInt (skillStarUpAddNode, "count", 0) * star;
 		
 		if (attrCharGain != null) {
 			attackCount += attrCharGain.GetAttrGainInt ("count", attackCount);
 		}
-		fpName = VSUtils.ReadAttrStr (skillBaseAttrNode, "firePoint", fpName);
-		flyerTypeName = VSUtils.ReadAttrStr (skillBaseAttrNode, "bullet", flyerTypeName);
+		fpName = CibaXmlUtils.ReadAttrStr (skillBaseAttrNode, "firePoint", fpName);
+		flyerTypeName = CibaXmlUtils.ReadAttrStr (skillBaseAttrNode, "bullet", flyerTypeName);
 			
 			// Fires from the unit's own transform.
 			firePoints.Add (unit.transform);

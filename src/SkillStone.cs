@@ -119,15 +119,15 @@ public class SkillStone : Skill
 		autoCast = false;
 		attackInfo.LoadSkill (skillBaseAttrNode, skillLevelUpAddNode, skillStarUpAddNode, part, level, star, attrCharGain);
 		
-		flyerTypeName = VSUtils.ReadAttrStr (skillBaseAttrNode, "bullet", flyerTypeName);
+		flyerTypeName = CibaXmlUtils.ReadAttrStr (skillBaseAttrNode, "bullet", flyerTypeName);
 		
-		angleDiff = VSUtils.ReadAttrBool (skillBaseAttrNode, "angleDiff", angleDiff);
-		randomTime = VSUtils.ReadAttrBool (skillBaseAttrNode, "randomTime", randomTime);
+		angleDiff = CibaXmlUtils.ReadAttrBool (skillBaseAttrNode, "angleDiff", angleDiff);
+		randomTime = CibaXmlUtils.ReadAttrBool (skillBaseAttrNode, "randomTime", randomTime);
 		
 		// With no delay attribute, auto-cast starts after 3 s.
-		delay = VSUtils.ReadAttrFloat (skillBaseAttrNode, "delay", 3);
+		delay = CibaXmlUtils.ReadAttrFloat (skillBaseAttrNode, "delay", 3);
 		
-		string firePointName = VSUtils.ReadAttrStr (skillBaseAttrNode, "firePoint", string.Empty);
+		string firePointName = CibaXmlUtils.ReadAttrStr (skillBaseAttrNode, "firePoint", string.Empty);
 		if (firePointName != string.Empty) {
 			// Every direct child whose name starts with the prefix is used, in child order. That
 			// order sets each point's index for spread and timing.

@@ -1,11 +1,37 @@
+using System.Xml;
+using UnityEngine;
+
 /// <summary>
-/// A skill that summons units beside its caster; summoning casts it. What it summons belongs to
-/// the skills work.
+/// A skill that summons count units of its unit kind beside its caster, into the caster's lane
+/// (the centre lane for a base); summoning casts it. A summoned unit's controller keeps its
+/// summoner.
 /// </summary>
 public class SkillSummonUnit : Skill
 {
+    string unitName = string.Empty;
+    int count;
+
     public void Summon()
     {
         Cast();
+    }
+
+    protected override void OnStartCast()
+    {
+        VSUnitAI ai = unit.GetComponent<VSUnitAI>();
+        int chl = ai != null ? ai.channel : 1;
+        for (int i = 0; i < count; i++)
+        {
+            // 120 apart, on both sides of the caster.
+            Vector3 position = unit.position + new Vector3((i - (count - 1) / 2f) * 120f, 0f, 0f);
+            VS2BattleMain.instance.CreateUnitSummoned(unit.playerId, ai as VSUnitAI_Summoner, new VSPlayerUnitInfo { name = unitName, level = level, star = star }, chl, position);
+        }
+    }
+
+    protected override void OnInit(XmlElement skillNode, XmlElement skillBaseAttrNode, XmlElement skillLevelUpAddNode, XmlElement skillStarUpAddNode, SkillAttrCharGain attrCharGain)
+    {
+        mode = SkillMode.TriggerCast;
+        unitName = CibaXmlUtils.ReadAttrStr(skillBaseAttrNode, "unit", unitName);
+        count = CibaXmlUtils.ReadAttrInt(skillBaseAttrNode, "count", 1);
     }
 }

@@ -19,6 +19,6 @@ public class SkillVampire : Skill
 		
 		// Base plus growth times (level - 1) plus star growth times star. Base 5, growth 1, level
 		// 3, star 0 gives 7.
-		hpVampirePercent = VSUtils.ReadAttrFloat (skillBaseAttrNode, "hpVampirePercent", 0) + VSUtils.ReadAttrFloat (skillLevelUpAddNode, "hpVampirePercent", 0) * (level - 1) + VSUtils.ReadAttrFloat (skillStarUpAddNode, "hpVampirePercent", 0) * star;
+		hpVampirePercent = CibaXmlUtils.ReadAttrFloat (skillBaseAttrNode, "hpVampirePercent", 0) + CibaXmlUtils.ReadAttrFloat (skillLevelUpAddNode, "hpVampirePercent", 0) * (level - 1) + CibaXmlUtils.ReadAttrFloat (skillStarUpAddNode, "hpVampirePercent", 0) * star;
 	}
 }

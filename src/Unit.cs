@@ -77,6 +77,12 @@ public class Unit : MonoBehaviour
     [HideInInspector]
     public Model model;
 
+    /// <summary>
+    /// The part that carries the unit's hull and engine.
+    /// </summary>
+    [HideInInspector]
+    public Part mainFrame;
+
     public ResistanceList resistanceList = new ResistanceList();
     public UnitMainInfo mainInfo = new UnitMainInfo();
     public ShieldInfo shieldInfo = new ShieldInfo();
@@ -213,7 +219,8 @@ public class Unit : MonoBehaviour
             return;
         }
 
-        skillList.Update(Time.deltaTime);
+        skillList.Update();
+        buffList.Update(Time.deltaTime);
 
         if (_moveRate > 0f)
         {

@@ -41,6 +41,18 @@ class VS2BattleMain : MonoBehaviour
     public VS2PlayerBuilding player1Building;
     public VS3PlayerAI enemyAi;
 
+    /// <summary>
+    /// Set by mission events that keep the turrets' shields unlocked.
+    /// </summary>
+    [HideInInspector]
+    public bool eventTurretShieldUnlock;
+
+    /// <summary>
+    /// Money the player earned during the battle, on top of the mission's reward.
+    /// </summary>
+    [HideInInspector]
+    public int moneyBattleGet;
+
     VSMissionData.Mission _mission;
     List<MissionEvent> _events = new List<MissionEvent>();
 
@@ -96,8 +108,8 @@ class VS2BattleMain : MonoBehaviour
 
         player0Building = new VS2PlayerBuilding(0, PlayerData.player[0].GetUnitInfosInUse());
         player1Building = new VS2PlayerBuilding(1, PlayerData.player[1].GetUnitInfosInUse());
-        uiPlay.Init(player0Building, null);
-        enemyAi = new VS3PlayerAI(player1Building, null, _mission.aiPreference);
+        uiPlay.Init(player0Building, _SkillOf(0));
+        enemyAi = new VS3PlayerAI(player1Building, _SkillOf(1), _mission.aiPreference);
 
         foreach (KeyValuePair<string, string> e in _mission.events)
         {
@@ -120,8 +132,25 @@ class VS2BattleMain : MonoBehaviour
         {
             fleet.units.Add(new VSPlayerUnitInfo { name = name, level = mission.level, star = mission.star });
         }
-        VSFleetInUse inUse = new VSFleetInUse { unitInUse = mission.units, turretInUse = mission.turretName };
+        VSFleetInUse inUse = new VSFleetInUse { unitInUse = mission.units, turretInUse = mission.turretName, skillInUse = mission.skillName };
         return new PlayerData { playerId = 1, faction = mission.faction, fleet = fleet, fleetInUse = inUse };
+    }
+
+    /// <summary>
+    /// The side's skill in use, at its base's level and star, cast through the centre part of its
+    /// base; null when it has none.
+    /// </summary>
+    Skill _SkillOf(int player)
+    {
+        PlayerData data = PlayerData.player[player];
+        if (string.IsNullOrEmpty(data.fleetInUse.skillInUse))
+        {
+            return null;
+        }
+        Unit caster = unitBase[player].unitBase[1];
+        Skill skill = Skill.Create(data.fleetInUse.skillInUse, caster, null, data.fleet.baseInfo.level, data.fleet.baseInfo.star);
+        caster.skillList.Add(skill);
+        return skill;
     }
 
     public Unit CreateUnitPlayer0(VSPlayerUnitInfo info, int chl, float yOffset)
@@ -134,17 +163,53 @@ class VS2BattleMain : MonoBehaviour
         return _CreateUnit(1, info, chl, 0f, yOffset).unit;
     }
 
+    public Unit CreateUnitBossEnemy1(VSPlayerUnitInfo info, int chl, float xOffset, float yOffset)
+    {
+        return _CreateUnit(1, info, chl, xOffset, yOffset).unit;
+    }
+
+    /// <summary>
+    /// A unit that an event brings into the side's centre lane, with the given controller, left
+    /// out of the enemy commander's counts; the event places it.
+    /// </summary>
+    public VSUnitAI CreateUnitOther(int player, string unitName, int level, int star, Type aiType)
+    {
+        VSUnitAI ai = _CreateUnit(player, new VSPlayerUnitInfo { name = unitName, level = level, star = star }, 1, 0f, 0f, aiType);
+        ai.isOtherUnit = true;
+        return ai;
+    }
+
+    public VSUnitAI CreateUnitPlayer0Other(string unitName, int level, int star, Type aiType)
+    {
+        return CreateUnitOther(0, unitName, level, star, aiType);
+    }
+
+    /// <summary>
+    /// A unit summoned at a point into the side's lane; a summoned one keeps its summoner.
+    /// </summary>
+    public VSUnitAI CreateUnitSummoned(int player, VSUnitAI_Summoner summoner, VSPlayerUnitInfo info, int chl, Vector3 position)
+    {
+        VSUnitAI ai = _CreateUnit(player, info, chl, 0f, 0f);
+        ai.transform.position = position;
+        VSUnitAI_Summoned summoned = ai as VSUnitAI_Summoned;
+        if (summoned != null && summoner != null)
+        {
+            summoned.Init(unitBase[1 - player].unitBase[chl], player, chl, summoner);
+        }
+        return ai;
+    }
+
     /// <summary>
     /// A unit of the side entering its lane at the start line, yOffset further back and xOffset
-    /// aside, facing the enemy, with the controller its config names.
+    /// aside, facing the enemy, with the controller its config names unless another is given.
     /// </summary>
-    VSUnitAI _CreateUnit(int player, VSPlayerUnitInfo info, int chl, float xOffset, float yOffset)
+    VSUnitAI _CreateUnit(int player, VSPlayerUnitInfo info, int chl, float xOffset, float yOffset, Type aiType = null)
     {
         SimpleUnit unit = UnitManager.CreateSimpleUnit(player == 0, info.name, info.level, info.star, PlayerData.player[player].faction);
         float side = player == 0 ? -1f : 1f;
         unit.transform.position = new Vector3(VSConst.battleVSmoveChannelPosX[chl] + xOffset, side * (VSConst.battleVSStartPosY + yOffset), 0f);
         unit.transform.up = Vector3.up * -side;
-        VSUnitAI ai = (VSUnitAI)unit.gameObject.AddComponent(Type.GetType(VSUnitConfigDefine.Get(info.name).ai));
+        VSUnitAI ai = (VSUnitAI)unit.gameObject.AddComponent(aiType ?? Type.GetType(VSUnitConfigDefine.Get(info.name).ai));
         ai.Init(unitBase[1 - player].unitBase[chl], player, chl);
         chlUnits[player][chl].AddLast(ai);
         return ai;

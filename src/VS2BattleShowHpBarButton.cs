@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Toggles the global health-bar setting and dims its own children to 0.3 alpha while the setting
-/// is off.
+/// Toggles the health-bar option (VSOption, which the bars read) and dims its own children to 0.3
+/// alpha while the option is off.
 /// </summary>
 class VS2BattleShowHpBarButton : MonoBehaviour
 {
@@ -15,16 +15,16 @@ class VS2BattleShowHpBarButton : MonoBehaviour
 
         // Children are matched by the exact names "Image" and "Text". Renamed children keep their
         // colour.
-        float alpha = VSConfig.battleShowHpBar ? 1.0f : 0.3f;
+        float alpha = VSOption.battleShowHpBar ? 1.0f : 0.3f;
         for (int i = 0; i < transform.childCount; i++)
         {
             if (transform.GetChild(i).name == "Image")
             {
-                transform.GetChild(i).GetComponent<Image>().color = VSUtils.Alpha(transform.GetChild(i).GetComponent<Image>().color, alpha);
+                transform.GetChild(i).GetComponent<Image>().color = CibaColor.Alpha(transform.GetChild(i).GetComponent<Image>().color, alpha);
             }
             else if (transform.GetChild(i).name == "Text")
             {
-                transform.GetChild(i).GetComponent<Text>().color = VSUtils.Alpha(transform.GetChild(i).GetComponent<Text>().color, alpha);
+                transform.GetChild(i).GetComponent<Text>().color = CibaColor.Alpha(transform.GetChild(i).GetComponent<Text>().color, alpha);
             }
         }
     }
@@ -32,17 +32,17 @@ class VS2BattleShowHpBarButton : MonoBehaviour
     void OnClick()
     {
         VSAudioPlayer.PlayOneShot(VSAudio.UIButtonClick);
-        VSConfig.battleShowHpBar = !VSConfig.battleShowHpBar; 
-        float alpha = VSConfig.battleShowHpBar ? 1.0f : 0.3f;
+        VSOption.battleShowHpBar.val = !VSOption.battleShowHpBar; 
+        float alpha = VSOption.battleShowHpBar ? 1.0f : 0.3f;
         for (int i = 0; i < transform.childCount; i++)
         {
             if (transform.GetChild(i).name == "Image")
             {
-                transform.GetChild(i).GetComponent<Image>().color = VSUtils.Alpha(transform.GetChild(i).GetComponent<Image>().color, alpha);
+                transform.GetChild(i).GetComponent<Image>().color = CibaColor.Alpha(transform.GetChild(i).GetComponent<Image>().color, alpha);
             }
             else if (transform.GetChild(i).name == "Text")
             {
-                transform.GetChild(i).GetComponent<Text>().color = VSUtils.Alpha(transform.GetChild(i).GetComponent<Text>().color, alpha);
+                transform.GetChild(i).GetComponent<Text>().color = CibaColor.Alpha(transform.GetChild(i).GetComponent<Text>().color, alpha);
             }
         }
     }

@@ -19,6 +19,7 @@ public class VSMissionData
         public string baseName = "Base";
         public string turretName = VSPlayerFleet.defaultTurret;
         public string[] units = VSPlayerFleet.defaultUnits;
+        public string skillName = string.Empty;
         public AIPreference aiPreference = new AIPreference();
 
         /// <summary>
@@ -41,7 +42,7 @@ public class VSMissionData
 
     /// <summary>
     /// Reads the missions of Data/Define/Mission: attributes id, level, star, faction, base,
-    /// turret, units (comma separated), rushLevel and cheatLevel, and Event children with a name
+    /// turret, units (comma separated), skill, rushLevel and cheatLevel, and Event children with a name
     /// and a param.
     /// </summary>
     public void Load()
@@ -61,6 +62,7 @@ public class VSMissionData
             {
                 m.units = e.GetAttribute("units").Split(',');
             }
+            m.skillName = CibaXmlUtils.ReadAttrStr(e, "skill", m.skillName);
             m.aiPreference.rushLevel = CibaXmlUtils.ReadAttrInt(e, "rushLevel", 0);
             m.aiPreference.cheatLevel = CibaXmlUtils.ReadAttrInt(e, "cheatLevel", 0);
             foreach (XmlElement ev in e.SelectNodes("Event"))

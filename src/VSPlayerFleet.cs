@@ -21,6 +21,7 @@ public class VSPlayerFleet
 
     public static readonly string[] defaultUnits = { "Light1", "Middle1", "Missile1", "Heavy1", "Heavy2" };
     public const string defaultTurret = "Turret";
+    public const string defaultSkill = "EngineTearer";
 
     public static VSPlayerFleet Load()
     {

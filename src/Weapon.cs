@@ -122,11 +122,12 @@ public abstract class Weapon : PartImp
     }
 
     /// <summary>
-    /// The buffed attack starts again from the weapon's own.
+    /// The buffed attack starts again from the weapon's own, and each buff on the unit changes it.
     /// </summary>
     protected virtual void OnBuffChange()
     {
         _attackInfoBuffed = _attackInfo.Copy();
+        _myUnit.buffList.OnCalcAttackInfo(_attackInfoBuffed);
     }
 
     protected virtual void Awake()

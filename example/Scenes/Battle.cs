@@ -100,6 +100,15 @@ static partial class Scenes
         b.spriteNoPoint = Resources.Load<Sprite>("GUI/Battle/SkillFrameNoPoint");
         b.spriteDragging = Resources.Load<Sprite>("GUI/Battle/SkillFrameDragging");
         b.textSkillPoint = Ui.Text("TextSkillPoint", b.transform);
+        // The skill points: a grid with one point a skill point, the count, and the recovery bar.
+        Transform grid = Ui.Add<VS2BattleSkillPointGrid>("SkillPointGrid", parent).transform;
+        Ui.Image("Point", grid).sprite = Resources.Load<Sprite>("GUI/Battle/SkillPoint");
+        Ui.Add<VS2BattleSkillPointText>("TextSkillPoints", parent).gameObject.AddComponent<Text>();
+        Ui.Add<VS2BattleSkillPointRecoverText>("TextSkillRecover", parent).gameObject.AddComponent<Text>();
+        Button hpBar = Ui.Button("ShowHpBar", parent, null, null);
+        hpBar.gameObject.AddComponent<VS2BattleShowHpBarButton>();
+        Ui.Image("Image", hpBar.transform);
+        Ui.Text("Text", hpBar.transform).text = "HP";
         return b;
     }
 

@@ -17,6 +17,7 @@ namespace UnityEngine
     {
         public Vector3[] vertices = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
+        public Vector2[] uv2 = new Vector2[0];
         public int[] triangles = new int[0];
     }
 
