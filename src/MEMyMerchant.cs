@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Escort event: merchants are sent across the lanes in groups of three. The game is won after more
-/// than 15 arrivals, and the losses are tracked for the quest check.
+/// Escort event: merchants are sent across the lanes in groups of three. The game is won after 15
+/// arrivals, and the losses are tracked for the quest check.
 /// </summary>
 class MEMyMerchant : MissionEvent{
     VSMissionData.Mission _mission;
@@ -28,9 +28,7 @@ class MEMyMerchant : MissionEvent{
 
     public override void OnUpdate(){
         VS2BattleMain.instance.eventTurretShieldUnlock = true;
-        // The condition needs 16 arrivals, while the display below counts toward 15, so it shows
-        // "0 needed" one arrival before the win.
-        if (passCount > 15&&!VS2BattleMain.instance.isGameStop) {
+        if (passCount >= 15&&!VS2BattleMain.instance.isGameStop) {
             VS2BattleMain.instance.GameWin(0);
         }
         // The text is added to each frame, so the quest text must be reset somewhere every frame

@@ -48,11 +48,13 @@ public class Skill : BaseSkill
 	public int level = 1;
 	public int star;
 
+	bool _passiveStarted;
+
 	/// <summary>
 	/// The skill of that name from Data/Define/Skill: the class named Skill plus the name, unless
 	/// the definition's type names another; its cast type, cost, cooldown, duration and cast radius
 	/// from the root's attributes; then its kind's own values from BaseAttr, LevelUpAdd and
-	/// StarUpAdd. A passive skill starts at once.
+	/// StarUpAdd.
 	/// </summary>
 	public static Skill Create (string name, Unit unit, Part part, int level, int star)
 	{
@@ -69,10 +71,19 @@ public class Skill : BaseSkill
 		skill.duration = CibaXmlUtils.ReadAttrFloat (node, "duration", 0f);
 		skill.castRadius = CibaXmlUtils.ReadAttrFloat (node, "castRadius", 0f);
 		skill.OnInit (node, node ["BaseAttr"], node ["LevelUpAdd"], node ["StarUpAdd"], null);
-		if (skill.mode == SkillMode.Passive) {
-			skill.Cast ();
-		}
 		return skill;
+	}
+
+	/// <summary>
+	/// A passive skill starts on its first frame, once its unit is set up.
+	/// </summary>
+	public override void OnUpdate ()
+	{
+		if (mode == SkillMode.Passive && !_passiveStarted) {
+			_passiveStarted = true;
+			Cast ();
+		}
+		base.OnUpdate ();
 	}
 
 	protected virtual void OnInit (System.Xml.XmlElement skillNode, System.Xml.XmlElement skillBaseAttrNode, System.Xml.XmlElement skillLevelUpAddNode, System.Xml.XmlElement skillStarUpAddNode, SkillAttrCharGain attrCharGain)

@@ -60,6 +60,14 @@ public class VSUnitAI : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The unit is known from the start, so a controller's Init may read it before the base's.
+    /// </summary>
+    protected virtual void Awake()
+    {
+        unit = GetComponent<Unit>();
+    }
+
     public virtual void Init(SimpleUnitBase enemyBase, int player, int chl)
     {
         unit = GetComponent<Unit>();

@@ -20,6 +20,7 @@ public class VSUnitAI_Attacker1 : VSUnitAI_Summoned
 	public override void Init(SimpleUnitBase enemyBase, int player, int chl, VSUnitAI_Summoner summoner)
 	{
 		base.Init(enemyBase, player, chl, summoner);
+		SuperSummoner = (VSUnitAI_Super)summoner;
 		initOffset = unit.position - summoner.unit.position;
 		unit.defenceBuffAdd += 999999;
 		sprite = GetComponent<tk2dSprite>();
@@ -32,6 +33,7 @@ public class VSUnitAI_Attacker1 : VSUnitAI_Summoned
 	public override void Reinit(SimpleUnitBase enemyBase, int player, int chl, VSUnitAI_Summoner summoner)
 	{
 		base.Reinit(enemyBase, player, chl, summoner);
+		SuperSummoner = (VSUnitAI_Super)summoner;
 		initOffset = unit.position - summoner.unit.position;
 		unit.defenceBuffAdd += 999999;
 		sprite = GetComponent<tk2dSprite>();

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// 超级战舰AI
 /// </summary> 
 [RequireComponent(typeof(Unit))]
-public class VSUnitAI_Super : VSUnitAI
+public class VSUnitAI_Super : VSUnitAI_Summoner
 {
 	public SkillPartGuardModule skillGuardModule;
 	public Skill skillRestoreHpModule;
@@ -20,6 +20,7 @@ public class VSUnitAI_Super : VSUnitAI
 		skillRestoreHpModule = unit.skillList.Get("PartRestoreHpModule");
 		skillTorpedoNormalModule = unit.skillList.Get("PartTorpedoNormalModule");
 		skillGuardModule = (SkillPartGuardModule)unit.skillList.Get("PartGuardModule");
+		skillSummonUnits = unit.skillList.GetAll<SkillSummonUnit>();
 		
 		base.Init(enemyBase, player, chl);
 	}

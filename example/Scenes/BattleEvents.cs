@@ -1,9 +1,18 @@
-// The battle's prefabs for skills and mission events: the merchants' and the stone's models and
-// the ion orb. Art is blank placeholders named after its path.
+// The battle's prefabs for skills and mission events: the summoned attacker's, the merchants' and
+// the stone's models and the ion orb. Art is blank placeholders named after its path.
 using UnityEngine;
 
 static partial class Scenes
 {
+    /// <summary>The summoned attacker: a light unit drawn by a tk2d sprite, which it fades in.</summary>
+    [Prefab("Model/Unit/Attacker1")]
+    static GameObject Attacker1()
+    {
+        GameObject model = UnitModel<NormalShooterNA>("Attacker1", new Vector2(30f, 40f), false, new Vector2(0f, 20f));
+        model.AddComponent<tk2dSprite>();
+        return model;
+    }
+
     [Prefab("Model/Unit/Merchant")]
     static GameObject Merchant() { return UnitModel<NormalShooterNA>("Merchant", new Vector2(40f, 60f), false); }
 
