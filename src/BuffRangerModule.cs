@@ -16,7 +16,7 @@ public class BuffRangerModule : Buff
 	public override void OnCancel()
 	{
 		unitOn.engine.moveSpeedBuffAdd -= ((SkillPartRangerModule)srcSkill).speedAdd;
-		unitOn.mainFrame.flameCtrl.StopSprint();
+		unitOn.rootPart.flameCtrl.StopSprint();
 		_inCast = false;
 	}
 
@@ -31,7 +31,7 @@ public class BuffRangerModule : Buff
 		if (_inCast)
 		{
 			// Sprint flames are restarted every frame while the buff is active.
-			unitOn.mainFrame.flameCtrl.StartSprint();
+			unitOn.rootPart.flameCtrl.StartSprint();
 		}
 	}
 

@@ -70,6 +70,7 @@ public class Common
         DefineModelStyle.Init();
         SimpleUnitDefine.Init();
         VSUnitConfigDefine.Init();
+        SkillDefine.Init();
         VSMissionDefine.Init();
         PartDesignDefine.Init();
         CustomUnitTemplateDefine.Init();

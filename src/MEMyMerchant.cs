@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Escort event: merchants are sent across the lanes in groups of three. The game is won after more
-/// than 15 arrivals, and the losses are tracked for the quest check.
+/// Escort event: merchants are sent across the lanes in groups of three. The game is won after 15
+/// arrivals, and the losses are tracked for the quest check.
 /// </summary>
 class MEMyMerchant : MissionEvent{
     VSMissionData.Mission _mission;
@@ -28,16 +28,14 @@ class MEMyMerchant : MissionEvent{
 
     public override void OnUpdate(){
         VS2BattleMain.instance.eventTurretShieldUnlock = true;
-        // The condition needs 16 arrivals, while the display below counts toward 15, so it shows
-        // "0 needed" one arrival before the win.
-        if (passCount > 15&&!VS2BattleMain.instance.isGameStop) {
+        if (passCount >= 15&&!VS2BattleMain.instance.isGameStop) {
             VS2BattleMain.instance.GameWin(0);
         }
         // The text is added to each frame, so the quest text must be reset somewhere every frame
         // before this runs.
-        VS2BattleMain.instance.uiPlay.textQuestInfo.text += AlralioLocalization.FormatScene("EventMyMerchantDeadCount", deadCount);
-        VS2BattleMain.instance.uiPlay.textQuestInfo.text += AlralioLocalization.FormatScene("EventMyMerchantPassCount", passCount);
-        VS2BattleMain.instance.uiPlay.textQuestInfo.text += AlralioLocalization.FormatScene("EventMyMerchantNeedPassCount", 15-passCount);
+        VS2BattleMain.instance.uiPlay.textQuestInfo.text += CibaLocalization.FormatScene("EventMyMerchantDeadCount", deadCount);
+        VS2BattleMain.instance.uiPlay.textQuestInfo.text += CibaLocalization.FormatScene("EventMyMerchantPassCount", passCount);
+        VS2BattleMain.instance.uiPlay.textQuestInfo.text += CibaLocalization.FormatScene("EventMyMerchantNeedPassCount", 15-passCount);
     }
 
     public override bool QuestCompleteTest(QuestType questType, int param) {
@@ -52,16 +50,16 @@ class MEMyMerchant : MissionEvent{
     void OnMerchantArrive(){
         // Each arrival is worth half of the mission's base reward, using the hard rate when hard
         // mode is on.
-        int money = VSConst.GetMisssionRewardBase(_mission.id, VSConfig.IsHard()) / 2;
+        int money = VSConst.GetMisssionRewardBase(_mission.id, VSSetting.IsHard()) / 2;
         VS2BattleMain.instance.moneyBattleGet += money;
-        string msg = AlralioLocalization.FormatScene("EventMyMerchantArrive", 3,money);
-        AlralioMsgScrollManager.ShowMsg(msg);
+        string msg = CibaLocalization.FormatScene("EventMyMerchantArrive", 3,money);
+        CibaMsgScrollManager.ShowMsg(msg);
         passCount++;
     }
 
     void OnMerchantDead(){
         deadCount++;
-        AlralioMsgScrollManager.ShowSceneMsgWithKey("EventMyMerchantDead");
+        CibaMsgScrollManager.ShowSceneMsgWithKey("EventMyMerchantDead");
     }
 
     private IEnumerator GenMerchant() {
@@ -73,8 +71,8 @@ class MEMyMerchant : MissionEvent{
             _Build(Vector3.zero);
             // The flank merchants start 200 units out at ±135°, which is behind and to the sides
             // of the centre one.
-            _Build(AlralioMath.AngleToDir(135)*200);
-            _Build(AlralioMath.AngleToDir(-135)*200);
+            _Build(CibaDir2D.AngleToDir(135)*200);
+            _Build(CibaDir2D.AngleToDir(-135)*200);
             ++curWave;
             if(maxWave>0&&curWave>=maxWave){
                 break;

@@ -54,6 +54,11 @@ public class Part : MonoBehaviour, ICharProvider
 
     public SkillInfoList skillInfoList = new SkillInfoList();
 
+    /// <summary>
+    /// The engine flames the part carries.
+    /// </summary>
+    public FlameCtrl flameCtrl = new FlameCtrl();
+
     public void LevelUp(int count)
     {
         level += count;

@@ -30,6 +30,7 @@ public class SimpleUnit : Unit
         part.level = level;
         part.star = star;
         part.partType = PartType.MainFrame;
+        this.rootPart = part;
         XmlElement chars = SimpleUnitDefine.GetCharacteristicsInfo(doc);
         if (chars != null)
         {
@@ -91,6 +92,15 @@ public class SimpleUnit : Unit
 
         curHp = hp;
         state = UnitState.Valid;
+
+        XmlElement skills = SimpleUnitDefine.GetSkillsInfo(doc);
+        if (skills != null)
+        {
+            foreach (XmlElement e in skills.ChildNodes)
+            {
+                skillList.Add(Skill.Create(e.Name, this, part, level, star));
+            }
+        }
     }
 
     /// <summary>
@@ -101,6 +111,7 @@ public class SimpleUnit : Unit
         Part part = GetComponent<Part>();
         part.charList.Clear();
         weapons.Clear();
+        skillList = new SkillList();
         if (shield != null)
         {
             Destroy(shield.gameObject);

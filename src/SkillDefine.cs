@@ -2,31 +2,32 @@ using System.Collections.Generic;
 using System.Xml;
 
 /// <summary>
-/// Skill definitions by name, from Data/Define/Skill: the skill's Info (its class in type, its
-/// castType and cooldown), its settings at level 1, level 10 and past 10, and the tags of the
-/// drivers it takes (AllowDrivers). Only what the fleet's files call.
+/// The skills' definitions, one Data/Define/Skill document a skill, by name: the root's attributes
+/// (type, castType, skillPoint, cooldown, duration, castRadius), its BaseAttr values, what
+/// LevelUpAdd adds a level and StarUpAdd a star, and the tags of the drivers it takes
+/// (AllowDrivers).
 /// </summary>
 public class SkillDefine
 {
-    static Dictionary<string, XmlDocument> _docs;
+    static Dictionary<string, XmlDocument> m_DocDict = new Dictionary<string, XmlDocument>();
 
-    static XmlElement _Get(string name, string node)
+    public static void Init()
     {
-        if (_docs == null)
-        {
-            _docs = CibaXmlLoad.LoadAllFromAsset("Data/Define/Skill");
-        }
-        XmlDocument doc;
-        return _docs.TryGetValue(name, out doc) ? (XmlElement)doc.SelectSingleNode("/Skill/" + node) : null;
+        m_DocDict = CibaXmlLoad.LoadAllFromAsset("Data/Define/Skill");
     }
 
-    public static void GetSkillInfo(string name, out XmlElement info, out XmlElement settingLevel1, out XmlElement settingLevel10, out XmlElement settingLevel10Plus, out string typeName)
+    /// <summary>
+    /// The definition's root and value nodes, and its class: type, or Skill plus its name. A name
+    /// with no definition gives null nodes.
+    /// </summary>
+    public static void GetSkillInfo(string name, out XmlElement info, out XmlElement baseAttr, out XmlElement levelUpAdd, out XmlElement starUpAdd, out string typeName)
     {
-        info = _Get(name, "Info");
-        settingLevel1 = _Get(name, "Level1");
-        settingLevel10 = _Get(name, "Level10");
-        settingLevel10Plus = _Get(name, "Level10Plus");
-        typeName = CibaXmlUtils.ReadAttrStr(info, "type");
+        XmlDocument doc;
+        info = m_DocDict.TryGetValue(name, out doc) ? doc.DocumentElement : null;
+        baseAttr = info != null ? info["BaseAttr"] : null;
+        levelUpAdd = info != null ? info["LevelUpAdd"] : null;
+        starUpAdd = info != null ? info["StarUpAdd"] : null;
+        typeName = CibaXmlUtils.ReadAttrStr(info, "type", "Skill" + name);
     }
 
     /// <summary>
@@ -35,6 +36,7 @@ public class SkillDefine
     /// </summary>
     public static XmlElement GetSkillName(string name)
     {
-        return _Get(name, "AllowDrivers");
+        XmlDocument doc;
+        return m_DocDict.TryGetValue(name, out doc) ? doc.DocumentElement["AllowDrivers"] : null;
     }
 }

@@ -84,7 +84,7 @@ public class Unit : MonoBehaviour
     public Model model;
 
     /// <summary>
-    /// The main frame of a unit assembled from parts.
+    /// The main frame: an assembled unit's root part, or the part on a simple unit's root.
     /// </summary>
     [HideInInspector]
     public Part rootPart;
@@ -233,7 +233,8 @@ public class Unit : MonoBehaviour
             return;
         }
 
-        skillList.Update(Time.deltaTime);
+        skillList.Update();
+        buffList.Update(Time.deltaTime);
 
         if (_moveRate > 0f)
         {

@@ -23,6 +23,11 @@ public class VSConst
     public const float battleVSFaraway = 3000f;
 
     /// <summary>
+    /// Half the field's width; event units cross from beyond one edge to beyond the other.
+    /// </summary>
+    public const float battleFieldHalfX = 900f;
+
+    /// <summary>
     /// The fuel a battle takes.
     /// </summary>
     public const int battleFuelCost = 5;
@@ -97,5 +102,14 @@ public class VSConst
     public static int GetPartDesignRandomProductMoneyCost(PartData part)
     {
         return (int)(500 * (part.quality + 1) * part.valueRate);
+    }
+
+    /// <summary>
+    /// The money a mission pays for its win: its money in Data/Define/Mission, twice that in hard
+    /// mode.
+    /// </summary>
+    public static int GetMisssionRewardBase(int missionId, bool hard)
+    {
+        return VSMissionDefine.missionData.Get(missionId).money * (hard ? 2 : 1);
     }
 }

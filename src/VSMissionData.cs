@@ -19,6 +19,7 @@ public class VSMissionData
         public string baseName = "Base";
         public string turretName = VSPlayerFleet.defaultTurret;
         public string[] units = VSPlayerFleet.defaultUnits;
+        public string skillName = string.Empty;
         public AIPreference aiPreference = new AIPreference();
         public string missionSpecialName = string.Empty;
 
@@ -53,9 +54,9 @@ public class VSMissionData
 
     /// <summary>
     /// Reads the missions of Data/Define/Mission: attributes id, level, star, faction, base,
-    /// turret, units (comma separated), rushLevel and cheatLevel, specialName, the reward's money,
-    /// bill, productPoint, partFragment, part and blueprint, and Event children with a name and a
-    /// param.
+    /// turret, units (comma separated), skill, rushLevel and cheatLevel, specialName, the reward's
+    /// money, bill, productPoint, partFragment, part and blueprint, and Event children with a name
+    /// and a param.
     /// </summary>
     public void Load()
     {
@@ -74,6 +75,7 @@ public class VSMissionData
             {
                 m.units = e.GetAttribute("units").Split(',');
             }
+            m.skillName = CibaXmlUtils.ReadAttrStr(e, "skill", m.skillName);
             m.aiPreference.rushLevel = CibaXmlUtils.ReadAttrInt(e, "rushLevel", 0);
             m.aiPreference.cheatLevel = CibaXmlUtils.ReadAttrInt(e, "cheatLevel", 0);
             m.missionSpecialName = CibaXmlUtils.ReadAttrStr(e, "specialName", string.Empty);
