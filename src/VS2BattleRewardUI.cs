@@ -55,14 +55,13 @@ public class VS2BattleRewardUI : MonoBehaviour
         VSWorldData.account.Save();
 
         // parts 増やす
-        // The fragments' grant comes with the parts work's VSWorldData.partFragment:
-        // for (int i = 0; i < partFragmentDetail.Length; i++)
-        // {
-        //     // Zero entries are skipped so types never rolled are not written.
-        //     if (partFragmentDetail[i] > 0)
-        //         VSWorldData.partFragment.Add((PartFragmentType)i, partFragmentDetail[i]);
-        // }
-        // VSWorldData.partFragment.Save();
+        for (int i = 0; i < partFragmentDetail.Length; i++)
+        {
+            // Zero entries are skipped so types never rolled are not written.
+            if (partFragmentDetail[i] > 0)
+                VSWorldData.partFragment.Add((PartFragmentType)i, partFragmentDetail[i]);
+        }
+        VSWorldData.partFragment.Save();
 
         // bp 増やす
         for (int i = 0; i < bpInfoList.Count; i++)
@@ -91,29 +90,27 @@ public class VS2BattleRewardUI : MonoBehaviour
         {
             // Each fragment roll adds 2 to 4 to one random type, so three rolls give between 6 and
             // 12 fragments in all.
-            // The roll comes with the parts work's PartFragmentTypeHelper:
-            // var type = PartFragmentTypeHelper.Random();
-            // var count = CibaRandom.Range(2, 5);
-            // partFragmentDetail[(int)type] += count;
+            var type = PartFragmentTypeHelper.Random();
+            var count = CibaRandom.Range(2, 5);
+            partFragmentDetail[(int)type] += count;
         }
 
         // Parts
         partList.Clear();
         // Parts go to the warehouse here directly and are not part of _AddRewardToAccount, so the
         // doubled reward does not repeat them.
-        // The parts' grant comes with the parts work's PartRandom and VSWorldData.partWarehouse:
-        // for (int i = 0; i < main.partBattleGet; i++)
-        // {
-        //     var data = PartRandom.CreatePartLowMF();
-        //
-        //     // List
-        //     partList.Add(data, null);
-        //
-        //     // Earn Wrokd
-        //     VSWorldData.partWarehouse.AddPart(data);
-        // }
-        // // Save
-        // VSWorldData.partWarehouse.Save();
+        for (int i = 0; i < main.partBattleGet; i++)
+        {
+            var data = PartRandom.CreatePartLowMF();
+
+            // List
+            partList.Add(data, null);
+
+            // Earn Wrokd
+            VSWorldData.partWarehouse.AddPart(data);
+        }
+        // Save
+        VSWorldData.partWarehouse.Save();
 
         // Blueprint Shards
         bpInfoList.Clear();
@@ -189,19 +186,18 @@ public class VS2BattleRewardUI : MonoBehaviour
         }
 
         // 成就触发
-        // The win's dialog comes with the fleet work's VSDialog and VSMsgBoxDialog:
-        // var achievementEvent = VSDialog.Find(VSDialogCondition.BattleWin, _missionId);
-        // // When a win dialog exists the chest opens only after OK; otherwise it opens on its own
-        // // after half a second.
-        // if (achievementEvent != null)
-        // {
-        //     var callbacks = new Dictionary<ModalDialogExitCode, ModalDialogExitCallback>();
-        //     callbacks.Add(ModalDialogExitCode.OK, () => { _GetBattleChest(); });
-        //     var obj = CibaModalDialogManager.ShowOld("MessageBoxVSDialog", callbacks);
-        //     obj.GetComponent<VSMsgBoxDialog>().Init(achievementEvent, null);
-        // }
-        // // 没有成就
-        // else
+        var achievementEvent = VSDialog.Find(VSDialogCondition.BattleWin, _missionId);
+        // When a win dialog exists the chest opens only after OK; otherwise it opens on its own
+        // after half a second.
+        if (achievementEvent != null)
+        {
+            var callbacks = new Dictionary<ModalDialogExitCode, ModalDialogExitCallback>();
+            callbacks.Add(ModalDialogExitCode.OK, () => { _GetBattleChest(); });
+            var obj = CibaModalDialogManager.ShowOld("MessageBoxVSDialog", callbacks);
+            obj.GetComponent<VSMsgBoxDialog>().Init(achievementEvent, null);
+        }
+        // 没有成就
+        else
         {
             // Chest 自动触发
             DG.Tweening.DOVirtual.DelayedCall(0.5f, _GetBattleChest);

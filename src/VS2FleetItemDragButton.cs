@@ -209,8 +209,7 @@ public class VS2FleetItemDragButton : MonoBehaviour, IPointerClickHandler,
 
     void OperButton_OnClickCustomUnitEdit(VS2GenericOperButton button)
     {
-        // The unit editor opens on it once VSUnitEditorMain is built by the parts work:
-        // VSUnitEditorMain.unitSelect = source.id;
+        VSUnitEditorMain.unitSelect = source.id;
         VSLoadingPanel.Load("VSUnitEditor");
     }
 

@@ -19,8 +19,7 @@ public class VS2GenericInfoMainPanel : MonoBehaviour {
             BroadcastMessage("MC_Show", source, SendMessageOptions.DontRequireReceiver);
         } else {
             buttonList.Show(this, buttonInfos);
-            // The parts work's AssembleUnit shows it:
-            // BroadcastMessage("MC_Show", source.unit as AssembleUnit, SendMessageOptions.DontRequireReceiver);
+            BroadcastMessage("MC_Show", source.unit as AssembleUnit, SendMessageOptions.DontRequireReceiver);
         }
     }
 
@@ -31,8 +30,7 @@ public class VS2GenericInfoMainPanel : MonoBehaviour {
         if (source.type != GenericType.CustomUnit) {
             BroadcastMessage("MC_Show", source, SendMessageOptions.DontRequireReceiver);
         } else {
-            // The parts work's AssembleUnit shows it:
-            // BroadcastMessage("MC_Show", source.unit as AssembleUnit, SendMessageOptions.DontRequireReceiver);
+            BroadcastMessage("MC_Show", source.unit as AssembleUnit, SendMessageOptions.DontRequireReceiver);
         }
     }
 }

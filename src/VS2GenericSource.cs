@@ -93,12 +93,11 @@ public partial class VS2GenericSource {
             if (type == GenericType.BaseSkill) {
                 return null;
             } else if (type == GenericType.CustomUnit) {
-                // Built by the parts work's UnitManager.CreateCustomUnitNoReg:
-                // if (_unit == null) {
-                //     _unit = UnitManager.CreateCustomUnitNoReg(this.player.playerId, this.id, this.player.faction);
-                //     _unit.transform.parent = modelPos;
-                //     _unit.transform.localPosition = new Vector3(0, 0, 0);
-                // }
+                if (_unit == null) {
+                    _unit = UnitManager.CreateCustomUnitNoReg(this.player.playerId, this.id, this.player.faction);
+                    _unit.transform.parent = modelPos;
+                    _unit.transform.localPosition = new Vector3(0, 0, 0);
+                }
 
                 return _unit;
             } else if (type == GenericType.Base) {
@@ -187,9 +186,7 @@ public partial class VS2GenericSource {
             if (type == GenericType.Unit || type == GenericType.BaseSkill || type == GenericType.Turret || type == GenericType.Base) {
                 return this.name;
             } else if (type == GenericType.CustomUnit) {
-                // Named by the parts work's PlayerData.customUnit:
-                // return player.customUnit.GetNickName(this.id);
-                return string.Empty;
+                return player.customUnit.GetNickName(this.id);
             } else {
                 return string.Empty;
             }

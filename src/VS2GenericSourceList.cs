@@ -107,9 +107,8 @@ internal class VS2GenericSourceList
         // run after Clear.
         baseUnits.Add(new VS2GenericSource(modelPos, data, GenericType.Base, data.fleet.baseInfo.unitName));
 
-        // The custom units come with the parts work's PlayerData.customUnit:
-        // for (int i = 0; i < data.customUnit.unitIdList.Count; i++)
-        //     customUnits.Add(new VS2GenericSource(modelPos, data, data.customUnit.unitIdList[i]));
+        for (int i = 0; i < data.customUnit.unitIdList.Count; i++)
+            customUnits.Add(new VS2GenericSource(modelPos, data, data.customUnit.unitIdList[i]));
     }
 
     /// <summary>

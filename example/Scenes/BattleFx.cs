@@ -47,6 +47,7 @@ static partial class Scenes
             item.textCount = Ui.Text("TextCount", item.transform);
         }
         reward.partList = Ui.Add<VS2BattleRewardPartList>("PartList", reward.transform);
+        reward.partList.prefabPartGridButton = Runtime.BuildAsset(PartGridButtonPrefab);
         reward.gameObject.SetActive(false);
     }
 

@@ -157,15 +157,21 @@ static partial class Scenes
         }
         VS2GenericInfo_UnlockTips tips = Ui.Obj("UnlockTips", at).AddComponent<VS2GenericInfo_UnlockTips>();
         tips.tips = Ui.Text("Tips", tips.transform).gameObject;
-        panel.buttonList = Ui.Add<VS2GenericOperButtonList>("Buttons", at);
-        panel.buttonList.prefabOperButton = Runtime.BuildAsset(() =>
+        panel.buttonList = OperButtons(at);
+        return panel;
+    }
+
+    static VS2GenericOperButtonList OperButtons(Transform at)
+    {
+        VS2GenericOperButtonList list = Ui.Add<VS2GenericOperButtonList>("Buttons", at);
+        list.prefabOperButton = Runtime.BuildAsset(() =>
         {
             VS2GenericOperButton button = Ui.Add<VS2GenericOperButton>("GenericOperButton", null);
             button.imageIcon = Ui.Image("Icon", button.transform);
             button.textTitle = Ui.Text("Title", button.transform);
             return button.gameObject;
         });
-        return panel;
+        return list;
     }
 
     static GameObject InfoPopup(string name)
@@ -183,8 +189,22 @@ static partial class Scenes
     [Prefab("ModalDialog/PopupSkillInfoWindow")]
     static GameObject PopupSkillInfoWindow() { return InfoPopup("PopupSkillInfoWindow"); }
 
+    /// <summary>A custom unit's popup: its views take the unit itself, its name and its stats.</summary>
     [Prefab("ModalDialog/PopupCustomUnitInfoWindow")]
-    static GameObject PopupCustomUnitInfoWindow() { return InfoPopup("PopupCustomUnitInfoWindow"); }
+    static GameObject PopupCustomUnitInfoWindow()
+    {
+        GameObject box = Ui.Obj("PopupCustomUnitInfoWindow", null);
+        box.AddComponent<CibaModalDialog>();
+        box.AddComponent<CibaPopupWindow>();
+        VS2GenericInfoMainPanel panel = box.AddComponent<VS2GenericInfoMainPanel>();
+        Ui.Add<AssembleUnitInfo_NickName>("NickName", box.transform).gameObject.AddComponent<Text>();
+        foreach (string stat in new[] { "HP", "MoveSpeed", "ShieldHP", "Attack", "Power" })
+        {
+            Ui.Text("Value", Ui.Add<AssembleUnitInfo_CharItem>(stat, box.transform).transform);
+        }
+        panel.buttonList = OperButtons(box.transform);
+        return box;
+    }
 
     [Prefab("ModalDialog/MessageBoxVSDialog")]
     static GameObject MessageBoxVSDialog()
