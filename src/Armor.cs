@@ -16,6 +16,9 @@ public class Armor : PartImp
     [HideInInspector]
     public float armorRps;
 
+    [HideInInspector]
+    public int curArmorHp;
+
     static float _Read(XmlElement e_base, XmlElement e_levelup, XmlElement e_starup, Part part, string attr)
     {
         return CibaXmlUtils.ReadAttrFloat(e_base, attr, 0) + (part.level - 1) * CibaXmlUtils.ReadAttrFloat(e_levelup, attr, 0)
@@ -32,6 +35,7 @@ public class Armor : PartImp
         armor = (int)_Read(e_b, e_l, e_s, part, "armor") + part.charList.GetCharGainInt(CharType.ArmorAdd);
         armorHp = (int)_Read(e_b, e_l, e_s, part, "armorHp") + part.charList.GetCharGainInt(CharType.ArmorHpAdd);
         armorRps = _Read(e_b, e_l, e_s, part, "armorRps");
+        curArmorHp = armorHp;
 
         if (part.unit != null)
         {
@@ -39,6 +43,14 @@ public class Armor : PartImp
             gain.Load(e_b, e_l, e_s, part);
             part.unit.mainInfo.Add(gain, false);
         }
+    }
+
+    /// <summary>
+    /// Whether the plate still holds, as the hp bars show it.
+    /// </summary>
+    public bool IsWork()
+    {
+        return curArmorHp > 0;
     }
 
     public void MC_WriteInfoText(PartInfoText pi)

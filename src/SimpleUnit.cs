@@ -11,6 +11,11 @@ public class SimpleUnit : Unit
 {
     static XmlSerializer _charReader = new XmlSerializer(typeof(Characteristic));
 
+    /// <summary>
+    /// Its armour plate; no simple unit's definition gives one, so its hp bar shows no armour row.
+    /// </summary>
+    public Armor armor;
+
     public void Load(XmlDocument doc, int level, int star)
     {
         this.unitClass = UnitClass.Simple;

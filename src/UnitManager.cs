@@ -44,7 +44,7 @@ public class UnitManager
         _units[unit.playerId].Add(unit);
         // A unit in the fight carries its hp bar, which the hp-bar option shows.
         GameObject bar = Object.Instantiate(Resources.Load<GameObject>("Misc/UnitHpBar"));
-        bar.GetComponent<UnitHpBarSimpleAdv>().Init(unit);
+        bar.GetComponent<UnitHpBarAdv>().Init(unit);
         return unit;
     }
 

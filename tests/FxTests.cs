@@ -83,10 +83,10 @@ public class FxTests
         object unit = Quiet(app);
         Assert.DoesNotContain("Panel", Bar(app, "0.5"));
         Hit(app, unit, 100, 100);
-        Assert.Contains("BarHp sprite=BarHp color=#4CFF4C33", Bar(app, "0.1"));
+        Assert.Contains("BarHp sprite=BarHp color=#4CFF4C66", Bar(app, "0.1"));
         string bar = Bar(app, "1");
-        Assert.Contains("BarHp sprite=BarHp color=#4CFF4CFF at (-170.0, 425.0) scale=(66.7, 8.0)", bar);
-        Assert.Contains("BarShield sprite=BarShield color=#4CFF4CFF at (-170.0, 425.0) scale=(33.3, 6.0)", bar);
+        Assert.Contains("BarHp sprite=BarHp color=#4CFF4CFF at (200.0, 480.0) scale=(66.7, 8.0)", bar);
+        Assert.Contains("BarShield sprite=BarShield color=#4CFF4CFF at (200.0, 480.0) scale=(33.3, 6.0)", bar);
         Assert.Contains("Panel", Bar(app, "0.9"));
         Assert.DoesNotContain("Panel", Bar(app, "1.2"));
     }

@@ -68,14 +68,15 @@ static partial class Scenes
     [Prefab("Misc/UnitHpBar")]
     static GameObject UnitHpBar()
     {
-        UnitHpBarSimpleAdv bar = Ui.Add<UnitHpBarSimpleAdv>("UnitHpBar", null);
+        UnitHpBarAdv bar = Ui.Add<UnitHpBarAdv>("UnitHpBar", null);
         bar.panel = Ui.Obj("Panel", bar.transform);
-        bar.panelBars = Ui.Obj("Bars", bar.panel.transform);
-        bar.iconHp = Bar("IconHp", bar.panelBars.transform, Vector3.one);
-        bar.barHp = Bar("BarHp", bar.panelBars.transform, new Vector3(100f, 8f, 1f));
-        bar.panelShield = Ui.Obj("PanelShield", bar.panelBars.transform);
-        bar.iconShield = Bar("IconShield", bar.panelShield.transform, Vector3.one);
-        bar.barShield = Bar("BarShield", bar.panelShield.transform, new Vector3(100f, 6f, 1f));
+        bar.iconHp = Bar("IconHp", bar.panel.transform, Vector3.one);
+        bar.barHp = Bar("BarHp", bar.panel.transform, new Vector3(100f, 8f, 1f));
+        bar.iconShield = Bar("IconShield", bar.panel.transform, Vector3.one);
+        bar.barShield = Bar("BarShield", bar.panel.transform, new Vector3(100f, 6f, 1f));
+        bar.panelArmor = Ui.Obj("PanelArmor", bar.panel.transform);
+        bar.iconArmor = Bar("IconArmor", bar.panelArmor.transform, Vector3.one);
+        bar.barArmorSimple = Bar("BarArmor", bar.panelArmor.transform, new Vector3(100f, 6f, 1f));
         bar.normalColor = new Color(0.3f, 1f, 0.3f);
         bar.riskColor = new Color(1f, 0.3f, 0.3f);
         bar.disableColor = new Color(0.5f, 0.5f, 0.5f);
