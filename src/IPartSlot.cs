@@ -1,8 +1,0 @@
-public interface IPartSlot
-{
-	PartData Get ();
-	
-	void Take ();
-	
-	void Put (PartData partData);
-}

@@ -1,9 +1,0 @@
-/// <summary>
-/// Vs2 fleet item.
-/// </summary>
-public interface IVS2FleetItemSlot
-{
-	VS2GenericSource Get();
-	void Take();
-	void Put(VS2GenericSource partData);
-}

@@ -1,5 +1,0 @@
-public enum UnitClass
-{
-    Simple,
-    Custom,
-}
