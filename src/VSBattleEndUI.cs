@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -21,6 +20,6 @@ public class VSBattleEndUI : MonoBehaviour
 
     public void OnClickReturn()
     {
-        SceneManager.LoadScene("VSFleet");
+        VSLoadingPanel.Load("VSFleet");
     }
 }
