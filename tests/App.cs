@@ -44,6 +44,23 @@ sealed class App
         return dir;
     }
 
+    /// <summary>A new save folder holding these files: name, content, ...; a name without an
+    /// extension is an .xml file.</summary>
+    public static string Save(params string[] files)
+    {
+        string dir = NewFolder();
+        for (int i = 0; i < files.Length; i += 2)
+        {
+            string path = Path.Combine(dir, files[i] + (Path.HasExtension(files[i]) ? "" : ".xml"));
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            System.IO.File.WriteAllText(path, files[i + 1]);
+        }
+        return dir;
+    }
+
+    /// <summary>The main menu on a save holding these files.</summary>
+    public static App Menu(params string[] files) { return new App(Save(files), "VSMainMenu"); }
+
     /// <summary>Runs typed lines and returns what they printed.</summary>
     public string Do(params string[] lines)
     {
@@ -56,15 +73,16 @@ sealed class App
         return Do("show " + path).Split('\n')[0].Trim();
     }
 
-    /// <summary>Sets a static field of a type in this start's own assemblies, as only a test may.</summary>
-    public void SetStatic(string type, string field, object value)
+    public string File(string name)
     {
-        loader.Assemblies.Select(a => a.GetType(type)).First(t => t != null).GetField(field).SetValue(null, value);
+        return System.IO.File.ReadAllText(Path.Combine(dataPath, name));
     }
+
+    // Reaching inside, as only a test may: the loaded game, host and engine stand-in by reflection.
 
     const BindingFlags Every = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
 
-    /// <summary>A type of the loaded game or engine stand-in, by name.</summary>
+    /// <summary>A type of the loaded game, host or engine stand-in, by name.</summary>
     public Type GameType(string name)
     {
         return loader.Assemblies.Select(a => a.GetType(name)).First(t => t != null);
@@ -72,27 +90,34 @@ sealed class App
 
     public object New(string type, params object[] args) { return Activator.CreateInstance(GameType(type), args); }
 
-    /// <summary>A field or property of an object, or of a type when target is a type name.</summary>
-    public object Get(object target, string member)
+    /// <summary>A field or property by a dotted path ("account.money") from an object, or from a
+    /// type when target is a type name.</summary>
+    public object Get(object target, string path)
     {
-        Type t = target as Type ?? (target is string n ? GameType(n) : target.GetType());
-        object o = target is string || target is Type ? null : target;
-        for (; t != null; t = t.BaseType)
-        {
-            if (t.GetField(member, Every | BindingFlags.DeclaredOnly) is FieldInfo f) return f.GetValue(o);
-            if (t.GetProperty(member, Every | BindingFlags.DeclaredOnly) is PropertyInfo p) return p.GetValue(o);
-        }
-        throw new MissingMemberException(member);
+        foreach (string name in path.Split('.')) target = Member(target, name, false, null);
+        return target;
     }
 
-    public void Set(object target, string member, object value)
+    public void Set(object target, string path, object value)
     {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        int dot = path.LastIndexOf('.');
+        Member(dot < 0 ? target : Get(target, path.Substring(0, dot)), path.Substring(dot + 1), true, value);
+    }
+
+    object Member(object target, string name, bool set, object value)
+    {
+        Type t = target is string n ? GameType(n) : target.GetType();
+        object o = target is string ? null : target;
+        for (; t != null; t = t.BaseType)
         {
-            if (t.GetField(member, Every | BindingFlags.DeclaredOnly) is FieldInfo f) { f.SetValue(target, value); return; }
-            if (t.GetProperty(member, Every | BindingFlags.DeclaredOnly) is PropertyInfo p) { p.SetValue(target, value); return; }
+            FieldInfo f = t.GetField(name, Every | BindingFlags.DeclaredOnly);
+            PropertyInfo p = f == null ? t.GetProperty(name, Every | BindingFlags.DeclaredOnly) : null;
+            if (f == null && p == null) continue;
+            if (!set) return f != null ? f.GetValue(o) : p.GetValue(o);
+            if (f != null) f.SetValue(o, value); else p.SetValue(o, value);
+            return null;
         }
-        throw new MissingMemberException(member);
+        throw new MissingMemberException(name);
     }
 
     /// <summary>Calls a method of an object, or a static one when target is a type name.</summary>
@@ -104,56 +129,11 @@ sealed class App
         return m.Invoke(target is string ? null : target, args);
     }
 
-    public string File(string name)
-    {
-        return System.IO.File.ReadAllText(Path.Combine(dataPath, name));
-    }
-
-    const BindingFlags any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
-
-    Assembly Loaded(string name)
-    {
-        return loader.Assemblies.First(a => a.GetName().Name == name);
-    }
-
-    /// <summary>Reads a field or property of the game by a dotted path from a type, such as
-    /// "VSOption.soundEnable.val".</summary>
-    public object Get(string path)
-    {
-        return Walk(path, false, null);
-    }
-
-    public void Set(string path, object value)
-    {
-        Walk(path, true, value);
-    }
-
-    object Walk(string path, bool set, object value)
-    {
-        string[] names = path.Split('.');
-        Type type = Loaded("Game").GetType(names[0]);
-        object o = null;
-        for (int i = 1; i < names.Length; i++)
-        {
-            FieldInfo f = type.GetField(names[i], any);
-            PropertyInfo p = f == null ? type.GetProperty(names[i], any) : null;
-            if (set && i == names.Length - 1)
-            {
-                if (f != null) f.SetValue(o, value); else p.SetValue(o, value);
-                return null;
-            }
-            o = f != null ? f.GetValue(o) : p.GetValue(o);
-            type = o.GetType();
-        }
-        return o;
-    }
-
     /// <summary>The components of a game type on the scene's active objects.</summary>
     public object[] All(string type)
     {
-        MethodInfo inChildren = Loaded("Stubs").GetType("UnityEngine.GameObject").GetMethod("GetComponentsInChildren")
-            .MakeGenericMethod(Loaded("Game").GetType(type));
-        var roots = (System.Collections.IEnumerable)Loaded("Stubs").GetType("UnityEngine.Runtime").GetMethod("Roots").Invoke(null, null);
+        MethodInfo inChildren = GameType("UnityEngine.GameObject").GetMethod("GetComponentsInChildren").MakeGenericMethod(GameType(type));
+        var roots = (System.Collections.IEnumerable)Call("UnityEngine.Runtime", "Roots");
         return roots.Cast<object>().SelectMany(r => ((Array)inChildren.Invoke(r, new object[] { false })).Cast<object>()).ToArray();
     }
 }

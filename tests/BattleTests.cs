@@ -6,22 +6,25 @@ using Xunit;
 
 public class BattleTests
 {
-    /// <summary>The battle opened directly, the enemy's yard emptied so that only the test's units fight.</summary>
-    static App Quiet()
+    // The battle's helpers, shared by the skill and effect tests.
+
+    /// <summary>The battle opened directly (or the one given), the enemy's yard emptied so that only
+    /// the test's units fight.</summary>
+    internal static App Quiet(App app = null)
     {
-        App app = new App(scene: "VSBattle");
+        app = app ?? new App(scene: "VSBattle");
         object yard = app.Get(Main(app), "player1Building");
         app.Set(yard, "point", 0);
         app.Set(yard, "recoverSpeed", 0f);
         return app;
     }
 
-    static object Main(App app) { return app.Get("VS2BattleMain", "instance"); }
+    internal static object Main(App app) { return app.Get("VS2BattleMain", "instance"); }
 
-    static object Vec(App app, float x, float y) { return app.New("UnityEngine.Vector3", x, y, 0f); }
+    internal static object Vec(App app, float x, float y) { return app.New("UnityEngine.Vector3", x, y, 0f); }
 
     /// <summary>A side's unit with no controller, standing at (x, y) facing the enemy.</summary>
-    static object Unit(App app, bool player0, string name, float x, float y)
+    internal static object Unit(App app, bool player0, string name, float x, float y)
     {
         object u = app.Call("UnitManager", "CreateSimpleUnit", player0, name, 1, 0, player0 ? 1 : 2);
         app.Set(app.Get(u, "transform"), "position", Vec(app, x, y));
@@ -29,9 +32,11 @@ public class BattleTests
         return u;
     }
 
-    static void Fire(App app, object unit) { app.Call(unit, "Fire", Enum.ToObject(app.GameType("FireControl"), 0)); }
+    internal static void Fire(App app, object unit) { app.Call(unit, "Fire", Enum.ToObject(app.GameType("FireControl"), 0)); }
 
-    static int Hp(App app, object o) { return (int)app.Get(o, "curHp"); }
+    internal static int Hp(App app, object o) { return (int)app.Get(o, "curHp"); }
+
+    internal static void BaseHp(App app, int side, int hp) { app.Set(((Array)app.Get(Main(app), "unitBase")).GetValue(side), "curHp", hp); }
 
     static float Y(App app, object u) { return (float)app.Get(app.Get(u, "position"), "y"); }
 
@@ -193,5 +198,4 @@ public class BattleTests
         Assert.Contains("Victory", timeUp.Line("Canvas/BattleEnd/TextResult"));
     }
 
-    static void BaseHp(App app, int side, int hp) { app.Set(((Array)app.Get(Main(app), "unitBase")).GetValue(side), "curHp", hp); }
 }

@@ -32,7 +32,7 @@ public class DialogTests
         Assert.Null(app.Call("VSDialog", "Find", prepare, 3));
         Assert.Null(app.Call("VSDialog", "Find", System.Enum.Parse(app.GameType("VSDialogCondition"), "BattleWin"), 2));
 
-        object plays = app.Get("VSWorldData.dialogPlay");
+        object plays = app.Get("VSWorldData", "dialogPlay");
         app.Call(plays, "AddPlay", once);
         app.Call(plays, "AddPlay", again);
         Assert.Null(app.Call("VSDialog", "Find", prepare, 1));
@@ -63,7 +63,7 @@ public class DialogTests
     public void DriverRulesWeightedChoiceAllowListsCostsAndPadding()
     {
         App app = FleetTests.Fleet();
-        var units = ((IList)app.Get("VS2GenericSourceList.allUnits")).Cast<object>();
+        var units = ((IList)app.Get("VS2GenericSourceList", "allUnits")).Cast<object>();
         object light2 = units.First(u => (string)app.Get(u, "name") == "Light2"), heavy1 = units.First(u => (string)app.Get(u, "name") == "Heavy1");
         int first = Enumerable.Range(0, 300).Count(i => (string)app.Get(app.Call("VSDriverDefine", "RandomDriver", light2), "name") == "Attack_1");
         Assert.InRange(first, 160, 240);
@@ -77,7 +77,7 @@ public class DialogTests
         Assert.Equal(32, app.Call(attack2, "GetLevelBlueprintCost", 1, false));
         Assert.Equal(14f, app.Call(attack2, "GetValue", 3));
 
-        object data = app.Get("VSWorldData.driver");
+        object data = app.Get("VSWorldData", "driver");
         Assert.Equal(5, ((IList)app.Get(app.Call(data, "GetOrNew", "Heavy1", true), "drivers")).Count);
         app.Call(data, "Save");
         Assert.Contains("<Item name=\"Heavy1\">", app.File("VSDriverData.xml"));

@@ -22,7 +22,7 @@ public class EditorTests
             "PartWarehouse/ShieldGen", Parts("ShieldGen1", 500001), "PartWarehouse/ArmorLeft", Parts("ArmorPlateLeft", 600001),
             "PartDelete", "<PartDelete><Item id=\"300004\" timeDelete=\"2099-01-01T00:00:00\" /></PartDelete>",
             "Unit/1", "<Unit><Info name=\"Custom1\" /><Data nickName=\"Alpha\" /><Root id=\"100001\"><Slot slot=\"SlotWeaponL\" id=\"300001\" /><Slot slot=\"SlotWeaponR\" id=\"200001\" /><Slot slot=\"SlotShield\" id=\"500001\" /><Slot slot=\"SlotArmorL\" id=\"600001\" /></Root></Unit>" };
-        return new App(PartTests.Save(files.Concat(more).ToArray()), "VSUnitEditor");
+        return new App(App.Save(files.Concat(more).ToArray()), "VSUnitEditor");
     }
 
     static string Doc(App app) { return app.File("Unit/1.xml"); }
@@ -38,12 +38,12 @@ public class EditorTests
         Assert.Contains("[button off]", app.Line(M + "UnitSelect/ButtonNext"));
 
         App chosen = new App(app.dataPath, "VSMainMenu");
-        chosen.SetStatic("VSUnitEditorMain", "unitSelect", 2);
+        chosen.Set("VSUnitEditorMain", "unitSelect", 2);
         chosen.Do("scene VSUnitEditor");
         Assert.Contains("Beta", chosen.Line(Info + "NickName"));
-        chosen.SetStatic("VSUnitEditorUIEvent", "partDataDragging", chosen.New("com.ciba.player.PartData"));
+        chosen.Set("VSUnitEditorUIEvent", "partDataDragging", chosen.New("com.ciba.player.PartData"));
         Assert.DoesNotContain("VSFleet", chosen.Do("click " + M + "ButtonReturn", "wait 1"));
-        chosen.SetStatic("VSUnitEditorUIEvent", "partDataDragging", null);
+        chosen.Set("VSUnitEditorUIEvent", "partDataDragging", null);
         Assert.Contains("VSFleet", chosen.Do("click " + M + "ButtonReturn", "wait 1"));
     }
 
@@ -143,14 +143,14 @@ public class EditorTests
     [Fact]
     public void E8_ATemplatePurchaseSavesTheUnitWithItsPartsInstalled()
     {
-        App app = PartTests.Menu("VSAccount", "<Account bill=\"300\" />");
+        App app = App.Menu("VSAccount", "<Account bill=\"300\" />");
         app.Do("click Canvas/Shop/Tabs/Gift", "click Canvas/Shop/PanelGift/CustomUnit/ButtonBuy", "click MessageBoxYesNo/ButtonYes");
         Assert.Contains("<Data nickName=\"Frigate Alpha\" /><Root id=\"100001\">", Doc(app).Replace("\n", "").Replace("  ", ""));
         Assert.Contains("slot=\"SlotWeaponR\" id=\"200001\"", Doc(app));
 
         App again = new App(app.dataPath, "VSMainMenu");
-        Assert.Equal(0, again.Get("VSWorldData.partWarehouse.count"));
-        Assert.Equal(1, again.Get(again.Call(again.Get("VSWorldData.partWarehouse"), "Get", 300001), "installOn"));
+        Assert.Equal(0, again.Get("VSWorldData", "partWarehouse.count"));
+        Assert.Equal(1, again.Get(again.Call(again.Get("VSWorldData", "partWarehouse"), "Get", 300001), "installOn"));
         Assert.Contains("scene VSUnitEditor", again.Do("click PartWorkshopMsgBox/Tabs/Warehouse", "click PartWorkshopMsgBox/PartWarehouseMsgBox/View/ButtonUnitEditor", "wait 1"));
         Assert.Contains("Frigate Alpha", again.Line(Info + "NickName"));
     }

@@ -1,4 +1,4 @@
-using System.IO;
+using System.Linq;
 using Xunit;
 
 public class FleetTests
@@ -8,13 +8,18 @@ public class FleetTests
     /// <summary>The fleet screen on a new player's save with this money and these save files.</summary>
     internal static App Fleet(int money = 0, params string[] files)
     {
-        string dir = App.NewFolder();
-        File.WriteAllText(Path.Combine(dir, "VSAccount.xml"), "<Account money=\"" + money + "\" />");
-        for (int i = 0; i + 1 < files.Length; i += 2) File.WriteAllText(Path.Combine(dir, files[i] + ".xml"), files[i + 1]);
-        return new App(dir, "VSFleet");
+        return new App(App.Save(new[] { "VSAccount", "<Account money=\"" + money + "\" />" }.Concat(files).ToArray()), "VSFleet");
     }
 
     static string Icon(App app, string at) { return app.Line(P + at + I + "/Icon"); }
+
+    /// <summary>Custom units Alpha (1) and Beta (2), Beta in the first custom slot.</summary>
+    static readonly string[] Customs = {
+        "Unit/1", "<Unit><Info name=\"Custom1\" /><Data nickName=\"Alpha\" /><Root id=\"100001\" /></Unit>",
+        "Unit/2", "<Unit><Info name=\"Custom1\" /><Data nickName=\"Beta\" /><Root id=\"100002\" /></Unit>",
+        "PartWarehouse/MainFrame", "<PartWarehouse><PartData id=\"100001\" name=\"Frigate\" level=\"1\" /><PartData id=\"100002\" name=\"Frigate\" level=\"1\" /></PartWarehouse>",
+        "VSFleetInUse", "<VSFleetInUse><Unit>Light1</Unit><Unit>Middle1</Unit><Unit>Missile1</Unit><Unit>Heavy1</Unit><Unit>Heavy2</Unit>" +
+            "<Turret>Turret</Turret><Skill>BaseShootGuard</Skill><CustomUnit>2</CustomUnit><CustomUnit>0</CustomUnit></VSFleetInUse>" };
 
     [Fact]
     public void F1OpensWithTheSlotsInUseAndGetsTheCategoryAndFilterBack()
@@ -90,25 +95,29 @@ public class FleetTests
     }
 
     [Fact]
-    public void F5TheListTakesBackOnlyAnItemInUse()
+    public void F5TheListTakesBackOnlyACustomUnitInUse()
     {
-        App app = Fleet();
+        App app = Fleet(0, Customs);
         app.Do("click " + P + "Types/Unit", "drag " + P + "UnitView/Grid/Slot" + I + " " + P + "UnitView/Drop");
         Assert.Contains("image=Light2", Icon(app, "UnitView/Grid/Slot"));
         Assert.Contains("image=Light1", Icon(app, "Slots/Unit0"));
+        app.Do("click " + P + "Types/CustomUnit", "drag " + P + "Slots/Custom0" + I + " " + P + "ItemView/Drop");
+        Assert.Contains("image=None", Icon(app, "Slots/Custom0"));
+        Assert.Contains("image=Custom1", Icon(app, "ItemView/Grid/Slot#2"));
+        Assert.DoesNotContain("<CustomUnit>2</CustomUnit>", app.File("VSFleetInUse.xml"));
     }
 
     [Fact]
     public void F6PopupLevelsUpAfterTheBaseAndUnlocksAReadyResearch()
     {
-        App app = Fleet(2000, "VSResearch2", "<VSResearch><Item name=\"Middle2\" blueprintCount=\"10\" /></VSResearch>");
+        App app = Fleet(2000, Customs.Append("VSResearch2").Append("<VSResearch><Item name=\"Middle2\" blueprintCount=\"10\" /></VSResearch>").ToArray());
         app.Do("click " + P + "Slots/Unit0" + I, "click PopupUnitInfoWindow/Buttons/GenericOperButton");
         Assert.Contains("Raise the base first.", app.Line("PopupTextWindow"));
         app.Do("click PopupUnitInfoWindow/Buttons/GenericOperButton#3", "click " + P + "Slots/Base", "click " + P + "BaseInfo/Buttons/GenericOperButton");
         Assert.Contains("Level 2", app.Line(P + "BaseInfo/Level"));
         app.Do("click " + P + "Slots/Unit0" + I, "click PopupUnitInfoWindow/Buttons/GenericOperButton");
         Assert.Contains("Level 2", app.Line("PopupUnitInfoWindow/Level"));
-        Assert.Equal(1600, app.Get("VSWorldData.account.money"));
+        Assert.Equal(1600, app.Get("VSWorldData", "account.money"));
         Assert.Contains("level=\"2\"", app.File("VSFleet.xml"));
 
         app.Do("click PopupUnitInfoWindow/Buttons/GenericOperButton#3", "click " + P + "Types/Unit", "click " + P + "UnitView/Grid/Slot#2" + I);
@@ -116,6 +125,11 @@ public class FleetTests
         Assert.Contains("money=\"800\"", app.File("VSAccount.xml"));
         Assert.Contains("image=Middle2", Icon(app, "UnitView/Grid/Slot#2"));
         Assert.DoesNotContain("PopupUnitInfoWindow", app.Do("show"));
+
+        app.Do("click " + P + "Slots/Custom0" + I);
+        Assert.Contains("Beta", app.Line("PopupCustomUnitInfoWindow/NickName"));
+        Assert.Contains("scene VSUnitEditor", app.Do("click PopupCustomUnitInfoWindow/Buttons/GenericOperButton", "wait 1"));
+        Assert.Contains("Beta", app.Line("Canvas/Main/UnitInfo/NickName"));
     }
 
     [Fact]
@@ -134,7 +148,7 @@ public class FleetTests
         Assert.Equal(DefenceTypeOf(app, "Heavy3"), DefenceTypeOf(app, "Heavy1"));
         Assert.Equal(1.5f, app.Get(app.Call("VSUnitConfigDefine", "Get", "Middle2"), "levelCostFactor"));
         Assert.Equal(1f, app.Get(app.Call("VSUnitConfigDefine", "Get", "Light1"), "levelCostFactor"));
-        Assert.Equal(12, ((System.Collections.ICollection)app.Get("VSWorldData.reserach.researchCondition")).Count);
+        Assert.Equal(12, ((System.Collections.ICollection)app.Get("VSWorldData", "reserach.researchCondition")).Count);
         Assert.Equal(true, app.Call("VSDriverDefine", "Has", "Attack_1"));
     }
 

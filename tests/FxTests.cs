@@ -1,25 +1,20 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static BattleTests;
 
 public class FxTests
 {
     const string R = "Canvas/BattleEnd/Reward/";
 
-    /// <summary>The battle on a save holding the player prefs lines and a research item.</summary>
+    /// <summary>The battle on a new save holding the player prefs lines.</summary>
     static App Battle(string prefs = "")
     {
-        string dir = App.NewFolder();
-        File.WriteAllText(Path.Combine(dir, "PlayerPrefs.txt"), prefs);
-        File.WriteAllText(Path.Combine(dir, "VSResearch2.xml"), "<VSResearch><Item name=\"Light1\" blueprintCount=\"0\" /></VSResearch>");
-        return new App(dir, "VSBattle");
+        return new App(App.Save("PlayerPrefs.txt", prefs), "VSBattle");
     }
 
-    static object Main(App app) { return app.Get("VS2BattleMain", "instance"); }
-
-    static void BaseHp(App app, int side, int hp) { app.Set(((Array)app.Get(Main(app), "unitBase")).GetValue(side), "curHp", hp); }
+    static int Sum(string text, string attr) { return Regex.Matches(text, attr + "=\"(\\d+)\"").Sum(m => int.Parse(m.Groups[1].Value)); }
 
     [Fact]
     public void B10_AWinGrantsAndSavesTheRewardOpensTheChestAndTheVideoDoublesIt()
@@ -32,8 +27,12 @@ public class FxTests
         Assert.Matches("Blueprint\\s+Icon image=Blueprint\\s+TextCount text=\"([4-9]|10)\"", shown);
         Assert.Contains("Double image=ChestDouble", shown);
         Assert.Contains("money=\"500\" bill=\"2\" productPoint=\"30\"", app.File("VSAccount.xml"));
-        Assert.Equal(int.Parse(Regex.Match(shown, "Blueprint\\s+Icon image=Blueprint\\s+TextCount text=\"(\\d+)\"").Groups[1].Value),
-            Regex.Matches(app.File("VSResearch2.xml"), "blueprintCount=\"(\\d+)\"").Sum(m => int.Parse(m.Groups[1].Value)));
+        Assert.Equal(int.Parse(Regex.Match(shown, "Blueprint\\s+Icon image=Blueprint\\s+TextCount text=\"(\\d+)\"").Groups[1].Value), Sum(app.File("VSResearch2.xml"), "blueprintCount"));
+        Match fragments = Regex.Match(shown, "PartFragment\\s+Icon image=PartFragment\\s+TextCount text=\"(\\d+)\"");
+        Assert.InRange(int.Parse(fragments.Groups[1].Value), 6, 12);
+        Assert.Equal(int.Parse(fragments.Groups[1].Value), Sum(app.File("PartFragment.xml"), "count"));
+        string sub = Regex.Match(shown, "PartList\\s+PartGridButton\\(Clone\\)[\\s\\S]*?Type image=(\\w+)").Groups[1].Value;
+        Assert.Contains("<PartData id=", app.File("PartWarehouse/" + sub + ".xml"));
 
         Assert.Matches("\\w+ blueprint x[2-5]", app.Do("wait 0.6", "show MessageBoxChest"));
         app.Do("click MessageBoxChest/ButtonOk");
@@ -45,23 +44,18 @@ public class FxTests
         Assert.Matches("Money\\s+Icon image=Money\\s+TextCount text=\"1000\"", shown);
         Assert.Contains("ButtonVideo [button off]", shown);
         Assert.Contains("DoubleGot image=ChestDoubleGot", shown);
-        Assert.Contains("VSFleet", app.Do("click Canvas/BattleEnd/ButtonReturn"));
+        Assert.Contains("scene VSFleet", app.Do("click Canvas/BattleEnd/ButtonReturn", "wait 1"));
+        Assert.Contains("image=Base", app.Line("Canvas/FleetMain/Slots/Base/Item(Clone)/Icon"));
+
+        app = Battle("VSSetting_missionSelect=1");
+        BaseHp(app, 1, 0);
+        Assert.Contains("Well fought.", app.Do("wait 1", "show MessageBoxVSDialog"));
+        Assert.DoesNotContain("MessageBoxChest", app.Do("show"));
+        Assert.Contains("MessageBoxChest", app.Do("click MessageBoxVSDialog/ButtonNext", "show"));
     }
 
     /// <summary>The enemy's yard emptied; an enemy Middle1 (300 hp, 150 shield) at (0, 300).</summary>
-    static object Quiet(App app)
-    {
-        object yard = app.Get(Main(app), "player1Building");
-        app.Set(yard, "point", 0);
-        app.Set(yard, "recoverSpeed", 0f);
-        return Place(app, app.Call("UnitManager", "CreateSimpleUnit", false, "Middle1", 1, 0, 2), 300f);
-    }
-
-    static object Place(App app, object unit, float y)
-    {
-        app.Set(app.Get(unit, "transform"), "position", app.New("UnityEngine.Vector3", 0f, y, 0f));
-        return unit;
-    }
+    static object Target(App app) { return Unit(Quiet(app), false, "Middle1", 0f, 300f); }
 
     /// <summary>What show prints of that unit's hp bar after the wait.</summary>
     static string Bar(App app, string wait)
@@ -80,7 +74,7 @@ public class FxTests
     public void B11_AHitBarFadesInFollowingHullAndShieldAndFadesOutAfterTwoQuietSeconds()
     {
         App app = Battle("VSOption_battleShowHpBar=1");
-        object unit = Quiet(app);
+        object unit = Target(app);
         Assert.DoesNotContain("Panel", Bar(app, "0.5"));
         Hit(app, unit, 100, 100);
         Assert.Contains("BarHp sprite=BarHp color=#4CFF4C66", Bar(app, "0.1"));
@@ -95,13 +89,13 @@ public class FxTests
     public void BarsTurnRedBelowAThirdShowADownShieldRecoveringAndHideWithTheOption()
     {
         App app = Battle("VSOption_battleShowHpBar=1");
-        object unit = Quiet(app);
+        object unit = Target(app);
         Hit(app, unit, 150, 210);
         string bar = Bar(app, "1");
         Assert.Contains("BarHp sprite=BarHp color=#FF4C4CFF", bar);
         Assert.Contains("IconShield sprite=IconShield color=#808080FF", bar);
         Assert.Contains("BarShield sprite=BarShield color=#4C99FFFF", bar);
-        app.Set("VSOption.battleShowHpBar.val", false);
+        app.Set("VSOption", "battleShowHpBar.val", false);
         Assert.DoesNotContain("Panel", Bar(app, "0.1"));
         Hit(app, unit, 0, 10);
         Assert.DoesNotContain("Panel", Bar(app, "0.5"));
@@ -111,7 +105,7 @@ public class FxTests
     public void B12_HitsFlashAndExplosionsPlayThenFreeThemselvesForReuseAndMissileFlamesGrowIn()
     {
         App app = Battle();
-        object unit = Quiet(app);
+        object unit = Target(app);
         object info = app.New("AttackInfo"), at = app.New("UnityEngine.Vector3", 0f, 300f, 0f);
         app.Call(info, "AttackOn", app.Call("TargetPick", "From", unit, at), at, null, "Small", 1);
         Assert.Contains("Core sprite=Core color=#4C99FFFF", app.Do("wait 0.05", "show Hit.Small"));
@@ -123,14 +117,13 @@ public class FxTests
         app.Do("wait 1.1");
         object pool = pools["Explode.Small"];
         Assert.Equal(1, app.Get(pool, "Count"));
-        app.Call(Quiet(app), "OnDamage", 1000, null);
+        app.Call(Target(app), "OnDamage", 1000, null);
         Assert.Equal(0, app.Get(pool, "Count"));
         app.Do("wait 1.1");
         Assert.Equal(1, app.Get(pool, "Count"));
 
-        object mine = Place(app, app.Call("UnitManager", "CreateSimpleUnit", true, "Missile1", 1, 0, 1), -300f);
-        app.Call(mine, "Fire", Enum.ToObject(app.GameType("FireControl"), 0));
-        Quiet(app);
+        Fire(app, Unit(app, true, "Missile1", 0f, -300f));
+        Target(app);
         string shots = app.Do("wait 0.2", "show Bullets");
         Assert.Matches(@"Flame\s+Core sprite=Core color=#B8D6FFFF at \S+ \S+ scale=\(0\.[1-4]", shots);
         Assert.Matches(@"Flame\s+Core sprite=Core color=#B8D6FFFF at \S+ \S+ scale=\(1\.[0-2]", app.Do("wait 0.6", "show Bullets"));
@@ -140,8 +133,8 @@ public class FxTests
     public void B13_TheCameraFitsTheLongScreenAndItsSafeAreaAndShakesOnTheBasesExplosion()
     {
         App app = Battle();
-        app.SetStatic("UnityEngine.Screen", "width", 1080);
-        app.SetStatic("UnityEngine.Screen", "height", 2400);
+        app.Set("UnityEngine.Screen", "width", 1080);
+        app.Set("UnityEngine.Screen", "height", 2400);
         app.Call("UnityEngine.Screen", "set_safeArea", app.New("UnityEngine.Rect", 0f, 100f, 1080f, 2200f));
         app.Do("scene VSBattle");
         foreach (object fit in app.All("VSBattleCameraAdjust").Concat(app.All("VSBattleCameraAdjustFollower")))

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -10,18 +9,18 @@ public class MenuTests
     {
         App first = new App();
         first.Do("click MessageBoxStory/ButtonOk", "wait 1");
-        first.Set("VSSetting.isHard", true);
-        first.Set("VSOption.soundEnable.val", false);
+        first.Set("VSSetting", "isHard", true);
+        first.Set("VSOption", "soundEnable.val", false);
 
         // The first play stored mission 0, which Load once read under other keys as the default 1.
         App later = new App(first.dataPath);
-        Assert.Equal(0, later.Get("VSSetting.missionSelect"));
-        Assert.Equal(true, later.Get("VSSetting.isHard"));
-        Assert.Equal(false, later.Get("VSOption.soundEnable.val"));
+        Assert.Equal(0, later.Get("VSSetting", "missionSelect"));
+        Assert.Equal(true, later.Get("VSSetting", "isHard"));
+        Assert.Equal(false, later.Get("VSOption", "soundEnable.val"));
         // A later play starts the music, which only plays with the sound option on.
-        Assert.Equal(false, later.Get("VSAudioPlayer._instance._bgm.isPlaying"));
-        later.Set("VSOption.soundEnable.val", true);
-        Assert.Equal(true, new App(first.dataPath).Get("VSAudioPlayer._instance._bgm.isPlaying"));
+        Assert.Equal(false, later.Get("VSAudioPlayer", "_instance._bgm.isPlaying"));
+        later.Set("VSOption", "soundEnable.val", true);
+        Assert.Equal(true, new App(first.dataPath).Get("VSAudioPlayer", "_instance._bgm.isPlaying"));
     }
 
     [Fact]
@@ -38,10 +37,8 @@ public class MenuTests
 
     static string Banner(params int[] passed)
     {
-        string dir = App.NewFolder();
-        File.WriteAllText(Path.Combine(dir, "VSMissionPass.xml"),
-            "<VSMissionPass>" + string.Concat(passed.Select(id => "<Mission id=\"" + id + "\" pass=\"true\" />")) + "</VSMissionPass>");
-        return new App(dir).Do("scene VSWorldMap", "show Canvas");
+        return new App(App.Save("VSMissionPass", "<VSMissionPass>" + string.Concat(passed.Select(id => "<Mission id=\"" + id + "\" pass=\"true\" />")) + "</VSMissionPass>"))
+            .Do("scene VSWorldMap", "show Canvas");
     }
 
     [Fact]

@@ -8,20 +8,6 @@ public class PartTests
     const string W = "PartWorkshopMsgBox/", Make = W + "PageMake/WeaponLight/", View = W + "PartWarehouseMsgBox/View/", Pop = "Canvas/PartInfoPopupWindow/PartInfo/";
     const string Rich = "<Account money=\"5000\" bill=\"100\" productPoint=\"100\" />", Button = "/PartGridButton(Clone)";
 
-    /// <summary>A save folder holding the given files (path without .xml, content).</summary>
-    internal static string Save(params string[] files)
-    {
-        string dir = App.NewFolder();
-        for (int i = 0; i < files.Length; i += 2)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(dir, files[i])));
-            File.WriteAllText(Path.Combine(dir, files[i] + ".xml"), files[i + 1]);
-        }
-        return dir;
-    }
-
-    internal static App Menu(params string[] files) { return new App(Save(files), "VSMainMenu"); }
-
     /// <summary>Lasers 300001, 300002...; each "quality valueRate [level]".</summary>
     static string Lasers(params string[] parts)
     {
@@ -41,7 +27,7 @@ public class PartTests
     [Fact]
     public void P1_PartsKeepTheirIdsAndFilesThroughSaleAndReload()
     {
-        App app = Menu("VSAccount", Rich, "PartFragment", Fragments(30));
+        App app = App.Menu("VSAccount", Rich, "PartFragment", Fragments(30));
         app.Do("click " + Make + "ButtonCreate", "wait 1", "click " + Make + "ButtonCreate", "wait 1");
         Assert.Contains("id=\"300002\"", app.File("PartWarehouse/WeaponLight.xml"));
         app.Do("click " + W + "Tabs/Warehouse", "click " + View + "TypeFilter/WeaponHeavy", "click " + View + "Grid/Frame" + Button, "click " + Pop + "Buttons/OperButton");
@@ -55,8 +41,8 @@ public class PartTests
     [Fact]
     public void IdsAreSubTimesHundredThousandOneFileASubMainFramesIncluded()
     {
-        App app = Menu();
-        object store = app.Get("VSWorldData.partWarehouse");
+        App app = App.Menu();
+        object store = app.Get("VSWorldData", "partWarehouse");
         foreach (string name in new[] { "Frigate", "ShieldGen1", "PowerCell" })
             app.Call(store, "AddPart", app.Call("PartRandom", "CreatePartQ0", name), true);
         app.Call(store, "AddPart", app.Call("PartDesign", "CreatePartData", "RailgunMk2"), true);
@@ -71,7 +57,7 @@ public class PartTests
     [Fact]
     public void P2_PartsOverCapacityQueueLowestFirstAndSellAnHourLater()
     {
-        App app = Menu("PartWarehouseInfo", "<PartWarhouseInfo><Capacity>1</Capacity></PartWarhouseInfo>", "PartWarehouse/WeaponLight", Lasers("1 1.2", "1 0.8", "4 1", "0 1"));
+        App app = App.Menu("PartWarehouseInfo", "<PartWarhouseInfo><Capacity>1</Capacity></PartWarhouseInfo>", "PartWarehouse/WeaponLight", Lasers("1 1.2", "1 0.8", "4 1", "0 1"));
         app.Do("click " + W + "Tabs/Warehouse", "click " + View + "TypeFilter/WeaponLight", "click " + View + "Grid/Frame#4" + Button, "click " + Pop + "Buttons/OperButton");
         string queue = app.File("PartDelete.xml");
         Assert.Contains("300002", queue);
@@ -91,7 +77,7 @@ public class PartTests
     [Fact]
     public void P3_FragmentsAreCountedPaidAndKept()
     {
-        App app = Menu("VSAccount", Rich, "PartFragment", Fragments(25));
+        App app = App.Menu("VSAccount", Rich, "PartFragment", Fragments(25));
         Assert.Contains("10/25", app.Line(Make + "TextFragment"));
         app.Do("click " + Make + "ButtonCreate", "wait 1");
         Assert.Contains("10/15", new App(app.dataPath, "VSMainMenu").Line(Make + "TextFragment"));
@@ -100,7 +86,7 @@ public class PartTests
     [Fact]
     public void P4_CraftingChargesAllThreeCostsShowsThePartAndRefusesAShortfall()
     {
-        App app = Menu("VSAccount", "<Account money=\"1500\" productPoint=\"40\" />", "PartFragment", Fragments(10));
+        App app = App.Menu("VSAccount", "<Account money=\"1500\" productPoint=\"40\" />", "PartFragment", Fragments(10));
         app.Do("click " + Make + "ButtonCreate");
         Assert.Contains("Bar3", app.Do("show " + Make + "Progress"));
         app.Do("wait 1");
@@ -110,7 +96,7 @@ public class PartTests
         Assert.Contains("FF0000", app.Line(Make + "TextMoney"));
         Assert.Contains("[button off]", app.Line(Make + "ButtonCreate"));
 
-        App poor = Menu("VSAccount", "<Account money=\"5000\" productPoint=\"5\" />", "PartFragment", Fragments(10));
+        App poor = App.Menu("VSAccount", "<Account money=\"5000\" productPoint=\"5\" />", "PartFragment", Fragments(10));
         Assert.Contains("FF0000", poor.Line(Make + "TextProductPoint"));
         poor.Do("click " + Make + "ButtonCreate", "wait 1");
         Assert.Contains("count=\"10\"", poor.File("PartFragment.xml"));
@@ -119,7 +105,7 @@ public class PartTests
     [Fact]
     public void P5_RandomPartsSpendTheQualityBudgetWithinTheirConditions()
     {
-        App app = Menu();
+        App app = App.Menu();
         Assert.Equal(1f, app.Get(app.Call("PartRandom", "CreatePart", "Laser", 0), "valueRate"));
         for (int i = 0; i < 40; i++)
         {
@@ -139,7 +125,7 @@ public class PartTests
     public void P6_DesignsAreProducedByNetworkTimeBoughtWithBillOrSold()
     {
         const string P = W + "PageProduct/", B = "PopupPartProductInfoWindow/Buttons/OperButton";
-        App app = Menu("VSAccount", Rich, "PartProduct", "<PartProduct>" + string.Format(Design, "Railgun") + string.Format(Design, "PowerCell") + string.Format(Design, "Laser") + "</PartProduct>");
+        App app = App.Menu("VSAccount", Rich, "PartProduct", "<PartProduct>" + string.Format(Design, "Railgun") + string.Format(Design, "PowerCell") + string.Format(Design, "Laser") + "</PartProduct>");
         app.Do("click " + W + "Tabs/Product", "click " + P + "Grid/Product", "click " + B + "#2");
         Assert.Contains("Progressing", app.Line(P + "Grid/Product/State"));
         app.Do("click " + P + "Grid/Product");
@@ -158,7 +144,7 @@ public class PartTests
     [Fact]
     public void P7_ThePopupSellsForMoneyAndLevelsUpToThirty()
     {
-        App app = Menu("VSAccount", Rich, "PartWarehouse/WeaponLight", Lasers("1 1", "2 1 30"));
+        App app = App.Menu("VSAccount", Rich, "PartWarehouse/WeaponLight", Lasers("1 1", "2 1 30"));
         app.Do("click " + W + "Tabs/Warehouse", "click " + View + "TypeFilter/WeaponLight", "click " + View + "Grid/Frame#2" + Button);
         Assert.Contains("Level up for 200 Money", app.Line(Pop + "Show/TextLevelUpCost"));
         app.Do("click " + Pop + "Buttons/OperButton#2");
@@ -174,7 +160,7 @@ public class PartTests
     [Fact]
     public void P8_TheBrowserPagesFiltersCountsAgainstCapacityAndSavesOnClose()
     {
-        App app = Menu("PartWarehouseInfo", "<PartWarhouseInfo><Capacity>9</Capacity></PartWarhouseInfo>", "PartWarehouse/WeaponLight", Lasers(Enumerable.Repeat("1 1", 11).ToArray()),
+        App app = App.Menu("PartWarehouseInfo", "<PartWarhouseInfo><Capacity>9</Capacity></PartWarhouseInfo>", "PartWarehouse/WeaponLight", Lasers(Enumerable.Repeat("1 1", 11).ToArray()),
             "PartWarehouse/ShieldGen", "<PartWarehouse><PartData id=\"500001\" name=\"ShieldGen1\" /></PartWarehouse>");
         app.Do("click " + W + "Tabs/Warehouse", "click " + View + "TypeFilter/ShieldGen");
         Assert.Contains("\"Warehouse <color=#FF0000FF>12</color>/9\"", app.Line(View + "TextCapacity"));
@@ -189,7 +175,7 @@ public class PartTests
     [Fact]
     public void P9_WorkshopTabsSwitchPages()
     {
-        App app = Menu();
+        App app = App.Menu();
         string shown = app.Do("click " + W + "Tabs/Product", "show " + W);
         Assert.Contains("PageProduct", shown);
         Assert.DoesNotContain("PageMake", shown);

@@ -34,7 +34,7 @@ public class ResearchTests
         App app = Ready(150);
         app.Do("click " + Tech, "down " + T + "Content1/Card0", "click " + T + "Info/LevelUp/Button");
         Assert.Contains("Level 2", app.Line(T + "Info/Level"));
-        Assert.Equal(50, app.Get("VSWorldData.account.money"));
+        Assert.Equal(50, app.Get("VSWorldData", "account.money"));
         Assert.Contains("text=\"200 money\" color=#FF0000FF", app.Line(T + "Info/LevelUp/TextCost"));
         Assert.Contains("level=\"2\"", app.File("VSFleet.xml"));
     }
@@ -43,7 +43,7 @@ public class ResearchTests
     public void ResearchRulesReadyNeedsBlueprintsUnlockNeedsMoney()
     {
         App app = Ready(100);
-        object research = app.Get("VSWorldData.reserach");
+        object research = app.Get("VSWorldData", "reserach");
         Assert.Equal(true, app.Call(research, "IsResearchReady", "Middle2"));
         Assert.Equal(false, app.Call(research, "IsResearchReady", "Heavy3"));
         Assert.Equal("0/20", app.Call(research, "GetResearchProgress", "Heavy3"));
@@ -56,7 +56,7 @@ public class ResearchTests
         app.Do("click " + Tech, "click " + T + "Tabs/Middle", "wait 0.5", "click " + T + "Content2/Card1/ButtonUnlock");
         Assert.Contains("Not enough money.", app.Line("PopupTextWindow"));
         Assert.Equal(false, app.Call(research, "IsResearchComplete", "Middle2"));
-        Assert.Equal(100, app.Get("VSWorldData.account.money"));
+        Assert.Equal(100, app.Get("VSWorldData", "account.money"));
     }
 
     static object Kind(App app, string name) { return System.Enum.Parse(app.GameType("VS2GenericSource+GenericType"), name); }
@@ -70,7 +70,7 @@ public class ResearchTests
         app.Do("click Canvas/FleetMain/Slots/Base", "click Canvas/FleetMain/BaseInfo/Buttons/GenericOperButton");
         Assert.Contains("type=\"LightAttackAdd\" level=\"1\"", app.File("VSTechData.xml"));
         app.Do("click " + Tech, "click " + T + "ButtonClose");
-        object player = ((IList)app.Get("GlobalBattle.chars"))[0];
+        object player = ((IList)app.Get("GlobalBattle", "chars"))[0];
         var light = ((IList)app.Call(player, "GetDefenceTypeChars", Defence(app, "Light"))).Cast<object>();
         Assert.Equal(new object[] { 5f }, light.Select(c => app.Get(c, "value")));
 
@@ -90,8 +90,8 @@ public class ResearchTests
         App app = new App();
         Assert.Equal(3, app.Call("VSGlobalBattle", "GetGreedMoney", 1));
         Assert.Equal(4, app.Call("VSGlobalBattle", "GetGreedMoney", 11));
-        app.SetStatic("VSGlobalBattle", "greedTechMoneyAdd", 2);
-        app.SetStatic("VSGlobalBattle", "greedTechProbAdd", 1.5f);
+        app.Set("VSGlobalBattle", "greedTechMoneyAdd", 2);
+        app.Set("VSGlobalBattle", "greedTechProbAdd", 1.5f);
         Assert.Equal(5, app.Call("VSGlobalBattle", "GetGreedMoney", 10));
         Assert.Equal(8.5f, app.Call("VSGlobalBattle", "GetGreedProb", true));
         Assert.Equal(7f, app.Call("VSGlobalBattle", "GetGreedProb", false));

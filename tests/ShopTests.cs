@@ -1,23 +1,14 @@
 using System;
-using System.IO;
 using Xunit;
 
 public class ShopTests
 {
     const string S = "Canvas/Shop/";
 
-    /// <summary>Opens the menu on a save holding the given files (name, content).</summary>
-    static App Menu(params string[] files)
-    {
-        string dir = App.NewFolder();
-        for (int i = 0; i < files.Length; i += 2) File.WriteAllText(Path.Combine(dir, files[i] + ".xml"), files[i + 1]);
-        return new App(dir, "VSMainMenu");
-    }
-
     [Fact]
     public void H1BuyWithMoneyTakesThePriceAndGrantsTooLittleMoneyChangesNothing()
     {
-        App app = Menu("VSAccount", "<Account money=\"250\" />", "VSInfo", "<Info fuel=\"10\" />");
+        App app = App.Menu("VSAccount", "<Account money=\"250\" />", "VSInfo", "<Info fuel=\"10\" />");
         app.Do("click " + S + "Tabs/Other", "click " + S + "PanelOther/FuelPack/ButtonBuy");
         Assert.Contains("10 Fuel, up to the limit.", app.Line("MessageBoxYesNo/TextMsg"));
         app.Do("click MessageBoxYesNo/ButtonYes");
@@ -34,7 +25,7 @@ public class ShopTests
     public void H2CountRecoverRegainsAUseByNetworkTime()
     {
         string last = DateTime.Now.AddMinutes(-29.5).ToString();
-        App app = Menu("VSShopList", "<ShopList><Shop name=\"VideoChest\"><DataFields name=\"\" curCount=\"0\" lastTime=\"" + last + "\" /></Shop></ShopList>",
+        App app = App.Menu("VSShopList", "<ShopList><Shop name=\"VideoChest\"><DataFields name=\"\" curCount=\"0\" lastTime=\"" + last + "\" /></Shop></ShopList>",
             "VSResearch2", "<VSResearch><Item name=\"Light1\" blueprintCount=\"0\" /></VSResearch>");
         const string item = S + "PanelOther/VideoChest/";
         app.Do("click " + S + "Tabs/Other");
@@ -53,7 +44,7 @@ public class ShopTests
     [Fact]
     public void StockRulesOneTimeSellsOutVipSellsOutFuelStopsAtTheLimit()
     {
-        App app = Menu("VSAccount", "<Account money=\"5000\" />");
+        App app = App.Menu("VSAccount", "<Account money=\"5000\" />");
         app.Do("click " + S + "Tabs/Other", "click " + S + "PanelOther/FuelPack/ButtonBuy");
         Assert.Contains("Fuel is full.", app.Line("PopupTextWindow"));
         app.Do("click " + S + "PanelOther/LightBlueprint/ButtonBuy", "click MessageBoxYesNo/ButtonYes");
@@ -65,7 +56,7 @@ public class ShopTests
         Assert.DoesNotContain("ButtonBuy", again.Do("show " + S + "PanelOther/LightBlueprint"));
         Assert.Contains("money=\"4000\"", again.File("VSAccount.xml"));
 
-        App vip = Menu("VSInfo", "<Info isVip=\"true\" />");
+        App vip = App.Menu("VSInfo", "<Info isVip=\"true\" />");
         Assert.Contains("Bought", vip.Line(S + "PanelRecommend/Vip/TextState"));
         Assert.DoesNotContain("ButtonBuy", vip.Do("show " + S + "PanelRecommend/Vip"));
     }
@@ -73,12 +64,12 @@ public class ShopTests
     [Fact]
     public void H3InAppPurchaseFailsUnpaidAndOnlyATestsPaidAnswerGrantsVip()
     {
-        App app = Menu();
+        App app = App.Menu();
         app.Do("click " + S + "PanelRecommend/Vip/ButtonBuy", "click MessageBoxYesNo/ButtonYes");
         Assert.Contains("Payment failed.", app.Line("MessageBoxOK/TextMsg"));
         Assert.DoesNotContain("Bought", app.Do("show " + S + "PanelRecommend/Vip"));
 
-        app.SetStatic("com.ixsarel.iap.IAppPayHandler", "answerPaid", true);
+        app.Set("com.ixsarel.iap.IAppPayHandler", "answerPaid", true);
         app.Do("click MessageBoxOK/ButtonOk", "click " + S + "PanelRecommend/Vip/ButtonBuy", "click MessageBoxYesNo/ButtonYes");
         Assert.Contains("Payment complete.", app.Line("MessageBoxOK/TextMsg"));
         Assert.Contains("isVip=\"true\" fuel=\"40\" maxFuel=\"40\" Chest_VedioCount=\"6\"", app.File("VSInfo.xml"));
@@ -92,13 +83,13 @@ public class ShopTests
     [Fact]
     public void H4VideoRewardAfterTheAdOrAtOnceForVip()
     {
-        App app = Menu();
+        App app = App.Menu();
         Assert.Contains("Watch video", app.Line(S + "PanelRecommend/VideoMoney/ButtonBuy/TextTitle"));
         Assert.DoesNotContain("TextPrice", app.Do("show " + S + "PanelRecommend/VideoMoney"));
         app.Do("click " + S + "PanelRecommend/VideoMoney/ButtonBuy");
         Assert.Contains("money=\"500\"", app.File("VSAccount.xml"));
 
-        App vip = Menu("VSInfo", "<Info isVip=\"true\" />");
+        App vip = App.Menu("VSInfo", "<Info isVip=\"true\" />");
         Assert.Contains("\"Get\"", vip.Line(S + "PanelRecommend/VideoMoney/ButtonBuy/TextTitle"));
         vip.Do("click " + S + "PanelRecommend/VideoMoney/ButtonBuy");
         Assert.Contains("money=\"500\"", vip.File("VSAccount.xml"));
@@ -108,7 +99,7 @@ public class ShopTests
     public void H5TabsSwitchPanelsAndCountersCountToTheBalance()
     {
         string fuelTime = DateTime.Now.AddMinutes(-13).ToString("o");
-        App app = Menu("VSAccount", "<Account bill=\"10005\" productPoint=\"12345678\" />", "VSInfo", "<Info fuel=\"10\" fuelTime=\"" + fuelTime + "\" />");
+        App app = App.Menu("VSAccount", "<Account bill=\"10005\" productPoint=\"12345678\" />", "VSInfo", "<Info fuel=\"10\" fuelTime=\"" + fuelTime + "\" />");
         Assert.Contains("\"10K\"", app.Line(S + "Header/Bill/TextValue"));
         Assert.Contains("\"12M\"", app.Line(S + "Header/ProductPoint/TextValue"));
         Assert.Contains("12/30", app.Line(S + "Header/Fuel/TextFuel"));

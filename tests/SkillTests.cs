@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Text.RegularExpressions;
 using Xunit;
+using static BattleTests;
 
 public class SkillTests
 {
@@ -9,27 +10,14 @@ public class SkillTests
     static App Battle(string skill = "EngineTearer", int mission = 1)
     {
         App app = new App(scene: "VSBattle");
-        app.Set("VSWorldData.fleetInUse.skillInUse", skill);
-        app.Set("VSSetting.missionSelect", mission);
+        app.Set("VSWorldData", "fleetInUse.skillInUse", skill);
+        app.Set("VSSetting", "missionSelect", mission);
         app.Do("scene VSBattle");
-        object yard = app.Get(Main(app), "player1Building"), ai = app.Get(Main(app), "enemyAi");
-        app.Set(yard, "point", 0);
-        app.Set(yard, "recoverSpeed", 0f);
+        Quiet(app);
+        object ai = app.Get(Main(app), "enemyAi");
         app.Set(app.Get(ai, "aiPreference"), "cheatLevel", -1);
         app.Set(ai, "_cheatBuildPoint", 0);
         return app;
-    }
-
-    static object Main(App app) { return app.Get("VS2BattleMain", "instance"); }
-
-    static object Vec(App app, float x, float y) { return app.New("UnityEngine.Vector3", x, y, 0f); }
-
-    /// <summary>A side's unit with no controller at (x, y).</summary>
-    static object Unit(App app, bool player0, string name, float x, float y)
-    {
-        object u = app.Call("UnitManager", "CreateSimpleUnit", player0, name, 1, 0, player0 ? 1 : 2);
-        app.Set(app.Get(u, "transform"), "position", Vec(app, x, y));
-        return u;
     }
 
     /// <summary>A side's unit entering lane 1 with its controller.</summary>
@@ -39,8 +27,6 @@ public class SkillTests
         app.Set(info, "name", name);
         return app.Call(Main(app), player0 ? "CreateUnitPlayer0" : "CreateUnitEnemy1", info, 1, 0f);
     }
-
-    static int Hp(App app, object u) { return (int)app.Get(u, "curHp"); }
 
     static float Speed(App app, object u) { return (float)app.Get(app.Get(u, "engine"), "moveSpeed"); }
 
@@ -70,7 +56,7 @@ public class SkillTests
 
         Assert.Contains("color=#FFFFFF4C", app.Line("Canvas/ShowHpBar/Text"));
         app.Do("click Canvas/ShowHpBar");
-        Assert.True((bool)app.Get("VSOption.battleShowHpBar.val"));
+        Assert.True((bool)app.Get("VSOption", "battleShowHpBar.val"));
         Assert.DoesNotContain("color=", app.Line("Canvas/ShowHpBar/Text"));
     }
 

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -24,14 +23,10 @@ public class StartTests
     [Fact]
     public void A14SaveIsMovedTo15OnStart()
     {
-        string dir = App.NewFolder();
-        File.WriteAllText(Path.Combine(dir, "VSResearch2.xml"),
-            "<VSResearch><Item name=\"BaseHumanBoss\" blueprintCount=\"10\" /><Item name=\"BaseHumanBoss2\" blueprintCount=\"0\" /></VSResearch>");
-        File.WriteAllText(Path.Combine(dir, "VSDriverData.xml"),
+        App app = new App(App.Save("VSResearch2",
+            "<VSResearch><Item name=\"BaseHumanBoss\" blueprintCount=\"10\" /><Item name=\"BaseHumanBoss2\" blueprintCount=\"0\" /></VSResearch>", "VSDriverData",
             "<VSDriverData><Item name=\"BaseHumanBoss\"><Slot state=\"Installed\" driverName=\"Armor_1\" level=\"3\" />" +
-            "<Slot state=\"Empty\" driverName=\"\" level=\"0\" /></Item><Item name=\"Light1\"><Slot state=\"Locked\" driverName=\"\" level=\"0\" /></Item></VSDriverData>");
-
-        App app = new App(dir);
+            "<Slot state=\"Empty\" driverName=\"\" level=\"0\" /></Item><Item name=\"Light1\"><Slot state=\"Locked\" driverName=\"\" level=\"0\" /></Item></VSDriverData>"));
 
         string research = app.File("VSResearch2.xml");
         // Level 3 refunds 200 from its last digit plus 20 for each level.
