@@ -83,14 +83,11 @@ public class VSResearch
     }
 
     /// <summary>
-    /// count blueprints of one research item, picked at random; null when there is no item.
+    /// count blueprints of one research item, picked at random; every research has its item once
+    /// ConditionCheck has run.
     /// </summary>
     public RandomRewardInfo RandomBlueprintByCount(int count)
     {
-        if (researchItems.Count == 0)
-        {
-            return null;
-        }
         RandomRewardInfo info = new RandomRewardInfo();
         info.name = new List<string>(researchItems.Keys)[CibaRandom.Range(0, researchItems.Count)];
         info.count = count;
