@@ -13,13 +13,13 @@ public class BattleTests
     internal static App Quiet(App app = null)
     {
         app = app ?? new App(scene: "VSBattle");
-        object yard = app.Get(Main(app), "player1Building");
+        object yard = app.Get(BattleMain(app), "player1Building");
         app.Set(yard, "point", 0);
         app.Set(yard, "recoverSpeed", 0f);
         return app;
     }
 
-    internal static object Main(App app) { return app.Get("VS2BattleMain", "instance"); }
+    internal static object BattleMain(App app) { return app.Get("VS2BattleMain", "instance"); }
 
     internal static object Vec(App app, float x, float y) { return app.New("UnityEngine.Vector3", x, y, 0f); }
 
@@ -36,7 +36,7 @@ public class BattleTests
 
     internal static int Hp(App app, object o) { return (int)app.Get(o, "curHp"); }
 
-    internal static void BaseHp(App app, int side, int hp) { app.Set(((Array)app.Get(Main(app), "unitBase")).GetValue(side), "curHp", hp); }
+    internal static void BaseHp(App app, int side, int hp) { app.Set(((Array)app.Get(BattleMain(app), "unitBase")).GetValue(side), "curHp", hp); }
 
     static float Y(App app, object u) { return (float)app.Get(app.Get(u, "position"), "y"); }
 
@@ -73,11 +73,11 @@ public class BattleTests
     public void B4_UnitsAdvanceDownTheirLaneAndLockTheNearestEnemyInRange()
     {
         App app = Quiet();
-        object yard = app.Get(Main(app), "player1Building");
+        object yard = app.Get(BattleMain(app), "player1Building");
         app.Set(yard, "point", 6);
         Assert.Equal(2, app.Call(yard, "CreateUnit", 1, 1, 2));
         app.Do("down Canvas/UnitButtons/Unit1", "up Canvas/UnitButtons/Unit1", "drag Canvas/UnitButtons/Unit1 Lanes/Lane1", "wait 15");
-        dynamic lanes = app.Get(Main(app), "chlUnits");
+        dynamic lanes = app.Get(BattleMain(app), "chlUnits");
         object mine = app.Get(Enumerable.First(lanes[0][1]), "unit");
         List<object> enemies = ((IEnumerable<object>)lanes[1][1]).Select(ai => app.Get(ai, "unit")).ToList();
         float y = Y(app, mine);
@@ -124,7 +124,7 @@ public class BattleTests
         Assert.InRange(Hp(app, target), 1, 299);
         Assert.Contains("Shield sprite=Shield color=#FFFFFF00", app.Do("show Units"));
 
-        app.Set(((Array)app.Get(Main(app), "unitBase")).GetValue(1), "curHp", 0);
+        app.Set(((Array)app.Get(BattleMain(app), "unitBase")).GetValue(1), "curHp", 0);
         app.Do("wait 0.1");
         Assert.Contains("Victory", app.Line("Canvas/BattleEnd/TextResult"));
     }
@@ -172,7 +172,7 @@ public class BattleTests
     public void AYardBuildsOnlyWhatItCanPayAndPointsRecoverToTheirMaximum()
     {
         App app = Quiet();
-        object yard = app.Get(Main(app), "player0Building");
+        object yard = app.Get(BattleMain(app), "player0Building");
         Assert.Equal(3, app.Call(yard, "CreateUnit", 1, 0, 5));
         Assert.Equal(1, app.Get(yard, "point"));
         app.Call(yard, "Update", 2.5f);
@@ -193,7 +193,7 @@ public class BattleTests
 
         App timeUp = Quiet();
         BaseHp(timeUp, 1, 2000);
-        timeUp.Set(Main(timeUp), "gameTimer", 299.9f);
+        timeUp.Set(BattleMain(timeUp), "gameTimer", 299.9f);
         timeUp.Do("wait 0.2");
         Assert.Contains("Victory", timeUp.Line("Canvas/BattleEnd/TextResult"));
     }

@@ -161,7 +161,7 @@ public class FxTests
     public void ALostBattleGrantsOnlyWhatItBroughtInWithNoChestAndNoVideo()
     {
         App app = Battle();
-        app.Set(Main(app), "moneyBattleGet", 40);
+        app.Set(BattleMain(app), "moneyBattleGet", 40);
         BaseHp(app, 0, 0);
         string shown = app.Do("wait 0.1", "wait 1", "show " + R, "show");
         Assert.Contains("TextTitle text=\"Reward: defeat\"", shown);

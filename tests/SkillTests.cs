@@ -14,7 +14,7 @@ public class SkillTests
         app.Set("VSSetting", "missionSelect", mission);
         app.Do("scene VSBattle");
         Quiet(app);
-        object ai = app.Get(Main(app), "enemyAi");
+        object ai = app.Get(BattleMain(app), "enemyAi");
         app.Set(app.Get(ai, "aiPreference"), "cheatLevel", -1);
         app.Set(ai, "_cheatBuildPoint", 0);
         return app;
@@ -25,7 +25,7 @@ public class SkillTests
     {
         object info = app.New("VSPlayerUnitInfo");
         app.Set(info, "name", name);
-        return app.Call(Main(app), player0 ? "CreateUnitPlayer0" : "CreateUnitEnemy1", info, 1, 0f);
+        return app.Call(BattleMain(app), player0 ? "CreateUnitPlayer0" : "CreateUnitEnemy1", info, 1, 0f);
     }
 
     static float Speed(App app, object u) { return (float)app.Get(app.Get(u, "engine"), "moveSpeed"); }
@@ -43,7 +43,7 @@ public class SkillTests
     public void B3_AClickSkillCastsOnPressSpendsItsPointsAndTheMaskShowsItsCooldown()
     {
         App app = Battle("SummonLight");
-        app.Set(app.Get(Main(app), "player0Building"), "skillPoint", 6);
+        app.Set(app.Get(BattleMain(app), "player0Building"), "skillPoint", 6);
         app.Do("wait 0.1");
         Assert.Contains("text=\"6\"", app.Line("Canvas/TextSkillPoints"));
         Assert.Equal(6, Regex.Matches(app.Do("show Canvas/SkillPointGrid"), "image=SkillPoint").Count);
@@ -64,7 +64,7 @@ public class SkillTests
     public void ALaneSkillIsRefusedWhenShortOrBusyAndItsDebuffSlowsUntilItsTimeEnds()
     {
         App app = Battle();
-        object yard = app.Get(Main(app), "player0Building");
+        object yard = app.Get(BattleMain(app), "player0Building");
         object foe = Unit(app, false, "Heavy2", 0f, 300f);
         app.Set(yard, "skillPoint", 2);
         app.Do("drag Canvas/Skill Lanes/Lane1");
@@ -105,7 +105,7 @@ public class SkillTests
         App app = Battle("AttackDown");
         object foe = Unit(app, false, "Heavy2", 0f, 400f), boss = Unit(app, false, "Alien_Boss1b", -500f, 300f);
         object ranger = Unit(app, true, "Medic1", 500f, 0f);
-        app.Set(app.Get(Main(app), "player0Building"), "skillPoint", 5);
+        app.Set(app.Get(BattleMain(app), "player0Building"), "skillPoint", 5);
         // A position skill: the orb flies to where it is dropped and lowers the attack of what it hits.
         Assert.Contains("Ion.1 sprite=Ion", app.Do("drag Canvas/Skill Lanes/Lane1", "show Bullets"));
         Assert.Equal(130f, Speed(app, ranger));
@@ -145,9 +145,9 @@ public class SkillTests
     public void B8_TheEnemyCommanderCastsItsSkillThroughItsBuildingWhenBehind()
     {
         App app = Battle(mission: 3);
-        object yard = app.Get(Main(app), "player1Building");
+        object yard = app.Get(BattleMain(app), "player1Building");
         app.Do("down Canvas/UnitButtons/Unit1", "up Canvas/UnitButtons/Unit1", "drag Canvas/UnitButtons/Unit1 Lanes/Lane2", "wait 3.5");
-        app.Set(Main(app), "gameTimer", 60f);
+        app.Set(BattleMain(app), "gameTimer", 60f);
         app.Set(yard, "skillPoint", 5);
         string shots = app.Do("wait 1.1", "show Bullets");
         Assert.Equal(2, app.Get(yard, "skillPoint"));
@@ -168,11 +168,11 @@ public class SkillTests
     public void MerchantsThatArriveCountTowardTheWinAndPay()
     {
         App app = Battle(mission: 5);
-        object escort = ((IList)app.Get(Main(app), "_events"))[0];
+        object escort = ((IList)app.Get(BattleMain(app), "_events"))[0];
         app.Set(escort, "passCount", 12);
         Assert.Contains("Still to arrive: 3", app.Do("wait 20") + app.Line("Canvas/TextQuestInfo"));
         app.Do("wait 10");
-        Assert.Equal(600, app.Get(Main(app), "moneyBattleGet"));
+        Assert.Equal(600, app.Get(BattleMain(app), "moneyBattleGet"));
         Assert.Contains("Victory", app.Line("Canvas/BattleEnd/TextResult"));
     }
 }
