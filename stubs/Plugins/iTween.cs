@@ -10,7 +10,7 @@ using UnityEngine;
 
 public class iTween
 {
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { loop }
 
     public enum EaseType { linear }
 

@@ -44,8 +44,6 @@ namespace UnityEngine
 
         public static void Log(object message) { sink?.Invoke(Convert.ToString(message)); }
 
-        public static void LogWarning(object message) { sink?.Invoke("Warning: " + message); }
-
         public static void LogError(object message) { sink?.Invoke("Error: " + message); }
     }
 

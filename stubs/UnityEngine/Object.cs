@@ -36,11 +36,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Runtime.Clone(original, parent); }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return Instantiate(original, position, rotation, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             T copy = (T)Runtime.Clone(original, parent);
@@ -49,8 +44,6 @@ namespace UnityEngine
             t.rotation = rotation;
             return copy;
         }
-
-        public static Object Instantiate(Object original) { return Runtime.Clone(original, null); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
@@ -77,8 +70,6 @@ namespace UnityEngine
         internal bool isAsset;
         public string tag = "Untagged";
         public int layer;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] types)
         {
@@ -127,8 +118,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 
-        public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-
         public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
@@ -136,10 +125,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) { return transform.GetComponentInChildren<T>(includeInactive); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
-
-        public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -184,13 +169,7 @@ namespace UnityEngine
 
         public override string name { get { return go.name; } set { go.name = value; } }
 
-        public string tag { get { return go.tag; } set { go.tag = value; } }
-
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
@@ -217,15 +196,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            List<T> list = new List<T>();
-            for (Transform t = transform; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
-        }
-
-        public bool CompareTag(string t) { return go.tag == t; }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -259,7 +229,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal readonly List<Runtime.Invocation> invokes = new List<Runtime.Invocation>();
         internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -269,26 +238,5 @@ namespace UnityEngine
             c.Step();
             return c;
         }
-
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.ToList()) if (c.root == routine) c.Stop(); }
-
-        public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToList()) c.Stop(); }
-
-        public void Invoke(string methodName, float time) { invokes.Add(new Runtime.Invocation(methodName, Time.time + time, -1f)); }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            invokes.Add(new Runtime.Invocation(methodName, Time.time + time, repeatRate));
-        }
-
-        public void CancelInvoke() { invokes.Clear(); }
-
-        public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-
-        public bool IsInvoking(string methodName) { return invokes.Any(i => i.method == methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

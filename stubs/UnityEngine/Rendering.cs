@@ -102,8 +102,6 @@ namespace UnityEngine
         [SerializeField] MinMaxGradient startColor = new MinMaxGradient { color = Color.white };
         float playedAt = float.NegativeInfinity;
 
-        public bool isPlaying { get { return IsAlive(); } }
-
         public MainModule main { get { return new MainModule { system = this }; } }
 
         public void Play() { playedAt = Time.time; }
@@ -115,8 +113,6 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public Keyframe[] keys;
-
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
         public float Evaluate(float time)
         {
@@ -132,7 +128,5 @@ namespace UnityEngine
     public struct Keyframe
     {
         public float time, value;
-
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 }

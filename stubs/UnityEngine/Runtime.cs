@@ -1,7 +1,7 @@
 // Stand-in for the Unity player loop. It keeps the live objects, calls Awake, OnEnable, Start,
-// Update, LateUpdate, OnDisable and OnDestroy by name, steps coroutines and Invoke timers, copies
-// objects for Instantiate and swaps scenes. The host (example/) calls Reset, Frame, BuildAsset and
-// BuildScene; the game's scripts never call it directly.
+// Update, LateUpdate, OnDisable and OnDestroy by name, steps coroutines, copies objects for
+// Instantiate and swaps scenes. The host (example/) calls Reset, Frame, BuildAsset and BuildScene;
+// the game's scripts never call it directly.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,14 +12,6 @@ namespace UnityEngine
 {
     public static class Runtime
     {
-        internal class Invocation
-        {
-            public string method;
-            public float time, repeat;
-
-            public Invocation(string method, float time, float repeat) { this.method = method; this.time = time; this.repeat = repeat; }
-        }
-
         internal static bool buildingAsset;
         static int deferDepth;
         static readonly List<GameObject> roots = new List<GameObject>();
@@ -238,13 +230,6 @@ namespace UnityEngine
             {
                 if (mb.destroyed || !mb.gameObject.activeInHierarchy) continue;
                 foreach (Coroutine c in mb.coroutines.ToList()) c.Tick();
-                foreach (Invocation i in mb.invokes.ToList())
-                {
-                    if (Time.time + 1e-4f < i.time || mb.destroyed) continue;
-                    if (i.repeat > 0f) i.time += i.repeat;
-                    else mb.invokes.Remove(i);
-                    Call(mb, i.method);
-                }
             }
             foreach (MonoBehaviour mb in behaviours.ToList())
                 if (!mb.destroyed && mb.started && mb.isActiveAndEnabled) Call(mb, "LateUpdate");
@@ -364,8 +349,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -389,7 +372,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object waiting;
         float until;
@@ -399,7 +381,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            root = routine;
             stack.Push(routine);
         }
 

@@ -63,8 +63,6 @@ namespace UnityEngine
             _parent.children.Insert(Mathf.Clamp(index, 0, _parent.children.Count), this);
         }
 
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
-
         public Vector3 lossyScale
         {
             get
@@ -95,8 +93,6 @@ namespace UnityEngine
 
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = rotation * Vector3.Scale(p, lossyScale);
@@ -110,13 +106,7 @@ namespace UnityEngine
             return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
         public Vector3 TransformVector(Vector3 v) { return rotation * Vector3.Scale(v, lossyScale); }
-
-        public void Translate(Vector3 v) { Translate(v, Space.Self); }
-
-        public void Translate(Vector3 v, Space space) { position += space == Space.Self ? rotation * v : v; }
 
         public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 
@@ -133,10 +123,6 @@ namespace UnityEngine
             return t;
         }
 
-        public Transform FindChild(string path) { return Find(path); }
-
-        public void DetachChildren() { foreach (Transform c in children.ToList()) c.parent = null; }
-
         public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
@@ -149,7 +135,7 @@ namespace UnityEngine
         }
     }
 
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public class RectTransform : Transform
     {

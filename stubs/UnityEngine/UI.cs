@@ -59,8 +59,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { calls += call; }
 
-        public void RemoveAllListeners() { calls = null; }
-
         public void Invoke()
         {
             InvokePersistent(null);
@@ -73,8 +71,6 @@ namespace UnityEngine.Events
         UnityAction<T0> calls;
 
         public void AddListener(UnityAction<T0> call) { calls += call; }
-
-        public void RemoveAllListeners() { calls = null; }
 
         public void Invoke(T0 arg)
         {
@@ -163,7 +159,7 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
