@@ -1,13 +1,10 @@
 /// <summary>
-/// Picks the font that the current language's texts are shown in, named in the language's Core
-/// texts.
+/// Sets up the fonts of the current language's texts at the start; the stand-in draws no text,
+/// so there is no font to pick.
 /// </summary>
 public class AlralioFontLocalizeMgr
 {
-    public static string fontName = string.Empty;
-
     public static void Init()
     {
-        fontName = CibaLocalization.GetCore("Font", "Name");
     }
 }

@@ -21,7 +21,6 @@ public class AppointLance : MonoBehaviour, IBullet
     protected AttackInfo m_Info;
     protected Unit m_myUnit;
     protected int m_Faction;
-    protected int m_PlayerId;
     protected string hitEffect = string.Empty;
     protected Vector2[] m_UV = new Vector2[4];
     protected MeshFilter _filter;
@@ -49,7 +48,6 @@ public class AppointLance : MonoBehaviour, IBullet
     public virtual void Init(Vector3 p, Vector3 dir, Unit fromUnit, int playerId, AttackInfo attackInfo)
     {
         m_myUnit = fromUnit;
-        m_PlayerId = playerId;
         m_Info = attackInfo;
         gameObject.layer = LayerManager.GetLayer(playerId).bulletLayer;
         EndAttack();

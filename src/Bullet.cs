@@ -21,7 +21,6 @@ public class Bullet : MonoBehaviour, IBullet
     [HideInInspector]
     public float rotateSpeed;
 
-    protected Model m_Model;
     protected int m_Faction;
     protected int m_PlayerId;
     protected Unit m_myUnit;
@@ -32,7 +31,6 @@ public class Bullet : MonoBehaviour, IBullet
 
     public virtual void New(Model model, InfoBullet infoBullet, int faction)
     {
-        m_Model = model;
         m_Faction = faction;
         hitEffect = infoBullet.param.GetStr("hitEffect", hitEffect);
     }

@@ -5,7 +5,6 @@ using UnityEngine;
 /// </summary>
 public struct TargetPick
 {
-    public Collider2D collider;
     public Unit unit;
     public Shield shield;
     public Vector3 point;
@@ -17,7 +16,7 @@ public struct TargetPick
 
     static TargetPick _From(Collider2D collider, Vector3 point)
     {
-        TargetPick pick = new TargetPick { collider = collider, point = point };
+        TargetPick pick = new TargetPick { point = point };
         if (collider != null)
         {
             pick.shield = collider.GetComponent<Shield>();
