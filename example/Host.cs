@@ -101,7 +101,7 @@ public class Host
 
     static PointerEventData Event(GameObject at)
     {
-        return new PointerEventData { position = at.transform.position, pressPosition = at.transform.position, pointerPress = at };
+        return new PointerEventData { position = at.transform.position };
     }
 
     void Pointer<T>(string path, Action<T, PointerEventData> call) where T : IEventSystemHandler

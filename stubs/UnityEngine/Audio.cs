@@ -10,15 +10,12 @@ namespace UnityEngine
         public bool loop;
         public float volume = 1f;
 
-        /// <summary>The clip that a one-shot played last.</summary>
-        public AudioClip lastOneShot { get; private set; }
-
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = clip != null; }
 
         public void Stop() { isPlaying = false; }
 
-        public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 }

@@ -94,7 +94,6 @@ namespace UnityEngine
         {
             internal ParticleSystem system;
 
-            public float duration { get { return system.duration; } set { system.duration = value; } }
             public MinMaxGradient startColor { get { return system.startColor; } set { system.startColor = value; } }
         }
 

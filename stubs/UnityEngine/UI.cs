@@ -91,9 +91,7 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) { }
 
         public Vector2 position;
-        public Vector2 pressPosition;
         public GameObject pointerDrag;
-        public GameObject pointerPress;
         public bool dragging;
         public Camera pressEventCamera;
     }
