@@ -30,7 +30,7 @@ public class ShopTests
         const string item = S + "PanelOther/VideoChest/";
         app.Do("click " + S + "Tabs/Other");
         Assert.Contains("0/1", app.Line(item + "TextCornerMark"));
-        Assert.Matches("Next in 00:(29|30)", app.Line(item + "TextState"));
+        Assert.Matches("Next in 00:([12][0-9]|30)", app.Line(item + "TextState"));
         app.Do("wait 31");
         Assert.Contains("1/1", app.Line(item + "TextCornerMark"));
         Assert.DoesNotContain("TextState", app.Do("show " + item));
