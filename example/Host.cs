@@ -21,7 +21,7 @@ public class Host
     {
         Runtime.Reset();
         if (dataPath != null) Application.persistentDataPath = dataPath;
-        UnityEngine.Debug.sink = null;
+        UnityEngine.Debug.sink = line => { if (line.StartsWith("Error: ")) output.AppendLine(line.Split('\n')[0]); };
         SceneManager.builder = Scenes.Build;
         SceneManager.loaded = name => output.AppendLine("scene " + name);
         Scenes.RegisterPrefabs();

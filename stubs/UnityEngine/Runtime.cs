@@ -109,7 +109,8 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                // As in the engine, a script's exception is logged and the frame goes on.
+                Debug.LogError(e.InnerException);
                 return null;
             }
         }
@@ -395,7 +396,10 @@ namespace UnityEngine
             while (!done)
             {
                 IEnumerator top = stack.Peek();
-                if (!top.MoveNext())
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception error) { Debug.LogError(error); Stop(); return; }
+                if (!more)
                 {
                     stack.Pop();
                     if (stack.Count == 0) { Stop(); return; }
