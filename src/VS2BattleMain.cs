@@ -87,7 +87,6 @@ class VS2BattleMain : MonoBehaviour
         initFail = false;
         CibaLocalization.sceneName = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
         Common.Init();
-        VSAudioPlayer.Init();
     }
 
     void OnDestroy()

@@ -20,7 +20,6 @@ public class VSShopPanel : MonoBehaviour
     {
         CibaNetworkTime.Init();
         Common.Init();
-        VSAudioPlayer.Init();
         VSWorldData.TimeRefresh();
         InfoShop.Init();
         foreach (InfoShop infoShop in InfoShop.shopList)

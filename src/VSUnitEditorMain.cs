@@ -28,7 +28,6 @@ public class VSUnitEditorMain : MonoBehaviour
 
 		CibaNetworkTime.Init();
 		CibaLocalization.sceneName = SceneManager.GetActiveScene().name;
-		VSAudioPlayer.Init();
 
 		Common.Init(GameState.UnitEditor);
 		VSMissionDefine.SetDiffcult();
@@ -54,7 +53,7 @@ public class VSUnitEditorMain : MonoBehaviour
 
 
 		Time.timeScale = 1f;
-		CibaGlobal.pause = false;
+		Common.pause = false;
 	}
 
 	void Start()
