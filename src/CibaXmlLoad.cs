@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Xml;
 using UnityEngine;
 
@@ -13,7 +14,9 @@ public class CibaXmlLoad
 
     public static void SaveToSavePath(XmlDocument doc, string filename)
     {
-        doc.Save(CibaXmlFile.GetPathInSavePath(filename));
+        string path = CibaXmlFile.GetPathInSavePath(filename);
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        doc.Save(path);
     }
 
     /// <summary>

@@ -50,7 +50,6 @@ public class VSCustomUnitData
     public void SaveUnitDoc(int unitId, XmlDocument doc)
     {
         _docs[unitId] = doc;
-        Directory.CreateDirectory(Path.Combine(CibaGlobal.savePath, dirname));
         CibaXmlLoad.SaveToSavePath(doc, dirname + "/" + unitId);
     }
 
