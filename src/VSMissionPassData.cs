@@ -25,15 +25,6 @@ public class VSMissionPassData
 
     public const string filename = "VSMissionPass";
 
-    public static VSMissionPassData Load()
-    {
-        if (CibaXmlFile.ExistsInSavePath(VSMissionPassData.filename) == false)
-        {
-            return new VSMissionPassData();
-        }
-        return CibaXmlSerialize.LoadFromSavePath<VSMissionPassData>(VSMissionPassData.filename);
-    }
-
     public void Save()
     {
         CibaXmlSerialize.SaveToSavePath(this, VSMissionPassData.filename);

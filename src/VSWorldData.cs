@@ -40,7 +40,7 @@ public class VSWorldData
 
     public static void Load()
     {
-        missionPass = VSMissionPassData.Load();
+        missionPass = _Load<VSMissionPassData>(VSMissionPassData.filename);
         account = _Load<DataAccount>(DataAccount.filename);
         info = _Load<DataInfo>(DataInfo.filename);
         shopList = _Load<DataShopList>(DataShopList.filename);
