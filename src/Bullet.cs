@@ -68,6 +68,13 @@ public class Bullet : MonoBehaviour, IBullet
         m_AttackInfo.AttackOn(targetPick, transform.position, m_myUnit, hitEffect, m_Faction);
     }
 
+    /// <summary>
+    /// Turns the shot before each step of its flight; a plain shot flies straight.
+    /// </summary>
+    protected virtual void _Steer()
+    {
+    }
+
     protected virtual void Update()
     {
         if (Common.pause) return;
@@ -78,6 +85,7 @@ public class Bullet : MonoBehaviour, IBullet
             return;
         }
 
+        _Steer();
         float moveDistance = speed * Time.deltaTime;
         transform.position += m_Direction * moveDistance;
         m_LeftDistance -= moveDistance;

@@ -46,16 +46,8 @@ public class Missile : Bullet
         _SetDestOffset();
     }
 
-    protected override void Update()
+    protected override void _Steer()
     {
-        if (Common.pause) return;
-
-        if (m_DestroySelf || m_LeftDistance < 0)
-        {
-            _SelfDestory();
-            return;
-        }
-
         if (m_Dest != null && m_Dest.isValid)
         {
             Vector3 toDir = (m_Dest.position + m_LargeDestOffset - transform.position).Z0();
@@ -66,9 +58,5 @@ public class Missile : Bullet
         {
             _FindDest();
         }
-
-        float moveDistance = speed * Time.deltaTime;
-        transform.position += m_Direction * moveDistance;
-        m_LeftDistance -= moveDistance;
     }
 }
