@@ -27,12 +27,7 @@ public class AssembleUnit : Unit
         XmlElement l = PartDefine.GetLevelUpAdd(rootPart.name);
         XmlElement s = PartDefine.GetStarUpAdd(rootPart.name);
 
-        mainInfo.Clear();
-        mainInfo.LoadInfo(node);
-        UnitGainInfo gain = new UnitGainInfo();
-        gain.Load(b, l, s, rootPart);
-        mainInfo.Add(gain, true);
-        mainInfo.LoadChar(rootPart);
+        LoadMainInfo(node, b, l, s, rootPart);
 
         engine = new Engine();
         EngineGainInfo engineGain = new EngineGainInfo();

@@ -51,12 +51,7 @@ public class SimpleUnit : Unit
         XmlElement l = SimpleUnitDefine.GetLevelUpAdd(doc, PartType.MainFrame);
         XmlElement s = SimpleUnitDefine.GetStarUpAdd(doc, PartType.MainFrame);
 
-        mainInfo.Clear();
-        mainInfo.LoadInfo(mainFrame);
-        UnitGainInfo gain = new UnitGainInfo();
-        gain.Load(b, l, s, part);
-        mainInfo.Add(gain, true);
-        mainInfo.LoadChar(part);
+        LoadMainInfo(mainFrame, b, l, s, part);
         mainInfo.Apply(this);
 
         EngineGainInfo engineGain = new EngineGainInfo();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Xml;
 using UnityEngine;
 
 /// <summary>
@@ -161,6 +162,20 @@ public class Unit : MonoBehaviour
     {
         _aimTarget = null;
         _faceDir = dir.Z0();
+    }
+
+    /// <summary>
+    /// Takes the main frame's hull from its node, with what its part gives at its level and star
+    /// from the attribute nodes, and the part's traits.
+    /// </summary>
+    protected void LoadMainInfo(XmlElement node, XmlElement b, XmlElement l, XmlElement s, Part part)
+    {
+        mainInfo.Clear();
+        mainInfo.LoadInfo(node);
+        UnitGainInfo gain = new UnitGainInfo();
+        gain.Load(b, l, s, part);
+        mainInfo.Add(gain, true);
+        mainInfo.LoadChar(part);
     }
 
     /// <summary>
