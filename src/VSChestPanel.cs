@@ -61,11 +61,8 @@ public class VSChestPanel : MonoBehaviour
             for (int i = 0; i < chestCount; i++)
             {
                 VSResearch.RandomRewardInfo info = VSWorldData.reserach.RandomBlueprintByCount(CibaRandom.Range(2, 6));
-                if (info != null)
-                {
-                    VSWorldData.reserach.Add(info.name, info.count);
-                    lines.Add(CibaLocalization.FormatUI("ChestBlueprintItem", info.name, info.count));
-                }
+                VSWorldData.reserach.Add(info.name, info.count);
+                lines.Add(CibaLocalization.FormatUI("ChestBlueprintItem", info.name, info.count));
             }
             VSWorldData.reserach.Save();
         }
