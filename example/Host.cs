@@ -60,7 +60,7 @@ public class Host
                 case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
                 case "show": Show(arg); break;
                 case "scene": SceneManager.Open(arg); Runtime.Frame(); break;
-                case "quit": quit = true; break;
+                case "quit": quit = true; Runtime.Reset(); break;
                 default: output.AppendLine("unknown line: " + line); break;
             }
         }

@@ -13,5 +13,7 @@ public static class Program
         {
             Console.Write(host.Run(line));
         }
+        // The end of input quits as `quit` does: the open scene's objects are disabled and destroyed.
+        if (!host.quit) Console.Write(host.Run("quit"));
     }
 }

@@ -107,7 +107,8 @@ public class AppointLance : MonoBehaviour, IBullet
         _growth = Mathf.Min(1f, _growth + Time.deltaTime / growTime);
         _OnUpdateMesh(_growth, length);
 
-        _attackTimer -= Time.deltaTime;
+        // The hits' timer runs once the beam is grown, so the first two are a whole interval apart.
+        _attackTimer -= _growth >= 1f ? Time.deltaTime : 0f;
         if (_growth >= 1f && _attackTimer <= 0f)
         {
             _attackTimer += m_Info.dsc;

@@ -99,6 +99,11 @@ public class EditorTests
         string[] expected = { "HP \"850\"", "MoveSpeed \"60\"", "ShieldHP \"300\"", "Attack \"62\"", "Power 12</color>/16", "ArmorLeft \"10\"", "ArmorRight \"0\"" };
         foreach (string e in expected)
             Assert.Contains(e.Split(' ')[1], app.Line(Info + e.Split(' ')[0] + "/Value"));
+        // Two lasers of one model keep their own traits: (15+5)·2 + (15+2)·2.
+        string laser = "<PartData id=\"30000{0}\" name=\"Laser\" level=\"1\" quality=\"1\" valueRate=\"1\"><Characteristic type=\"WeaponAttackAdd\" base=\"{1}\" /></PartData>";
+        App two = Editor(1, 1, "PartWarehouse/WeaponLight", "<PartWarehouse>" + string.Format(laser, 1, 5) + string.Format(laser, 2, 2) + "</PartWarehouse>",
+            "Unit/1", "<Unit><Info name=\"Custom1\" /><Root id=\"100001\"><Slot slot=\"SlotWeaponL\" id=\"300001\" /><Slot slot=\"SlotWeaponR\" id=\"300002\" /></Root></Unit>");
+        Assert.Contains("\"74\"", two.Line(Info + "Attack/Value"));
     }
 
     [Fact]

@@ -109,7 +109,7 @@ public class FxTests
         object info = app.New("AttackInfo"), at = app.New("UnityEngine.Vector3", 0f, 300f, 0f);
         app.Call(info, "AttackOn", app.Call("TargetPick", "From", unit, at), at, null, "Small", 1);
         Assert.Contains("Core sprite=Core color=#4C99FFFF", app.Do("wait 0.05", "show Hit.Small"));
-        Assert.Contains("Glow sprite=Glow color=#4C99FF80", app.Do("wait 0.1", "show Hit.Small"));
+        Assert.Contains("Glow sprite=Glow color=#4C99FF80", app.Do("wait 0.07", "show Hit.Small"));
         Assert.Contains("not active", app.Do("wait 0.3", "show Hit.Small"));
 
         var pools = (System.Collections.IDictionary)app.Get("EffectManager", "_pools");
@@ -147,8 +147,13 @@ public class FxTests
         Assert.Equal("(0.0, -350.0, 0.0)", app.Get(camera, "position").ToString());
 
         BaseHp(app, 1, 0);
-        app.Do("wait 0.6");
-        Assert.True((float)app.Get(shake, "m_ShakerTimer") > 0f);
+        // At a phone's frame the swings move the camera off its rest, then it rests again.
+        float[] offsets = Enumerable.Range(0, 30).Select(i =>
+        {
+            app.Do("wait 0.01");
+            return System.Math.Abs((float)app.Get(camera, "position.x")) + System.Math.Abs((float)app.Get(camera, "position.y") + 350f);
+        }).ToArray();
+        Assert.Contains(offsets, d => d > 1f);
         object end = app.Get(app.All("VSBattleEndUI")[0], "transform");
         Assert.Equal("(0.0, 100.0)", app.Get(end, "offsetMin").ToString());
         Assert.Equal("(0.0, -100.0)", app.Get(end, "offsetMax").ToString());

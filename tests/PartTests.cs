@@ -149,7 +149,11 @@ public class PartTests
         Assert.Contains("Level up for 200 Money", app.Line(Pop + "Show/TextLevelUpCost"));
         app.Do("click " + Pop + "Buttons/OperButton#2");
         Assert.Contains("Level 2", app.Line(Pop + "Show/TextLevel"));
-        app.Do("click " + View + "Grid/Frame" + Button);
+        // A quit closes the page as the engine does, so its save on disable keeps the level.
+        app.Do("quit");
+        Assert.Contains("level=\"2\"", app.File("PartWarehouse/WeaponLight.xml"));
+        app = new App(app.dataPath, "VSMainMenu");
+        app.Do("click " + W + "Tabs/Warehouse", "click " + View + "TypeFilter/WeaponLight", "click " + View + "Grid/Frame" + Button);
         Assert.Contains("[button off]", app.Line(Pop + "Buttons/OperButton#2"));
         app.Do("click " + Pop + "Buttons/OperButton", "click " + W + "Tabs/Make");
         Assert.Contains("money=\"" + (5000 - 200 + 300 + 50 * 29 * 3) + "\"", app.File("VSAccount.xml"));

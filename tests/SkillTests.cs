@@ -96,7 +96,7 @@ public class SkillTests
         Assert.Equal(2, Regex.Matches(app.Do("wait 2", "show Units"), @"Attacker1 sprite=Attacker1 color=#4C99FFFF at \(-?60\.0").Count);
         app.Set(super, "curHp", 400);
         app.Do("wait 1");
-        Assert.InRange(Hp(app, super), 470, 500);
+        Assert.InRange(Hp(app, super), 450, 480);
     }
 
     [Fact]
@@ -117,7 +117,8 @@ public class SkillTests
         Assert.Equal(36, Attack(app, boss));
         app.Do("wait 5.2");
         Assert.Equal(12, Attack(app, foe));
-        Assert.Equal(1600, Hp(app, boss));
+        // 50 or 51 heals of 12, as the last frame falls against the buff's end.
+        Assert.InRange(Hp(app, boss), 1600, 1612);
         Assert.Equal(24, Attack(app, boss));
     }
 

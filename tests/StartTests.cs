@@ -13,7 +13,7 @@ public class StartTests
 
         App later = new App(first.dataPath);
         Assert.DoesNotContain("MessageBoxStory", later.Do("show"));
-        var shown = Enumerable.Range(0, 9).Select(i => later.Line("Canvas/TextProgress") + (i < 8 ? later.Do("wait 0.05") : "")).ToList();
+        var shown = Enumerable.Range(0, 9).Select(i => later.Line("Canvas/TextProgress") + (i < 8 ? later.Do("wait 0.03") : "")).ToList();
         var percents = shown.Select(s => int.Parse(Regex.Match(s, "(\\d+)%").Groups[1].Value)).ToList();
         Assert.Equal(70, percents[0]);
         Assert.True(percents.Last() >= 97 && percents.SequenceEqual(percents.OrderBy(p => p)));

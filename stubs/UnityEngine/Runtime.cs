@@ -28,7 +28,7 @@ namespace UnityEngine
         internal static event Action physicsTick;
 
         /// <summary>Seconds a frame lasts.</summary>
-        public const float FrameStep = 0.05f;
+        public const float FrameStep = 1f / 30f;
 
         /// <summary>Drops every object and timer, so a new run starts from nothing.</summary>
         public static void Reset()
@@ -312,7 +312,8 @@ namespace UnityEngine
         {
             if (v == null || engine) return true;
             if (typeof(Delegate).IsAssignableFrom(type)) return false;
-            if (type.IsValueType || type == typeof(string) || v is Object || v is Array || v is IList || v is Events.UnityEventBase) return true;
+            // As the inspector, a list is copied only as List<T> itself: a class derived from one is not.
+            if (type.IsValueType || type == typeof(string) || v is Object || v is Array || v is IList && v.GetType().IsGenericType || v is Events.UnityEventBase) return true;
             return type.IsSerializable && type.Namespace != null && !type.Namespace.StartsWith("System");
         }
 
