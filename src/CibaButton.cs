@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// A button that checks before it acts: UpdateState asks the check, which may set errorMsg, and
-/// makes the button interactable or not. A click on an interactable button runs the click; a
-/// click on a blocked one runs the error, so the reason can be shown.
+/// makes the button interactable or not. A click asks the check again, then runs the click if it
+/// passes, or the error if not, so the reason can be shown.
 /// </summary>
 public class CibaButton : Button
 {
@@ -15,7 +15,7 @@ public class CibaButton : Button
     public VSAudio clickAudio = VSAudio.UIButtonClick;
 
     [HideInInspector]
-    public string errorMsg = string.Empty;
+    public string errorMsg;
 
     Action<CibaButton> _onClick;
     Func<CibaButton, bool> _onCheck;
@@ -43,6 +43,7 @@ public class CibaButton : Button
 
     protected virtual void OnClick()
     {
+        UpdateState();
         if (interactable)
         {
             VSAudioPlayer.PlayOneShot(clickAudio);

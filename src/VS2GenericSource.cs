@@ -15,6 +15,7 @@ public partial class VS2GenericSource {
     private Transform modelPos;
     private Unit _unit;
     private Unit _unitBasic;
+    private int _levelNoFleet;
 
     /// <summary>
     /// A shared empty source; with isEmpty true, the views hide their content for it.
@@ -233,7 +234,7 @@ public partial class VS2GenericSource {
     public int level {
         get {
             if (!isInFleet) {
-                return 0;
+                return _levelNoFleet;
             }
 
             if (type == GenericType.Unit || type == GenericType.Turret || type == GenericType.Base) {
@@ -427,6 +428,7 @@ public partial class VS2GenericSource {
         this.isEmpty = false;
         this.type = type;
         this.name = name;
+        this._levelNoFleet = level;
         this.player = PlayerData.player[0];
         this.modelPos = VS2FleetMain.instance.nodeUnitModelList;
         Refresh();

@@ -27,10 +27,13 @@ public class EditorTests
 
     static string Doc(App app) { return app.File("Unit/1.xml"); }
 
+    /// <summary>A second unit, Beta, on frigate 100002 at level 1.</summary>
+    static readonly string[] Beta = { "Unit/2", "<Unit><Info name=\"Custom2\" /><Data nickName=\"Beta\" /><Root id=\"100002\" /></Unit>", "PartWarehouse/MainFrame", Parts("Frigate", 100001, 100002) };
+
     [Fact]
     public void E1_TheEditorOpensOnTheChosenUnitAndStepsThroughUnits()
     {
-        App app = Editor(1, 1, "Unit/2", "<Unit><Info name=\"Custom2\" /><Data nickName=\"Beta\" /><Root id=\"100002\" /></Unit>", "PartWarehouse/MainFrame", Parts("Frigate", 100001, 100002));
+        App app = Editor(1, 1, Beta);
         Assert.Contains("Alpha", app.Line(Info + "NickName"));
         Assert.Contains("[button off]", app.Line(M + "UnitSelect/ButtonPrev"));
         app.Do("click " + M + "UnitSelect/ButtonNext");
@@ -104,12 +107,14 @@ public class EditorTests
     [Fact]
     public void E5_TheMainFrameLevelsUpForMoneyUpToTheBaseAndThirty()
     {
-        App app = Editor(1, 2);
+        App app = Editor(1, 2, Beta);
         app.Do("click " + Info + "ButtonLevelUp");
         Assert.Contains("\"930\"", app.Line(Info + "HP/Value"));
         Assert.Contains("level=\"2\"", app.File("PartWarehouse/MainFrame.xml"));
         Assert.Contains("money=\"4800\"", app.File("VSAccount.xml"));
         Assert.Contains("Level the base up first.", app.Do("click " + Info + "ButtonLevelUp", "show PopupTextWindow"));
+        app.Do("click " + M + "UnitSelect/ButtonNext", "click " + Info + "ButtonLevelUp");
+        Assert.Contains("money=\"4600\"", app.File("VSAccount.xml"));
         Assert.Contains("Level 30 is the highest.", Editor(30, 40).Do("click " + Info + "ButtonLevelUp", "show PopupTextWindow"));
         App part = Editor();
         part.Do("click " + M + "Layers/Weapon", "click " + Inside + Drag);

@@ -65,7 +65,7 @@ public class PartTests
         Assert.DoesNotContain("300003", queue);
         Assert.Contains("DeleteMask", app.Do("show " + View + "Grid/Frame#2"));
         app.Do("click " + View + "Grid/Frame#2" + Button);
-        Assert.Contains("Sold in 59:", app.Line(Pop + "Show/TextRemark"));
+        Assert.Matches("\"59:5. left\"", app.Line(Pop + "Show/TextRemark"));
 
         Past(app, "PartDelete.xml", "timeDelete");
         App later = new App(app.dataPath, "VSMainMenu");
@@ -132,7 +132,8 @@ public class PartTests
         Assert.Matches("(30:00|29:5.) left", app.Line("PopupPartProductInfoWindow/State/TextState"));
         app.Do("click PopupPartProductInfoWindow/Background", "click " + P + "Grid/Product#2", "click " + B + "#3");
         Assert.Contains("PowerCell", app.File("PartWarehouse/ModuleNormal.xml"));
-        app.Do("click " + P + "Grid/Product#2", "click " + B);
+        Assert.Contains("nothing at PopupTextWindow", app.Do("click " + P + "Grid/Product#2", "click " + B + "#3", "show PopupTextWindow"));
+        app.Do("click " + B);
         Assert.Contains("Production 1/40", app.Line(P + "TextCapacity"));
         Assert.Contains("money=\"3200\" bill=\"20\" productPoint=\"50\"", app.File("VSAccount.xml"));
 
@@ -144,13 +145,14 @@ public class PartTests
     [Fact]
     public void P7_ThePopupSellsForMoneyAndLevelsUpToThirty()
     {
-        App app = App.Menu("VSAccount", Rich, "PartWarehouse/WeaponLight", Lasers("1 1", "2 1 30"));
-        app.Do("click " + W + "Tabs/Warehouse", "click " + View + "TypeFilter/WeaponLight", "click " + View + "Grid/Frame#2" + Button);
+        App app = new App(App.Save("PlayerPrefs.txt", "VSGameSetting_played=1", "VSAccount", Rich, "PartWarehouse/WeaponLight", Lasers("1 1", "2 1 30")));
+        app.Do("wait 1", "click " + W + "Tabs/Warehouse", "click " + View + "TypeFilter/WeaponLight", "click " + View + "Grid/Frame#2" + Button);
         Assert.Contains("Level up for 200 Money", app.Line(Pop + "Show/TextLevelUpCost"));
         app.Do("click " + Pop + "Buttons/OperButton#2");
         Assert.Contains("Level 2", app.Line(Pop + "Show/TextLevel"));
         app.Do("click " + View + "Grid/Frame" + Button);
         Assert.Contains("[button off]", app.Line(Pop + "Buttons/OperButton#2"));
+        Assert.Contains("Level 30 is the highest.", app.Do("click " + Pop + "Buttons/OperButton#2", "show PopupTextWindow"));
         app.Do("click " + Pop + "Buttons/OperButton", "click " + W + "Tabs/Make");
         Assert.Contains("money=\"" + (5000 - 200 + 300 + 50 * 29 * 3) + "\"", app.File("VSAccount.xml"));
         Assert.Contains("level=\"2\"", app.File("PartWarehouse/WeaponLight.xml"));

@@ -37,6 +37,8 @@ public class ResearchTests
         Assert.Equal(50, app.Get("VSWorldData", "account.money"));
         Assert.Contains("text=\"200 money\" color=#FF0000FF", app.Line(T + "Info/LevelUp/TextCost"));
         Assert.Contains("level=\"2\"", app.File("VSFleet.xml"));
+        app.Do("click " + T + "Tabs/Middle", "wait 0.5", "down " + T + "Content2/Card1");
+        Assert.Contains("text=\"150 money\"", app.Line(T + "Info/LevelUp/TextCost"));
     }
 
     [Fact]
