@@ -63,7 +63,7 @@ class MEStone : MissionEvent
         var vs = VS2BattleMain.instance;
         var unitAI = (VSUnitAI_Stone)vs.CreateUnitOther(1, "StonePlayer", _mission.level, _mission.star, typeof(VSUnitAI_Stone));
         // Stone positions scale move channels 0 and 2 by 1.55.
-        var startPos = new Vector3(VSConst.battleVSmoveChannelPosX[0] * 1.55f, genPosY, 0) + offset;
+        unitAI.transform.position = new Vector3(VSConst.battleVSmoveChannelPosX[0] * 1.55f, genPosY, 0) + offset;
         var endPos = new Vector3(VSConst.battleVSmoveChannelPosX[2] * 1.55f, genPosY + offset.y, 0);
     }
 }

@@ -165,6 +165,14 @@ public class SkillTests
     }
 
     [Fact]
+    public void StonesStandWhereTheirWavePlacesThem()
+    {
+        App app = Battle(mission: 4);
+        string field = app.Do("wait 11", "show Units");
+        Assert.Equal(3, Regex.Matches(field, @"StonePlayer sprite=Stone color=#FF594CFF at \((-775\.0, 0\.0|-916\.4, -?141\.4)\)").Count);
+    }
+
+    [Fact]
     public void MerchantsThatArriveCountTowardTheWinAndPay()
     {
         App app = Battle(mission: 5);
