@@ -76,6 +76,9 @@ public class BattleTests
         object yard = app.Get(BattleMain(app), "player1Building");
         app.Set(yard, "point", 6);
         Assert.Equal(2, app.Call(yard, "CreateUnit", 1, 1, 2));
+        object light = app.New("VSPlayerUnitInfo");
+        app.Set(light, "name", "Light2");
+        app.Call(BattleMain(app), "CreateUnitPlayer0", light, 0, 0f);
         app.Do("down Canvas/UnitButtons/Unit1", "up Canvas/UnitButtons/Unit1", "drag Canvas/UnitButtons/Unit1 Lanes/Lane1", "wait 15");
         dynamic lanes = app.Get(BattleMain(app), "chlUnits");
         object mine = app.Get(Enumerable.First(lanes[0][1]), "unit");
@@ -87,6 +90,8 @@ public class BattleTests
         Assert.True(Math.Abs(Y(app, nearest) - y) < 600f);
         app.Do("wait 1");
         Assert.Equal(y, Y(app, mine));
+        // A light unit halts 1000 short of lane 0's turret, within its reach, and fires at it.
+        Assert.Matches(@"Bullet.1 sprite=Bullet color=#4C99FFFF at \(-[45]\d\d\.0, [1-9]", app.Do("wait 11", "show Bullets"));
     }
 
     [Fact]
