@@ -63,9 +63,9 @@ public class BattleTests
         Assert.Contains("text=\"2\"", app.Line("Canvas/UnitButtons/Unit1/TextCount"));
         string field = app.Do("drag Canvas/UnitButtons/Unit1 Lanes/Lane1", "show Units");
         Assert.Equal(2, Regex.Matches(field, @"Middle1 sprite=Middle1 color=#4C99FFFF at \(0\.0, -1[23]\d\d").Count);
-        // 10 points less 2 x 3 leave 4: the 6-point Heavy1 waits until a point a second brings 6.
+        // 5 points less 2 x 2 leave 1: the 3-point Heavy1 waits until a point each 2 s brings 3.
         Assert.Contains("UnitFrameNoPoint", app.Line("Canvas/UnitButtons/Unit3"));
-        app.Do("wait 2.5");
+        app.Do("wait 4.5");
         Assert.Contains("UnitFrameNormal", app.Line("Canvas/UnitButtons/Unit3"));
     }
 
@@ -178,12 +178,12 @@ public class BattleTests
     {
         App app = Quiet();
         object yard = app.Get(BattleMain(app), "player0Building");
-        Assert.Equal(3, app.Call(yard, "CreateUnit", 1, 0, 5));
+        Assert.Equal(2, app.Call(yard, "CreateUnit", 1, 0, 5));
         Assert.Equal(1, app.Get(yard, "point"));
-        app.Call(yard, "Update", 2.5f);
+        app.Call(yard, "Update", 4.5f);
         Assert.Equal(3, app.Get(yard, "point"));
         app.Call(yard, "Update", 60f);
-        Assert.Equal(30, app.Get(yard, "point"));
+        Assert.Equal(15, app.Get(yard, "point"));
     }
 
     [Fact]

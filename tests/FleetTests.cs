@@ -111,6 +111,10 @@ public class FleetTests
     public void F6PopupLevelsUpAfterTheBaseAndUnlocksAReadyResearch()
     {
         App app = Fleet(2000, Customs.Append("VSResearch2").Append("<VSResearch><Item name=\"Middle2\" blueprintCount=\"10\" /></VSResearch>").ToArray());
+        // Missile1 costs two of the three build point pips.
+        string pips = app.Do("click " + P + "Slots/Unit2" + I, "show PopupUnitInfoWindow/BuildPoints", "click PopupUnitInfoWindow/Buttons/GenericOperButton#3");
+        Assert.Contains("Point1", pips);
+        Assert.DoesNotContain("Point2", pips);
         app.Do("click " + P + "Slots/Unit0" + I, "click PopupUnitInfoWindow/Buttons/GenericOperButton");
         Assert.Contains("Raise the base first.", app.Line("PopupTextWindow"));
         app.Do("click PopupUnitInfoWindow/Buttons/GenericOperButton#3", "click " + P + "Slots/Base", "click " + P + "BaseInfo/Buttons/GenericOperButton");
