@@ -63,9 +63,9 @@ public class BattleTests
         Assert.Contains("text=\"2\"", app.Line("Canvas/UnitButtons/Unit1/TextCount"));
         string field = app.Do("drag Canvas/UnitButtons/Unit1 Lanes/Lane1", "show Units");
         Assert.Equal(2, Regex.Matches(field, @"Middle1 sprite=Middle1 color=#4C99FFFF at \(0\.0, -1[23]\d\d").Count);
-        // 10 points less 2 x 3 leave 4: the 6-point Heavy1 waits until a point a second brings 6.
+        // 5 points less 2 x 2 leave 1: the 3-point Heavy1 waits until a point each 2 s brings 3.
         Assert.Contains("UnitFrameNoPoint", app.Line("Canvas/UnitButtons/Unit3"));
-        app.Do("wait 2.5");
+        app.Do("wait 4.5");
         Assert.Contains("UnitFrameNormal", app.Line("Canvas/UnitButtons/Unit3"));
     }
 
@@ -76,6 +76,9 @@ public class BattleTests
         object yard = app.Get(BattleMain(app), "player1Building");
         app.Set(yard, "point", 6);
         Assert.Equal(2, app.Call(yard, "CreateUnit", 1, 1, 2));
+        object light = app.New("VSPlayerUnitInfo");
+        app.Set(light, "name", "Light2");
+        app.Call(BattleMain(app), "CreateUnitPlayer0", light, 0, 0f);
         app.Do("down Canvas/UnitButtons/Unit1", "up Canvas/UnitButtons/Unit1", "drag Canvas/UnitButtons/Unit1 Lanes/Lane1", "wait 15");
         dynamic lanes = app.Get(BattleMain(app), "chlUnits");
         object mine = app.Get(Enumerable.First(lanes[0][1]), "unit");
@@ -87,6 +90,8 @@ public class BattleTests
         Assert.True(Math.Abs(Y(app, nearest) - y) < 600f);
         app.Do("wait 1");
         Assert.Equal(y, Y(app, mine));
+        // A light unit halts 1000 short of lane 0's turret, within its reach, and fires at it.
+        Assert.Matches(@"Bullet.1 sprite=Bullet color=#4C99FFFF at \(-[45]\d\d\.0, [1-9]", app.Do("wait 11", "show Bullets"));
     }
 
     [Fact]
@@ -173,12 +178,12 @@ public class BattleTests
     {
         App app = Quiet();
         object yard = app.Get(BattleMain(app), "player0Building");
-        Assert.Equal(3, app.Call(yard, "CreateUnit", 1, 0, 5));
+        Assert.Equal(2, app.Call(yard, "CreateUnit", 1, 0, 5));
         Assert.Equal(1, app.Get(yard, "point"));
-        app.Call(yard, "Update", 2.5f);
+        app.Call(yard, "Update", 4.5f);
         Assert.Equal(3, app.Get(yard, "point"));
         app.Call(yard, "Update", 60f);
-        Assert.Equal(30, app.Get(yard, "point"));
+        Assert.Equal(15, app.Get(yard, "point"));
     }
 
     [Fact]
