@@ -166,12 +166,20 @@ public class Unit : MonoBehaviour
 
     /// <summary>
     /// Takes the main frame's hull from its node, with what its part gives at its level and star
-    /// from the attribute nodes, and the part's traits.
+    /// from the attribute nodes, and the part's traits; in battle the part first takes its side's
+    /// research traits for its defence type, its name and all units.
     /// </summary>
     protected void LoadMainInfo(XmlElement node, XmlElement b, XmlElement l, XmlElement s, Part part)
     {
         mainInfo.Clear();
         mainInfo.LoadInfo(node);
+        if (Common.isInBattle)
+        {
+            GlobalChars chars = GlobalBattle.chars[playerId];
+            part.charList.AddRange(chars.GetDefenceTypeChars(defenceType));
+            part.charList.AddRange(chars.GetOrCreateUnitNameChars(unitName));
+            part.charList.AddRange(chars.commonChars);
+        }
         UnitGainInfo gain = new UnitGainInfo();
         gain.Load(b, l, s, part);
         mainInfo.Add(gain, true);

@@ -109,6 +109,7 @@ class VS2BattleMain : MonoBehaviour
 
         _mission = VSMissionDefine.missionData.Get(VSSetting.missionSelect);
         PlayerData.player[1] = _EnemyOf(_mission);
+        PlayerData.player[0].CalcGlobal();
 
         chlUnits = new CibaLinkedList<VSUnitAI>[2][];
         for (int p = 0; p < 2; p++)
@@ -258,6 +259,8 @@ class VS2BattleMain : MonoBehaviour
             blueprintBattleGet += _mission.blueprint;
             hasChest = VSSetting.isEndlessMode || !VSWorldData.missionPass.IsChestOpened(_mission.id);
             doubleRewardGotton = true;
+            VSWorldData.missionPass.SetPass(_mission.id);
+            VSWorldData.missionPass.Save();
         }
         uiPlay.battleEndUI.Show(playerId == 0);
     }

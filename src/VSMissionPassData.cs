@@ -42,7 +42,17 @@ public class VSMissionPassData
         return mission != null && mission.chestOpened;
     }
 
+    public void SetPass(int id)
+    {
+        _GetOrAdd(id).pass = true;
+    }
+
     public void SetChestOpened(int id)
+    {
+        _GetOrAdd(id).chestOpened = true;
+    }
+
+    Mission _GetOrAdd(int id)
     {
         Mission mission = missions.Find(m => m.id == id);
         if (mission == null)
@@ -50,6 +60,6 @@ public class VSMissionPassData
             mission = new Mission { id = id };
             missions.Add(mission);
         }
-        mission.chestOpened = true;
+        return mission;
     }
 }

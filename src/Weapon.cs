@@ -78,7 +78,7 @@ public abstract class Weapon : PartImp
 
     /// <summary>
     /// Takes the unit's weapon definition: the attack at the part's level, its damage kind and the
-    /// bonus that kind gives against each defence.
+    /// bonus that kind gives against each defence, with the player's research in battle.
     /// </summary>
     public void Init(Unit unit, XmlElement infoNode, XmlElement e_base, XmlElement e_levelup, XmlElement e_starup, Part part)
     {
@@ -86,7 +86,11 @@ public abstract class Weapon : PartImp
         _attackInfo.Load(e_base, e_levelup, e_starup, part);
         _attackInfo.damageType = CibaXmlUtils.ReadAttrEnum<DamageType>(infoNode, "damageType", DamageType.Normal);
         _attackInfo.antiList.LoadBase(_attackInfo.damageType);
-        if (part != null)
+        if (part != null && Common.isInBattle && unit.playerId == 0)
+        {
+            _attackInfo.antiList.LoadCharSimpleUnit(part, _attackInfo.damageType);
+        }
+        else if (part != null)
         {
             _attackInfo.antiList.LoadChar(part);
         }

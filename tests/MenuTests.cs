@@ -62,4 +62,21 @@ public class MenuTests
 
         Assert.DoesNotContain("Mission", Banner(33, 40));
     }
+
+    [Fact]
+    public void S5_AWonBattlePassesItsMissionAndTheBannerMovesOnWhileALossPassesNothing()
+    {
+        string save = App.Save("PlayerPrefs.txt", "VSSetting_missionSelect=3");
+        App lost = new App(save, "VSBattle");
+        BattleTests.BaseHp(lost, 0, 0);
+        lost.Do("wait 0.1");
+        Assert.Equal(false, lost.Call(lost.Get("VSWorldData", "missionPass"), "IsPass", 3));
+
+        App won = new App(save, "VSBattle");
+        BattleTests.BaseHp(won, 1, 0);
+        won.Do("wait 0.1");
+        Assert.Contains("<Mission id=\"3\" pass=\"true\"", won.File("VSMissionPass.xml"));
+        won.Do("wait 1", "click MessageBoxChest/ButtonOk", "click Canvas/BattleEnd/ButtonReturn", "wait 1", "click Canvas/FleetMain/ButtonPlay/Return", "wait 1");
+        Assert.Contains("Pass mission 5 for a new part", won.Line("Canvas/Mission/Text"));
+    }
 }

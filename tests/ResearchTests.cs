@@ -82,6 +82,17 @@ public class ResearchTests
         Assert.Equal(2, ((IList)app.Call(chars, "GetOrCreateUnitNameChars", "Turret")).Count);
     }
 
+    [Fact]
+    public void R2_LightAttackResearchRaisesALight1sShotsInBattle()
+    {
+        App app = BattleTests.Quiet(new App(App.Save("VSTechData", "<VSTech><Tech type=\"LightAttackAdd\" level=\"2\" /></VSTech>"), "VSBattle"));
+        object target = BattleTests.Unit(app, false, "Heavy2", 0f, 300f);
+        BattleTests.Fire(app, BattleTests.Unit(app, true, "Light1", 0f, -300f));
+        for (int i = 0; i < 30 && BattleTests.Hp(app, target) == 700; i++) app.Do("wait 0.1");
+        // A shot of 12 less Heavy2's 8 defence does 4; two levels of +5% make the 12 a 13: 5.
+        Assert.Equal(695, BattleTests.Hp(app, target));
+    }
+
     static object TechType(App app, string type) { return System.Enum.Parse(app.GameType("VSTechType"), type); }
 
     [Fact]
