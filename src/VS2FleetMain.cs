@@ -158,7 +158,7 @@ public class VS2FleetMain : MonoBehaviour
 
     /// <summary>
     /// Shared close handler for tech tree and driver dialogs: recomputes stats and reloads the
-    /// current category so the lists show updated values.
+    /// current category and the slots in use so the lists and slots show updated values.
     /// </summary>
     void _OnCloseMB()
     {       
@@ -168,6 +168,8 @@ public class VS2FleetMain : MonoBehaviour
         VSWorldData.player.CalcGlobal();
         VS2GenericSourceList.Recalc();
         VS2FleetUIEvent.ChangeItemType(VS2FleetUIEvent.curItemType);
+        foreach (VS2FleetInUseSlot slot in ui.panelFleetMain.GetComponentsInChildren<VS2FleetInUseSlot>())
+            slot.Refresh();
     }
 
     void Update()

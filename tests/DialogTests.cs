@@ -42,21 +42,32 @@ public class DialogTests
         Assert.Null(later.Call("VSDialog", "Find", System.Enum.Parse(later.GameType("VSDialogCondition"), "MissionPrepare"), 1));
     }
 
-    const string Drivers = "<VSDriverData><Item name=\"BaseShootGuard\"><Slot state=\"Installed\" driverName=\"Power_1\" level=\"3\" />" +
+    const string Drivers = "<VSDriverData><Item name=\"BaseShootGuard\"><Slot state=\"Installed\" driverName=\"Power_1\" level=\"4\" />" +
         "<Slot state=\"Installed\" driverName=\"Gone_1\" level=\"2\" /></Item></VSDriverData>";
+    const string B = "MessageBoxDriverUp/";
 
     [Fact]
-    public void S7InstalledDriversRaiseTheSkillAndTheirBoxShowsTheNextLevelsCost()
+    public void S7InstalledDriversRaiseTheSkillAndTheirBoxLevelsThemUpAndFillsEmptySlots()
     {
-        App app = FleetTests.Fleet(0, "VSDriverData", Drivers);
+        App app = FleetTests.Fleet(18600, "VSDriverData", Drivers, "VSResearch2", "<VSResearch><Item name=\"BaseShootGuard\" blueprintCount=\"194\" /></VSResearch>");
         Assert.Contains("text=\"3<color=#00ff00ff>(+2)</color>\"", app.Line("Canvas/FleetMain/Slots/Skill/Item(Clone)/Level"));
         app.Do("click Canvas/FleetMain/Slots/Skill/Item(Clone)", "click PopupSkillInfoWindow/Buttons/GenericOperButton#2");
-        Assert.Contains("Prodigy Lv3: +2 levels (next: 14000 money, 146 blueprints)", app.Line("MessageBoxDriverUp/Slot0"));
+        Assert.Contains("Prodigy Lv4: +2.5 levels (next: 18600 money, 194 blueprints)", app.Line(B + "Slot0"));
         // A driver no longer defined was emptied at the start.
-        Assert.Contains("Empty slot", app.Line("MessageBoxDriverUp/Slot1"));
-        Assert.Contains("Locked slot", app.Line("MessageBoxDriverUp/Slot4"));
+        Assert.Contains("Empty slot", app.Line(B + "Slot1"));
+        Assert.Contains("Locked slot", app.Line(B + "Slot4"));
+        // The level up pays the shown cost in money and the skill's blueprints, and saves.
+        Assert.Contains("Prodigy Lv5: +3 levels (next: 23200 money, 242 blueprints)", app.Do("click " + B + "Slot0", "show " + B + "Slot0"));
+        Assert.Contains("level=\"5\"", app.File("VSDriverData.xml"));
+        Assert.Contains("money=\"0\"", app.File("VSAccount.xml"));
+        Assert.Contains("\"BaseShootGuard\" blueprintCount=\"0\"", app.File("VSResearch2.xml"));
+        Assert.Contains("Not enough blueprints.", app.Do("click " + B + "Slot0", "show PopupTextWindow"));
+        Assert.Contains("Lv5", app.Line(B + "Slot0"));
+        // The skill allows only Cooldown drivers.
+        Assert.Contains("Quick hands Lv1", app.Do("click " + B + "Slot1", "show " + B + "Slot1"));
+        Assert.Contains("driverName=\"Cooldown_1\" level=\"1\"", app.File("VSDriverData.xml"));
         Assert.Contains("not active", app.Do("show Canvas/FleetMain"));
-        Assert.DoesNotContain("not active", app.Do("click MessageBoxDriverUp/ButtonClose", "show Canvas/FleetMain/Slots/Base"));
+        Assert.Contains("text=\"4<color=#00ff00ff>(+3)</color>\"", app.Do("click " + B + "ButtonClose", "show Canvas/FleetMain/Slots/Skill"));
     }
 
     [Fact]

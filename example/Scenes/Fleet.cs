@@ -242,7 +242,7 @@ static partial class Scenes
         VSMsgBoxDriverUp drivers = box.AddComponent<VSMsgBoxDriverUp>();
         drivers.textTitle = Ui.Text("TextTitle", box.transform);
         drivers.textSlots = new Text[5];
-        for (int i = 0; i < 5; i++) drivers.textSlots[i] = Ui.Text("Slot" + i, box.transform);
+        for (int i = 0; i < 5; i++) drivers.textSlots[i] = Ui.Button("Slot" + i, box.transform, drivers, "OnClickSlot", i).gameObject.AddComponent<Text>();
         Ui.Button("ButtonClose", box.transform, dialog, "Exit", ModalDialogExitCode.Close);
         return box;
     }
