@@ -153,8 +153,8 @@ public class PartTests
         // A quit closes the page as the engine does, so its save on disable keeps the level.
         app.Do("quit");
         Assert.Contains("level=\"2\"", app.File("PartWarehouse/WeaponLight.xml"));
-        app = new App(app.dataPath, "VSMainMenu");
-        app.Do("click " + W + "Tabs/Warehouse", "click " + View + "TypeFilter/WeaponLight", "click " + View + "Grid/Frame" + Button);
+        app = new App(app.dataPath);
+        app.Do("wait 1", "click " + W + "Tabs/Warehouse", "click " + View + "TypeFilter/WeaponLight", "click " + View + "Grid/Frame" + Button);
         Assert.Contains("[button off]", app.Line(Pop + "Buttons/OperButton#2"));
         Assert.Contains("Level 30 is the highest.", app.Do("click " + Pop + "Buttons/OperButton#2", "show PopupTextWindow"));
         app.Do("click " + Pop + "Buttons/OperButton", "click " + W + "Tabs/Make");
