@@ -42,10 +42,11 @@ public class VSMsgBoxDriverUp : MonoBehaviour
         {
             VSDriver driver = VSDriverDefine.Get(slot.driverName);
             int blueprint = driver.GetLevelBlueprintCost(slot.level, isUnit);
-            if (VSWorldData.reserach[_source.name] < blueprint || !VSWorldData.account.CostMoney(driver.GetLevelUpMoneyCost(slot.level, isUnit)))
+            bool noBlueprint = VSWorldData.reserach[_source.name] < blueprint;
+            if (noBlueprint || !VSWorldData.account.CostMoney(driver.GetLevelUpMoneyCost(slot.level, isUnit)))
             {
                 VSAudioPlayer.PlayOneShot(VSAudio.UIError);
-                CibaPopupTextWindow.ShowMsg(CibaLocalization.GetScene(VSWorldData.reserach[_source.name] < blueprint ? "NoEnoughBlueprint" : "NoEnoughMoney"));
+                CibaPopupTextWindow.ShowMsg(CibaLocalization.GetScene(noBlueprint ? "NoEnoughBlueprint" : "NoEnoughMoney"));
                 return;
             }
             VSWorldData.reserach.Add(_source.name, -blueprint);
