@@ -17,13 +17,13 @@ public class VS2PlayerBuilding
     public List<int> unitBuildPoint = new List<int>();
     List<int> _unitSkillPoint = new List<int>();
 
-    public int point = 5;
-    public int maxPoint = 15;
+    public int point = 10;
+    public int maxPoint = 30;
 
     /// <summary>
     /// Build points a second.
     /// </summary>
-    public float recoverSpeed = 0.5f;
+    public float recoverSpeed = 1f;
 
     public int skillPoint;
     public int maxSkillPoint = 10;

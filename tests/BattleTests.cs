@@ -59,13 +59,19 @@ public class BattleTests
     public void B2_TapsPickACountAndADragOntoALaneBuildsThemAndSpendsThePoints()
     {
         App app = Quiet();
-        app.Do("down Canvas/UnitButtons/Unit1", "up Canvas/UnitButtons/Unit1", "down Canvas/UnitButtons/Unit1", "up Canvas/UnitButtons/Unit1");
-        Assert.Contains("text=\"2\"", app.Line("Canvas/UnitButtons/Unit1/TextCount"));
+        // A side starts with 10 points: five taps pick five 2-point Middle1, and a sixth adds none.
+        for (int i = 0; i < 6; i++)
+        {
+            app.Do("down Canvas/UnitButtons/Unit1", "up Canvas/UnitButtons/Unit1");
+        }
+        Assert.Contains("text=\"5\"", app.Line("Canvas/UnitButtons/Unit1/TextCount"));
         string field = app.Do("drag Canvas/UnitButtons/Unit1 Lanes/Lane1", "show Units");
-        Assert.Equal(2, Regex.Matches(field, @"Middle1 sprite=Middle1 color=#4C99FFFF at \(0\.0, -1[23]\d\d").Count);
-        // 5 points less 2 x 2 leave 1: the 3-point Heavy1 waits until a point each 2 s brings 3.
+        Assert.Equal(5, Regex.Matches(field, @"Middle1 sprite=Middle1 color=#4C99FFFF at \(0\.0, -1[2-4]\d\d").Count);
+        // The build leaves none: the 3-point Heavy1 waits until a point a second brings 3.
         Assert.Contains("UnitFrameNoPoint", app.Line("Canvas/UnitButtons/Unit3"));
-        app.Do("wait 4.5");
+        app.Do("wait 1.9");
+        Assert.Contains("UnitFrameNoPoint", app.Line("Canvas/UnitButtons/Unit3"));
+        app.Do("wait 1.2");
         Assert.Contains("UnitFrameNormal", app.Line("Canvas/UnitButtons/Unit3"));
     }
 
@@ -74,7 +80,7 @@ public class BattleTests
     {
         App app = Quiet();
         object yard = app.Get(BattleMain(app), "player1Building");
-        app.Set(yard, "point", 6);
+        app.Set(yard, "point", 4);
         Assert.Equal(2, app.Call(yard, "CreateUnit", 1, 1, 2));
         object light = app.New("VSPlayerUnitInfo");
         app.Set(light, "name", "Light2");
@@ -178,12 +184,10 @@ public class BattleTests
     {
         App app = Quiet();
         object yard = app.Get(BattleMain(app), "player0Building");
-        Assert.Equal(2, app.Call(yard, "CreateUnit", 1, 0, 5));
-        Assert.Equal(1, app.Get(yard, "point"));
-        app.Call(yard, "Update", 4.5f);
-        Assert.Equal(3, app.Get(yard, "point"));
+        Assert.Equal(5, app.Call(yard, "CreateUnit", 1, 0, 6));
+        Assert.Equal(0, app.Get(yard, "point"));
         app.Call(yard, "Update", 60f);
-        Assert.Equal(15, app.Get(yard, "point"));
+        Assert.Equal(30, app.Get(yard, "point"));
     }
 
     [Fact]
