@@ -75,7 +75,7 @@ public class ShieldInfo {
 			// 190.
 			shield.hp = hpChar + hpBase + hpSelf;
 			shield.defence = defenceBase + defenceChar + defenceSelf;
-			shield.rps = rpsBase + rpsChar;
+			shield.rps = rpsBase + rpsChar + rpsSelf;
 			resistanceListInfo.Apply(shield.resistanceList);
 		}
 		// Geometry and scale are copied even when the shield is disabled.
@@ -344,6 +344,9 @@ public class ShieldGen : PartImp {
 			ShieldInfo s = new ShieldInfo();
 			s.LoadChar(GetComponent<Part>());
 			s.Add(this.shieldGainInfo, true);
+			s.hpChar = (int)(s.hpSelf * (s.hpAddPercent / 100f) + s.hpAdd);
+			s.defenceChar = (int)(s.defenceSelf * (s.defenceAddPercent / 100f) + s.defenceAdd);
+			s.rpsChar = s.rpsAdd;
 
 			s.ToInfoText(pi);
 		} else {
