@@ -260,14 +260,13 @@ public class ResistanceListInfo
     }
 
     /// <summary>
-    /// Only the characteristic part is copied and then clamped to 0–100. The base values are not
-    /// included here.
+    /// The base and characteristic parts are summed and then clamped to 0–100.
     /// </summary>
     public void Apply(ResistanceList l)
     {
         for (int i = 0; i < this.resistanceListChar.Length; i++)
         {
-            l.resistanceList[i] = this.resistanceListChar[i];
+            l.resistanceList[i] = this.resistanceListBase[i] + this.resistanceListChar[i];
 
             if (l.resistanceList[i] > 100)
             {
