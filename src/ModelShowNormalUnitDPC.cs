@@ -47,9 +47,8 @@ public class MultiShooterTogether : WeaponNormal
     {
         int count = _attackInfoBuffed.attackCount;
         // Spreads count shots evenly over shootDuration. Example: 5 shots over 0.2s gives 0.05s
-        // between shots. With count 1 this divides by zero; the float result is infinity, which
-        // applies only after the single shot.
-        float time = shootDuration / (count - 1);
+        // between shots. A single shot has no wait.
+        float time = count > 1 ? shootDuration / (count - 1) : 0f;
         for (int i = 0; i < count; i++)
         {
             #region 两侧子弹左右偏移，计算发射点
@@ -285,7 +284,7 @@ public class NormalShooterAARecoil : WeaponNormalAA
                     _curDir = -_curDir;
                 }
             }
-            else
+            else if (this._curFireIdx >= _firePoints.Count)
             {
                 this._curFireIdx = 0;
             }
