@@ -107,6 +107,14 @@ public class BattleTests
         object gunTarget = Unit(app, false, "Heavy2", 0f, 200f), lanceTarget = Unit(app, false, "Heavy2", -500f, 200f);
         Fire(app, Unit(app, true, "Middle1", 0f, -300f));
         Fire(app, Unit(app, true, "Heavy1", -500f, -300f));
+        Unit(app, false, "Heavy2", 500f, 200f);
+        Unit(app, false, "Heavy2", 1000f, 200f);
+        object launcher = Unit(app, true, "Missile1", 500f, -300f);
+        object salvo = ((System.Collections.IList)app.Get(launcher, "weapons"))[0];
+        app.Set(salvo, "_attackInfo.attackCount", 1);
+        app.Set(salvo, "_attackInfoBuffed.attackCount", 1);
+        Fire(app, launcher);
+        Fire(app, Unit(app, true, "Light1", 1000f, -300f));
         app.Do("wait 2.5");
         // A bolt does 20 less a quarter for energy resistance, less 8 defence: 7; 1.5 a second.
         int bolts = (700 - Hp(app, gunTarget)) / 7;
@@ -117,6 +125,15 @@ public class BattleTests
         app.Do("wait 1.4");
         Assert.Equal(lanced, 700 - Hp(app, lanceTarget));
         Assert.InRange((700 - Hp(app, gunTarget)) / 7, 5, 6);
+        // A Light1's two barrels fire in turn; a one-shot salvo ends after its shot.
+        HashSet<string> barrels = new HashSet<string>();
+        for (int i = 0; i < 6; i++)
+        {
+            foreach (Match m in Regex.Matches(app.Do("wait 0.2", "show Bullets"), @"Bullet\.1 sprite=Bullet color=\S+ at \((992|1008)\.0,"))
+                barrels.Add(m.Groups[1].Value);
+        }
+        Assert.Equal(2, barrels.Count);
+        Assert.InRange(((System.Collections.ICollection)app.Get(salvo, "coroutines")).Count, 0, 1);
     }
 
     [Fact]
@@ -125,15 +142,22 @@ public class BattleTests
         App app = Quiet();
         object target = Unit(app, false, "Middle1", 0f, 300f);
         object shield = app.Get(target, "shield");
-        Fire(app, Unit(app, true, "Missile1", 0f, -300f));
+        object launcher = Unit(app, true, "Missile1", 0f, -300f);
+        Fire(app, launcher);
+        bool down = false;
         for (int i = 0; i < 20; i++)
         {
             app.Do("wait 0.5");
-            if (Hp(app, shield) > 0) Assert.Equal(300, Hp(app, target));
+            if (!down && Hp(app, shield) > 0) Assert.Equal(300, Hp(app, target));
+            down |= Hp(app, shield) == 0;
         }
         Assert.Equal(0, Hp(app, shield));
         Assert.InRange(Hp(app, target), 1, 299);
         Assert.Contains("Shield sprite=Shield color=#FFFFFF00", app.Do("show Units"));
+        // Once the missiles stop, the shield regains its 10 a second 3 s after its last hit.
+        app.Call(launcher, "Fire", Enum.Parse(app.GameType("FireControl"), "Release"));
+        app.Do("wait 5");
+        Assert.InRange(Hp(app, shield), 10, 40);
 
         app.Set(((Array)app.Get(BattleMain(app), "unitBase")).GetValue(1), "curHp", 0);
         app.Do("wait 0.1");
@@ -159,6 +183,13 @@ public class BattleTests
         // Particle has +25% against heavy hulls: 125 - 6.
         Assert.Equal(0, Hp(app, app.Get(heavy, "shield")));
         Assert.Equal(600 - 3 * 119, Hp(app, heavy));
+        // A base resistance of 20% adds to the traits': particle 100 - 6.
+        System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+        doc.LoadXml("<BaseAttr resistanceParticle=\"20\" />");
+        app.Call(app.Get(heavy, "mainInfo.resistanceListInfo"), "LoadUnit", doc.DocumentElement, null, null, null);
+        app.Call(app.Get(heavy, "mainInfo"), "Apply", heavy);
+        app.Call(info, "AttackOn", app.Call("TargetPick", "From", heavy, Vec(app, 0f, 0f)), Vec(app, 0f, 0f), null, "", 1);
+        Assert.Equal(600 - 3 * 119 - 94, Hp(app, heavy));
     }
 
     [Fact]
@@ -177,6 +208,15 @@ public class BattleTests
         Assert.Same(far, find(90f, 360f));
         finder = app.New("TargetFinder_Weapon2Enemy");
         Assert.Null(find(-90f, 90f));
+        // The unit's locked target replaces a held one that has left range, and is then held.
+        finder = app.New("TargetFinder_Weapon2Enemy");
+        app.Set(app.Get(near, "transform"), "position", Vec(app, 0f, 300f));
+        Assert.Same(near, find(90f, 360f));
+        app.Set(app.Get(near, "transform"), "position", Vec(app, 0f, 1000f));
+        app.Do("wait 0.3");
+        Assert.Same(far, app.Call(finder, "Set", me, app.Get(me, "transform"), info, 90f, 360f, far));
+        app.Set(app.Get(near, "transform"), "position", Vec(app, 0f, 300f));
+        Assert.Same(far, find(90f, 360f));
     }
 
     [Fact]
