@@ -53,8 +53,8 @@ public class SkillStone : Skill
         else
         {
             // The first point fires at 0 and the last at duration. 5 s over 6 points puts shots 1
-            // s apart.
-            float time = duration / (firePoints.Count - 1);
+            // s apart; a single point fires at 0.
+            float time = firePoints.Count > 1 ? duration / (firePoints.Count - 1) : 0f;
             for (int i = 0; i != firePoints.Count; ++i)
             {
                 VS2BattleMain.instance.StartCoroutine(_CreateOneMissiles(time, i));

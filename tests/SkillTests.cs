@@ -89,9 +89,16 @@ public class SkillTests
         App app = Battle();
         object super = Laned(app, true, "Super1");
         app.Set(app.Get(Laned(app, false, "Heavy2"), "transform"), "position", Vec(app, 0f, -500f));
+        // A stone's skill cast over a time from a single fire point sends its one shot at once.
+        object stone = app.Call(app.Get(Unit(app, false, "StonePlayer", -500f, 300f), "skillList"), "Get", "Stone");
+        IList points = (IList)app.Get(stone, "firePoints");
+        while (points.Count > 1) points.RemoveAt(1);
+        app.Set(stone, "duration", 2f);
+        app.Call(stone, "Cast");
         string shots = app.Do("wait 0.5", "show Bullets");
         Assert.Equal(4, Regex.Matches(shots, "Torpedo.1 sprite").Count);
         Assert.Equal(4, Regex.Matches(shots, "Missile.1 sprite").Count);
+        Assert.Single(Regex.Matches(shots, "Stone1.2 sprite"));
         // Off its start line with an enemy in reach, it holds and summons two attackers beside it.
         Assert.Equal(2, Regex.Matches(app.Do("wait 2", "show Units"), @"Attacker1 sprite=Attacker1 color=#4C99FFFF at \(-?60\.0").Count);
         app.Set(super, "curHp", 400);
