@@ -113,9 +113,9 @@ class VS2BattleSkillButton : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
             return;
         }
 
-        // Points are checked again on drop because they may have been spent while dragging. The
-        // early return leaves beginDrag set and the preview still showing.
-        if (skill.skillPoint > building.skillPoint)
+        // Points are checked again on drop because they may have been spent while dragging. A
+        // drag that began still puts its preview and lane areas away below, casting nothing.
+        if (skill.skillPoint > building.skillPoint && !beginDrag)
         {
             data.dragging = false;
             return;
