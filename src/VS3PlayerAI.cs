@@ -620,9 +620,10 @@ class VS3PlayerAI
                 }
                 else
                 {
+                    int riskPoint = building.point;
                     for (int i=0; i<analysis.riskChl.Count; ++i)
                     {
-                        _BuildGroup((int)(building.point * __riskBuildWeight[i]), analysis.riskChl[i], true);
+                        _BuildGroup((int)(riskPoint * __riskBuildWeight[i]), analysis.riskChl[i], true);
                     }
                     _SetNextRushBuild(0);
                     string s = string.Empty;
@@ -786,6 +787,7 @@ class VS3PlayerAI
                     main = -1;
                     break;
             }
+            cnt--;
         }
 
         // The +1 rounds the share up. For example, 10 pts over 3 roles gives 4 each.

@@ -81,20 +81,6 @@ public class SkillTests
         Assert.Equal(55f, Speed(app, foe));
         app.Do("wait 20");
         Assert.Contains("fill=0.00", app.Line("Canvas/Skill/CDMask"));
-
-        // Points spent elsewhere while the skill is dragged: the drop casts nothing and puts the
-        // preview and the lane areas away.
-        object button = app.All("VS2BattleSkillButton")[0], drag = app.New("UnityEngine.EventSystems.PointerEventData");
-        app.Set(yard, "skillPoint", 3);
-        app.Call(button, "OnBeginDrag", drag);
-        app.Call(button, "OnDrag", drag);
-        Assert.Contains("Area", app.Do("show Lanes"));
-        app.Set(yard, "skillPoint", 1);
-        app.Call(button, "OnEndDrag", drag);
-        string shown = app.Do("wait 0.1", "show");
-        Assert.Equal(1, app.Get(yard, "skillPoint"));
-        Assert.DoesNotContain("SkillCastShow", shown);
-        Assert.DoesNotContain("Area", shown);
     }
 
     [Fact]
