@@ -39,9 +39,9 @@ class MEElite : MissionEvent{
     }
 
     public override void OnUpdate() {
-        // This is rerolled every frame. Casting to int truncates toward zero, so (-0.49, 2.49)
-        // gives lanes 0, 1 or 2, with lane 0 about twice as likely as each of the others.
-        rangeNumber = (int)UnityEngine.Random.Range(-0.49f, 2.49f);
+        // This is rerolled every frame. Rounding (-0.49, 2.49) gives lanes 0, 1 or 2, each about
+        // a third of the time.
+        rangeNumber = Mathf.RoundToInt(UnityEngine.Random.Range(-0.49f, 2.49f));
         for (int i=bossList.Count-1; i >= 0; i--) {
             if (bossList[i]==null||bossList[i].curHp<=0) {
                 bossList.RemoveAt(i);

@@ -145,7 +145,7 @@ public class SkillPartMedicLinkModule : Skill
 			if (__tempNeedMedic.Count > 0)
 			{
 				// Nearest damaged ally first.
-				__tempNeedMedic.Sort((x, y) => { return x.dis > y.dis ? 1 : -1; });
+				__tempNeedMedic.Sort((x, y) => { return x.dis.CompareTo(y.dis); });
 
 				for (int i = 0; i < links.Count; i++)
 				{
@@ -182,7 +182,7 @@ public class SkillPartMedicLinkModule : Skill
 				__tempCanLink.Sort((x, y) =>
 			   {
 				   // Healthy allies sorted by y from high to low.
-				   return x.unit.position.y < y.unit.position.y ? 1 : -1;
+				   return y.unit.position.y.CompareTo(x.unit.position.y);
 			   });
 
 				for (int i = 0; i < links.Count; i++)
