@@ -19,6 +19,7 @@ public class SpriteDrone : SpriteLightShine
     {
         base.Awake();
         _curDuration = duration;
+        _curColor = _color;
     }
 
     public void SetColorFast(Color color)
