@@ -201,6 +201,7 @@ internal class UnitHpBarAdv : MonoBehaviour
 
             if (shield != null)
             {
+                if (!iconShield.enabled) iconShield.enabled = true;
                 hpSca = (float)shield.curHp / (float)shield.hp;
                 _gnShield.Set(hpSca);
                 barShield.transform.localScale = new Vector3(_gnShield.Get() * _shieldScale, barShield.transform.localScale.y, 1);
@@ -235,6 +236,7 @@ internal class UnitHpBarAdv : MonoBehaviour
 
             if (armorSimple != null)
             {
+                if (!iconArmor.enabled) iconArmor.enabled = true;
                 hpSca = (float)armorSimple.curArmorHp / (float)armorSimple.armorHp;
                 _gnArmorSimple.Set(hpSca);
                 barArmorSimple.transform.localScale = new Vector3(_gnArmorSimple.Get() * _armorSimpleScale, barArmorSimple.transform.localScale.y, 1);
@@ -248,9 +250,7 @@ internal class UnitHpBarAdv : MonoBehaviour
                 }
                 else
                 {
-                    // Unlike the other colour sets, this one replaces alpha with normalColor's own
-                    // alpha.
-                    iconArmor.color = normalColor;
+                    iconArmor.color = CibaColor.Alpha(normalColor, iconArmor.color.a);
                     if (hpSca < 0.33f)
                     {
                         barArmorSimple.color = CibaColor.Alpha(riskColor, barArmorSimple.color.a);

@@ -19,6 +19,9 @@ internal class UnitHpBarAdvCustom : MonoBehaviour
     private float _armorLeftScale;
     private float _armorRightScale;
     private float _armorBackScale;
+    private Color _armorLeftColor;
+    private Color _armorRightColor;
+    private Color _armorBackColor;
 
     public SpriteRenderer iconHp;
     public SpriteRenderer iconShield;
@@ -63,10 +66,13 @@ internal class UnitHpBarAdvCustom : MonoBehaviour
     {
         _hpScale = barHp.transform.localScale.x;
         _shieldScale = barShield.transform.localScale.x;
-        // Each armour bar keeps its own prefab width as its full size.
+        // Each armour bar keeps its own prefab width as its full size, and its prefab colour.
         _armorLeftScale = barArmorLeft.transform.localScale.x;
         _armorRightScale = barArmorRight.transform.localScale.x;
         _armorBackScale = barArmorBack.transform.localScale.x;
+        _armorLeftColor = barArmorLeft.color;
+        _armorRightColor = barArmorRight.color;
+        _armorBackColor = barArmorBack.color;
         _allRenderers = GetComponentsInChildren<SpriteRenderer>();
     }
 
@@ -116,6 +122,13 @@ internal class UnitHpBarAdvCustom : MonoBehaviour
         {
             panelArmor.SetActive(true);
         }
+        // A pooled bar drops the last unit's armour widths and colours for the prefab's.
+        barArmorLeft.transform.localScale = new Vector3(_armorLeftScale, barArmorLeft.transform.localScale.y, 1);
+        barArmorLeft.color = CibaColor.Alpha(_armorLeftColor, barArmorLeft.color.a);
+        barArmorRight.transform.localScale = new Vector3(_armorRightScale, barArmorRight.transform.localScale.y, 1);
+        barArmorRight.color = CibaColor.Alpha(_armorRightColor, barArmorRight.color.a);
+        barArmorBack.transform.localScale = new Vector3(_armorBackScale, barArmorBack.transform.localScale.y, 1);
+        barArmorBack.color = CibaColor.Alpha(_armorBackColor, barArmorBack.color.a);
 
         _show = false;
         panel.SetActive(false);
@@ -225,7 +238,7 @@ internal class UnitHpBarAdvCustom : MonoBehaviour
             else
             {
                 // With no shield, the icon stays visible but greyed, and the bar is zero width.
-                iconShield.color = disableColor;
+                iconShield.color = CibaColor.Alpha(disableColor, iconShield.color.a);
                 barShield.transform.localScale = new Vector3(0, barShield.transform.localScale.y, 1);
             }
 

@@ -174,6 +174,8 @@ class UnitHpBarVerticalAdv : MonoBehaviour
 
                 if (shield.IsWork())
                 {
+                    if (!iconShield.enabled)
+                        iconShield.enabled = true;
                     iconShield.color = CibaColor.Alpha(normalColor, iconShield.color.a);
 
                     if (targetHp < 0.33f)
@@ -187,8 +189,7 @@ class UnitHpBarVerticalAdv : MonoBehaviour
                 }
                 else
                 {
-                    // A non-working shield hides its icon. Nothing here re-enables it when the
-                    // shield works again.
+                    // A non-working shield hides its icon until the shield works again.
                     if (iconShield.enabled)
                         iconShield.enabled = false;
                 }
