@@ -64,6 +64,12 @@ public class Flame2Effect : FlameEffectBase
 		// A random pulse half-period per instance keeps flames from pulsing in step.
 		durationTime = Random.Range(0.4f, 0.6f);
     }
+
+    void OnDestroy()
+    {
+        Destroy(coreMaterial);
+        Destroy(glowMaterial);
+    }
 	
 	public override void Play(Color color)
 	{

@@ -56,6 +56,13 @@ public class FlameGlow : SpriteGlow
 		DOTween.Kill(this);
 	}
 
+	void OnDestroy()
+	{
+		// The sequence is kept for reuse with auto-kill off and no id, so it is killed here.
+		if (_seq != null)
+			_seq.Kill();
+	}
+
 	public void Stop()
 	{
 		if (_inPlay == 1)

@@ -171,7 +171,10 @@ public class FlameGlowShift : MonoBehaviour
 		else if (_progressShutdown > 0)
 		{
 			var dura = _progressShutdown * intoIdleDuration;
-			DOVirtual.Float(_progressShutdown, 0, dura, UpdateToShutdown).SetId(this);
+			// Shutdown holds the glow count at 1, so idle's count comes back once it is undone.
+			DOVirtual.Float(_progressShutdown, 0, dura, UpdateToShutdown)
+				.SetId(this)
+				.OnComplete(() => _material.SetFloat("_TexGlowVCount", idleScale / 3));
 		}
 
 	}
