@@ -101,6 +101,46 @@ public class FxTests
         Assert.DoesNotContain("Panel", Bar(app, "0.5"));
     }
 
+    /// <summary>A new object with these components, under parent's object when one is given.</summary>
+    static object Obj(App app, string name, object parent, params string[] types)
+    {
+        object go = app.New("UnityEngine.GameObject", name, types.Select(app.GameType).ToArray());
+        if (parent != null) app.Set(app.Get(go, "transform"), "parent", app.Get(parent, "transform"));
+        return go;
+    }
+
+    static object Sprite(App app, string name, object parent)
+    {
+        return app.Call(Obj(app, name, parent, "UnityEngine.SpriteRenderer"), "GetComponent", "SpriteRenderer");
+    }
+
+    [Fact]
+    public void ASideBarHidesTheShieldIconWhileTheShieldIsDownAndShowsItAgainOnceItRecovers()
+    {
+        App app = Battle("VSOption_battleShowHpBar=1");
+        object unit = Target(app);
+        // A vertical bar built as its prefab would be: its fields set before it wakes.
+        object root = Obj(app, "SideBar", null);
+        app.Call(root, "SetActive", false);
+        object bar = app.Call(root, "AddComponent", app.GameType("UnitHpBarVerticalAdv"));
+        object panel = Obj(app, "Panel", root), panelShield = Obj(app, "PanelShield", panel);
+        app.Set(bar, "panel", panel);
+        app.Set(bar, "panelShield", panelShield);
+        app.Set(bar, "iconHp", Sprite(app, "IconHp", panel));
+        app.Set(bar, "barHp", Sprite(app, "BarHp", panel));
+        app.Set(bar, "iconShield", Sprite(app, "IconShield", panelShield));
+        app.Set(bar, "barShield", Sprite(app, "BarShield", panelShield));
+        app.Call(root, "SetActive", true);
+        app.Call(bar, "Init", unit);
+        Func<string, string> icon = wait => Regex.Match(app.Do("wait " + wait, "show Units"), @"SideBar[\s\S]*?(IconShield.*)").Groups[1].Value;
+
+        object shield = app.Get(unit, "shield");
+        app.Call(shield, "Damage", 150);
+        Assert.Equal("IconShield", icon("0.5").Trim());
+        app.Set(shield, "curHp", 150);
+        Assert.Contains("IconShield sprite=", icon("0.1"));
+    }
+
     [Fact]
     public void B12_HitsFlashAndExplosionsPlayThenFreeThemselvesForReuseAndMissileFlamesGrowIn()
     {
@@ -127,6 +167,27 @@ public class FxTests
         string shots = app.Do("wait 0.2", "show Bullets");
         Assert.Matches(@"Flame\s+Core sprite=Core color=#B8D6FFFF at \S+ \S+ scale=\(0\.[1-4]", shots);
         Assert.Matches(@"Flame\s+Core sprite=Core color=#B8D6FFFF at \S+ \S+ scale=\(1\.[0-2]", app.Do("wait 0.6", "show Bullets"));
+    }
+
+    [Fact]
+    public void AHaloLitAgainDuringItsFadeOutStaysLitAndADroneTakesItsRendererColour()
+    {
+        App app = Battle();
+        object halo = app.Call(Obj(app, "Halo", null, "UnityEngine.SpriteRenderer", "HaloEffect"), "GetComponent", "HaloEffect");
+        app.Call(halo, "Play");
+        app.Call(halo, "Stop", 1f);
+        app.Do("wait 0.3");
+        app.Call(halo, "Play");
+        Assert.Equal("Halo sprite=none at (0.0, 0.0)", app.Do("wait 1", "show Halo").Trim());
+        app.Call(halo, "Stop", 1f);
+        app.Do("wait 0.3");
+        app.Call(halo, "Play", app.New("UnityEngine.Color", 1f, 0.5f, 0f, 1f));
+        Assert.Equal("Halo sprite=none color=#FF8000FF at (0.0, 0.0)", app.Do("wait 1", "show Halo").Trim());
+
+        object drone = Obj(app, "Drone", null, "UnityEngine.SpriteRenderer");
+        app.Set(app.Call(drone, "GetComponent", "SpriteRenderer"), "color", app.New("UnityEngine.Color", 0.3f, 0.6f, 1f, 1f));
+        app.Call(drone, "AddComponent", app.GameType("SpriteDrone"));
+        Assert.Matches("Drone sprite=none color=#4C99FF", app.Do("wait 0.1", "show Drone"));
     }
 
     [Fact]
