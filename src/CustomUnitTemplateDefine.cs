@@ -85,6 +85,8 @@ public class CustomUnitTemplateDefine {
         }
 
         VSWorldData.customUnit.NewUnitAndSaveDoc(unitId, doc);
+        // The parts are installed now, so any queued for sale while still loose leave the queue.
+        VSWorldData.partWarehouse.InstallChanged();
         // One Save writes every part added above, since each AddPart call was told not to save.
         VSWorldData.partWarehouse.Save();
     }

@@ -170,7 +170,7 @@ public class PartProductInfoPanel : PartInfoPanel
             textState.text = CibaLocalization.FormatUI("Left",
                 VSUtils.Duration(delta.Days, delta.Hours, delta.Minutes, delta.Seconds));
         }
-        else
+        else if (_product != null && _product.state == PartProductState.Progressing)
         {
             imageProgress.fillAmount = 0;
             textState.text = string.Empty;

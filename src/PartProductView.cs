@@ -122,7 +122,8 @@ public class PartProductView : CibaPageGridView
         // userData is the product passed as the second argument to Show in OnClick.
         var product = button.panelPartInfo.userData as PartProductItem;
 
-        return VSWorldData.account.CheckCost(AccountType.Money, product.design.productCost.moneyCost) 
+        return product.design.productCost != null
+            && VSWorldData.account.CheckCost(AccountType.Money, product.design.productCost.moneyCost) 
             && VSWorldData.account.CheckCost(AccountType.ProductPoint, product.design.productCost.productPointCost);
     }
 
@@ -154,7 +155,8 @@ public class PartProductView : CibaPageGridView
     {
         var product = button.panelPartInfo.userData as PartProductItem;
 
-        return VSWorldData.account.CheckCost(AccountType.Bill, product.design.billPurchaseCost.billCost);
+        return product.design.billPurchaseCost != null
+            && VSWorldData.account.CheckCost(AccountType.Bill, product.design.billPurchaseCost.billCost);
     }
 
     void OperButton_OnClickPartPurchase(PartInfoOperButton button)

@@ -195,6 +195,16 @@ public class PartWarehouseData {
     /// 12 loose parts with capacity 10 means 2 queued.
     /// </summary>
     void _UpdateDelete() {
+        // An installed part is no longer loose, so it leaves the queue before the queue is sized.
+        bool isChanged = false;
+        for (PartSub ptsub = PartSub.WeaponHeavy; ptsub < PartSub.Guard + 1; ptsub++) {
+            foreach (PartData partData in subParts[(int)ptsub].Values) {
+                if ((partData.installOn != 0) && partDelete.Remove(partData.id)) {
+                    isChanged = true;
+                }
+            }
+        }
+
         int onPartCount = count - capacity;
         if (onPartCount < 0) {
             onPartCount = 0;
@@ -204,9 +214,7 @@ public class PartWarehouseData {
             //取出最近要被delete的从in中移除
             __tmpSortDelete.Clear();
             foreach (PartDeleteItem delItem in partDelete.Values) {
-                if (delItem.timeDelete.Year != NO_INIT_DATETIME.Year) {
-                    __tmpSortDelete.Add(delItem);
-                }
+                __tmpSortDelete.Add(delItem);
             }
 
             __tmpSortDelete.Sort((PartDeleteItem a, PartDeleteItem b) => {
@@ -253,6 +261,9 @@ public class PartWarehouseData {
                 partDelete.Add(__tmpSortPart[i].id, new PartDeleteItem {id=__tmpSortPart[i].id, timeDelete = timeDel});
             }
 
+            _SavePartDelete();
+        }
+        else if (isChanged) {
             _SavePartDelete();
         }
     }

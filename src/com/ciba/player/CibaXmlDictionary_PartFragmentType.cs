@@ -21,8 +21,11 @@ public class CibaXmlDictionary_PartFragmentType : Dictionary<PartFragmentType,in
 
     public void ReadXml(XmlReader reader)
     {
-        // Moves off the wrapper start element to its first child.
+        // Moves off the wrapper start element to its first child; an empty wrapper has none.
+        bool empty = reader.IsEmptyElement;
         reader.Read();
+        if (empty)
+            return;
 
         while (true)
         {
@@ -45,9 +48,10 @@ public class CibaXmlDictionary_PartFragmentType : Dictionary<PartFragmentType,in
                 }
             }
 
-            // The wrapper's end element stops the loop; it is not consumed here.
+            // The wrapper's end element stops the loop and is consumed.
             if (reader.NodeType == XmlNodeType.EndElement)
             {
+                reader.Read();
                 break;
             }
             if (!reader.Read())
