@@ -72,6 +72,20 @@ public class PartTests
         later.Do("wait 1");
         Assert.Equal(1, Count(later.File("PartWarehouse/WeaponLight.xml")));
         Assert.Contains("money=\"" + (100 + 240 + 160) + "\"", later.File("VSAccount.xml"));
+
+        // Parts a template installs leave the queue, which keeps one of the two loose lasers.
+        App unit = App.Menu("VSAccount", "<Account bill=\"300\" />", "PartWarehouseInfo", "<PartWarhouseInfo><Capacity>1</Capacity></PartWarhouseInfo>", "PartWarehouse/WeaponLight", Lasers("1 1", "2 1"));
+        unit.Do("click Canvas/Shop/Tabs/Gift", "click Canvas/Shop/PanelGift/CustomUnit/ButtonBuy", "click MessageBoxYesNo/ButtonYes");
+        Assert.Single(Regex.Matches(unit.File("PartDelete.xml"), "<Item"));
+        Assert.Matches("<Item id=\"30000[12]\"", unit.File("PartDelete.xml"));
+
+        // Queued without network time, a part leaves the queue once the rest fit.
+        App offline = App.Menu("PartWarehouseInfo", "<PartWarhouseInfo><Capacity>1</Capacity></PartWarhouseInfo>", "PartWarehouse/WeaponLight", Lasers("0 1", "1 1", "2 1"));
+        offline.Set("CibaNetworkTime", "isStateOK", false);
+        offline.Do("click " + W + "Tabs/Warehouse", "click " + View + "TypeFilter/WeaponLight", "click " + View + "Grid/Frame" + Button, "click " + Pop + "Buttons/OperButton");
+        Assert.Contains("300001", offline.File("PartDelete.xml"));
+        offline.Do("click " + View + "Grid/Frame" + Button, "click " + Pop + "Buttons/OperButton");
+        Assert.DoesNotContain("300001", offline.File("PartDelete.xml"));
     }
 
     [Fact]
@@ -140,6 +154,22 @@ public class PartTests
         Past(app, "PartProduct.xml", "startTime");
         new App(app.dataPath, "VSMainMenu").Do("wait 1");
         Assert.Contains("Railgun", app.File("PartWarehouse/WeaponHeavy.xml"));
+
+        // A design without a bill price, or without a production cost, turns that button off.
+        App bare = App.Menu("VSAccount", Rich, "PartProduct", "<PartProduct>" + string.Format(Design, "Railgun").Replace("<BillPurchaseCost billCost=\"80\" />", "")
+            + string.Format(Design, "Laser").Replace("<ProductCost min=\"30\" productPointCost=\"50\" moneyCost=\"2000\" />", "") + "</PartProduct>");
+        Assert.DoesNotContain("error", bare.Do("click " + W + "Tabs/Product", "click " + P + "Grid/Product"));
+        Assert.Contains("[button off]", bare.Line(B + "#3"));
+        Assert.DoesNotContain("error", bare.Do("click PopupPartProductInfoWindow/Background", "click " + P + "Grid/Product#2"));
+        Assert.Contains("[button off]", bare.Line(B + "#2"));
+        Assert.Contains("[button]", bare.Line(B + "#3"));
+
+        // Offline, a completed entry stays shown as completed.
+        bare.Set("CibaNetworkTime", "isStateOK", false);
+        bare.Set(((System.Collections.IList)bare.Get("VSWorldData", "partProduct"))[0], "state", System.Enum.Parse(bare.GameType("PartProductState"), "Complete"));
+        bare.Do("click PopupPartProductInfoWindow/Background", "click " + P + "Grid/Product", "wait 0.1");
+        Assert.DoesNotContain("fill=", bare.Line("PopupPartProductInfoWindow/State/Progress"));
+        Assert.Contains("\"Done\"", bare.Line("PopupPartProductInfoWindow/State/TextState"));
     }
 
     [Fact]
