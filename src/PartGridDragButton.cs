@@ -75,15 +75,17 @@ public class PartGridDragButton : MonoBehaviour, IPointerClickHandler, IDragHand
         {
             imageState.sprite = spriteState[0];
             imagePartIcon.sprite = Resources.Load<Sprite>("GUI/CommonIcon/None");
-            imageQuality.color = new Color(0, 0, 0, 0);
+            imageQuality.enabled = false;
             if(textLevel != null)
                 textLevel.text = string.Empty;
             imageType.enabled = false;
+            imageDeleteMask.gameObject.SetActive(false);
         }
         else
         {
             imageType.enabled = true;
             imageType.sprite = Resources.Load<Sprite>("GUI/PartSubIcon/" + _partData.sub);
+            imageQuality.enabled = true;
 
             string icon = PartDefine.GetIcon(_partData.name);
             if(icon == string.Empty)
@@ -233,7 +235,7 @@ public class PartGridDragButton : MonoBehaviour, IPointerClickHandler, IDragHand
 
     public void OnDrag(PointerEventData eventData)
     {
-        if(_partData.sub == PartSub.MainFrame)
+        if(_partData == null || _partData.sub == PartSub.MainFrame)
         {
             eventData.dragging = false;
             return;

@@ -76,6 +76,8 @@ public class VSUnitEditorUnitSlot : MonoBehaviour, IDropHandler, IPointerClickHa
 		// alpha anyway.
 		imageDropHighlight.DOKill(false);
 		imageDropHighlight.enabled = false;
+		// The type icon goes back to what Set shows: only an empty slot shows it.
+		imageType.enabled = _slot.partPlugin == null;
 		GetComponent<CanvasGroup>().alpha = 1f;
 	}
 
@@ -255,7 +257,7 @@ public class VSUnitEditorUnitSlot : MonoBehaviour, IDropHandler, IPointerClickHa
 			return;
 		}
 
-		if (_slot.slotEnable != partButtonSrc.partData.sub)
+		if (partButtonSrc.partData == null || _slot.slotEnable != partButtonSrc.partData.sub)
 		{
 			return;
 		}

@@ -69,7 +69,12 @@ public class EditorTests
     public void E3_DraggingInstallsSwapsReplacesAndUninstallsAndSaves()
     {
         App app = Editor();
-        app.Do("click " + M + "Layers/Weapon", "drag " + Grid + "#2" + Drag + "(Clone) " + Inside + "#3");
+        // Drags that no slot takes leave the type icon on the empty slot only.
+        app.Do("click " + M + "Layers/Weapon", "drag " + Inside + "#2" + Drag + " " + Inside + "#3");
+        Assert.Contains("image=WeaponLight", app.Line(Inside + "#3/Type"));
+        app.Do("drag " + Grid + "#2" + Drag + "(Clone) " + M + "PartWarehouse");
+        Assert.DoesNotContain("image", app.Line(Inside + "/Type"));
+        app.Do("drag " + Grid + "#2" + Drag + "(Clone) " + Inside + "#3");
         Assert.Contains("slot=\"SlotWeaponC\" id=\"300002\"", Doc(app));
         Assert.Contains("15</color>/16", app.Line(M + "UnitInfoInLayer/Power/Value"));
         app.Do("drag " + Inside + Drag + " " + Inside + "#3");
@@ -81,6 +86,16 @@ public class EditorTests
         app.Do("drag " + Grid + "#3" + Drag + "(Clone) " + Inside);
         Assert.Contains("slot=\"SlotWeaponL\" id=\"300001\"", Doc(app));
         Assert.Contains("Warehouse 4/40", app.Line(M + "PartWarehouse/TextCapacity"));
+
+        // A grid button shown with no part (here the queued 300004's) drags and drops nothing and hides its
+        // delete mask; shown a part again, it shows that part's quality.
+        object button = app.Get(app.All("VSUnitEditorPartWarehouseSlot")[3], "partGridButton");
+        app.GameType("PartGridDragButton").GetMethod("Show", new[] { app.GameType("com.ciba.player.PartData") }).Invoke(button, new object[] { null });
+        string shown = app.Do("wait 0.1", "drag " + Grid + "#4" + Drag + "(Clone) " + Inside + "#3", "show " + Grid + "#4");
+        Assert.DoesNotContain("rror", shown);
+        Assert.DoesNotContain("DeleteMask", shown);
+        app.Call(button, "Show", app.Call(app.Get("VSWorldData", "partWarehouse"), "Get", 300002));
+        Assert.Contains("Quality image=none color=#4CFF4CFF", app.Do("show " + Grid + "#4"));
     }
 
     [Fact]
