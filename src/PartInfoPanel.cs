@@ -74,6 +74,9 @@ public class PartInfoPanel : MonoBehaviour {
     /// popup closes instead of showing a stale part.
     /// </summary>
     void Update() {
+        if (_partData == null) {
+            return;
+        }
         if (_refreshFrame < VSWorldData.partWarehouse.refreshFrame && !VSWorldData.partWarehouse.IsInWarehouse(_partData)) {
             PartInfoPopupWindow.Hide();
             return;
@@ -115,6 +118,7 @@ public class PartInfoPanel : MonoBehaviour {
     /// With no data or no part, only the empty grid cell is shown, if the grid is enabled.
     /// </summary>
     void _Refresh() {
+        _refreshFrame = Time.frameCount;
         if (_partData == null || _part == null) {
             panelShowPanel.SetActive(false);
             if (_showPartGrid) {
@@ -244,6 +248,7 @@ public class PartInfoPanel : MonoBehaviour {
         _partData = partData;
         _design = null;
         _showPartGrid = true;
+        _showStateInstall = false;
 
         if (_partData.installOn > 0) {
             _part = CustomUnitModelList.GetPart(_partData);

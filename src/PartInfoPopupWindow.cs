@@ -118,6 +118,7 @@ public class PartInfoPopupWindow : MonoBehaviour {
         RectTransformUtility.ScreenPointToLocalPointInRectangle(transform.parent.GetComponent<RectTransform>(), position, null, out outPosition);
 
         rt.localPosition = outPosition;
+        _ClampToWindow();
 
         enableClose = false;
 

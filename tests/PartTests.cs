@@ -161,6 +161,16 @@ public class PartTests
         Assert.Contains("money=\"" + (5000 - 200 + 300 + 50 * 29 * 3) + "\"", app.File("VSAccount.xml"));
         Assert.Contains("level=\"2\"", app.File("PartWarehouse/WeaponLight.xml"));
         Assert.DoesNotContain("300002", app.File("PartWarehouse/WeaponLight.xml"));
+
+        // After a warehouse change (as an auto-sale makes) the popup keeps what it shows though the
+        // warehouse does not hold it (here a copy), and an emptied panel stays quiet.
+        app.Do("click " + W + "Tabs/Warehouse", "click " + View + "TypeFilter/WeaponLight", "click " + View + "Grid/Frame" + Button);
+        object panel = app.Get("PartInfoPopupWindow", "inst.panelPartInfo"), none = System.Array.CreateInstance(app.GameType("PartInfoOperButtonInfo"), 0);
+        app.Set("VSWorldData", "partWarehouse.refreshFrame", 1);
+        app.Call(panel, "Show", app.Call(app.Get(panel, "partData"), "Clone"), null, none);
+        Assert.Contains("Level 2", app.Do("wait 0.1", "show " + Pop + "Show/TextLevel"));
+        app.Call(panel, "ShowEmpty", none);
+        Assert.DoesNotContain("rror", app.Do("wait 0.1"));
     }
 
     [Fact]
