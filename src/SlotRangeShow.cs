@@ -25,8 +25,8 @@ public class SlotRangeShow : MonoBehaviour {
 		mr.sortingOrder = 1;
 
 
-		// Copies the material so fading one slot leaves the others unchanged.
-		m_Mat = new Material(GetComponent<MeshRenderer>().material);
+		// The renderer's own copy of the material, so fading one slot leaves the others unchanged.
+		m_Mat = GetComponent<MeshRenderer>().material;
 		Mesh msh = GetComponent<MeshFilter>().mesh;
 		GetComponent<MeshRenderer>().material = m_Mat;
 
@@ -62,6 +62,10 @@ public class SlotRangeShow : MonoBehaviour {
 		msh.RecalculateBounds();
 
 		GetComponent<Renderer>().enabled = false;
+	}
+
+	void OnDestroy() {
+		Destroy(m_Mat);
 	}
 
 	public void Show() {

@@ -43,12 +43,6 @@ public class VSUnitEditorUnitRenameButton : MonoBehaviour
 		if(!inInput)
 			return;
 
-		// A blank name keeps the field open and the old name unchanged.
-		if(str.Trim() == string.Empty)
-		{
-			return;
-		}
-
 		// Quotes and angle brackets are stripped, and line breaks and tabs become spaces, so the
 		// name stays on one line without rich-text tags.
 		str = str.Replace("\"", string.Empty);
@@ -58,6 +52,12 @@ public class VSUnitEditorUnitRenameButton : MonoBehaviour
 		str = str.Replace("\n", " ");
 		str = str.Replace("\r", string.Empty);
 		str = str.Replace("\t", " ");
+
+		// A blank name keeps the field open and the old name unchanged.
+		if(str.Trim() == string.Empty)
+		{
+			return;
+		}
 
 		unit.nickName = str;
 		unit.Save();
