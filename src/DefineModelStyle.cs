@@ -88,9 +88,8 @@ public class DefineModelStyle {
                 if (infoModel != null) {
                     modelStyle.infoModel = infoModel;
                     if (elNode.HasAttribute("scale")) {
-                        // float.Parse follows the current culture, so a comma decimal locale reads
-                        // "1.5" differently.
-                        modelStyle.scale = float.Parse(elNode.GetAttribute("scale"));
+                        // The data writes dot decimals ("1.5"), read alike in every locale.
+                        modelStyle.scale = float.Parse(elNode.GetAttribute("scale"), System.Globalization.CultureInfo.InvariantCulture);
                     }
 
                     if (elNode.HasAttribute("skin")) {

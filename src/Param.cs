@@ -21,9 +21,9 @@ public class Param : Dictionary<string, string>, IXmlSerializable
 
 	public void ReadXml (XmlReader reader)
 	{
-		reader.MoveToFirstAttribute();
+		bool hasAttribute = reader.MoveToFirstAttribute();
 
-		while (true) {
+		while (hasAttribute) {
 			string key = reader.Name;
 			string value = reader.Value;
 			if(key == "name") {
@@ -128,7 +128,7 @@ public class Param : Dictionary<string, string>, IXmlSerializable
 
 		if(TryGetValue(name, out value))
 		{
-			return float.Parse(value);
+			return float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		return defaultValue;

@@ -156,6 +156,24 @@ public class FleetTests
         Assert.Equal(true, app.Call("VSDriverDefine", "Has", "Attack_1"));
     }
 
+    [Fact]
+    public void F8StartupReadsDotDecimalsOnACommaDecimalSystem()
+    {
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            App app = new App();
+            // Data/Define/ModelStyle/Alien.xml scales the alien missile by 1.2.
+            object missile = app.Call("DefineModelStyle", "GetModel", System.Enum.ToObject(app.GameType("Style"), 1), "Missile");
+            Assert.Equal(1.2f, app.Get(missile, "scale"));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
+
     static object DefenceTypeOf(App app, string unit)
     {
         return app.Call("SimpleUnitDefine", "GetDefenceType", app.Call("SimpleUnitDefine", "GetUnitDoc", unit));
