@@ -285,8 +285,10 @@ public class VS2FleetItemDragButton : MonoBehaviour, IPointerClickHandler,
 
     public void OnBeginDrag(PointerEventData eventData)
     {
-        // Reset first so a drag refused below never leaves the button flagged as dragging.
-        inDragging = false;
+        // Reset first so a drag refused below never leaves the button flagged as dragging; a drag
+        // still in progress keeps its flag for the duplicate check below.
+        if (!VS2FleetUIEvent.inDragging)
+            inDragging = false;
 
         // Base, null or locked items cannot be dragged.
         if (this.source == null || this.source.type == GenericType.Base || !this.source.isInFleet)

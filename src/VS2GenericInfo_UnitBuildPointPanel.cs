@@ -31,8 +31,8 @@ public class VS2GenericInfo_UnitBuildPointPanel : MonoBehaviour {
     private void _Show(string unitName) {
         int defaultPoint = VSUnitConfigDefine.Get(unitName).buildPoint;
         int plus = VSUnitConfigDefine.Get(unitName).buildSkillPoint;
-        // Pips are shown only when the normal build point is above the skill point cost; if the
-        // two are equal, neither branch runs and the old display stays.
+        // Pips are shown only when the normal build point is above the skill point cost; otherwise
+        // the skill point cost shows as text.
         if (defaultPoint > plus) {
             textBuildSkillPoint.text = string.Empty;
             // The pip layout depends on exactly three children, one per possible build point.
@@ -57,7 +57,7 @@ public class VS2GenericInfo_UnitBuildPointPanel : MonoBehaviour {
             }
         }
 
-        if (defaultPoint < plus) {
+        if (defaultPoint <= plus) {
             textBuildSkillPoint.text = (plus) + "辐能";
             int index = 0;
             for (; index < 3; index++) {
