@@ -196,9 +196,9 @@ public partial class VS2GenericSource {
 
     public DefenceType unitType {
         get {
-            // Reads _unit directly, so the unit property must be read first, or this fails.
+            // Reads through unit, so an item not owned yet gives its basic model's type.
             if (type == GenericType.Unit || type == GenericType.Turret || type == GenericType.Base || type == GenericType.CustomUnit) {
-                return _unit.defenceType;
+                return unit.defenceType;
             } else {
                 return DefenceType.Building;
             }
