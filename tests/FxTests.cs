@@ -82,7 +82,9 @@ public class FxTests
         Assert.Contains("BarHp sprite=BarHp color=#4CFF4CFF at (200.0, 480.0) scale=(66.7, 8.0)", bar);
         Assert.Contains("BarShield sprite=BarShield color=#4CFF4CFF at (200.0, 480.0) scale=(33.3, 6.0)", bar);
         Assert.Contains("Panel", Bar(app, "0.9"));
-        Assert.DoesNotContain("Panel", Bar(app, "1.2"));
+        Assert.Contains("BarHp sprite=BarHp color=#4CFF4C22", Bar(app, "0.9"));
+        // The shield regains hp from 3 s after the hit, a change that fades the bar in again.
+        Assert.Contains("BarShield sprite=BarShield color=#4CFF4CFF at (200.0, 480.0) scale=(40.7, 6.0)", Bar(app, "1.3"));
     }
 
     [Fact]
