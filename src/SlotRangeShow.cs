@@ -28,7 +28,6 @@ public class SlotRangeShow : MonoBehaviour {
 		// The renderer's own copy of the material, so fading one slot leaves the others unchanged.
 		m_Mat = GetComponent<MeshRenderer>().material;
 		Mesh msh = GetComponent<MeshFilter>().mesh;
-		GetComponent<MeshRenderer>().material = m_Mat;
 
 
 		this._slot = slot;
